@@ -7,10 +7,9 @@ using Bigdesk8.Data;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using DevComponents.DotNetBar;
-using MINETRO.ReportModels;
-using SGTSC.BLL;
 using Microsoft.Win32;
 using JWT;
+using JWT.Algorithms;
 using JWT.Serializers;
 
 namespace Minetro.Sczj
@@ -147,6 +146,15 @@ namespace Minetro.Sczj
         {
             通过 = 0,
             整改 = 1
+        }
+
+        /// <summary>
+        /// 图纸审查进度
+        /// </summary>
+        public enum Tzscjd
+        {
+            已审查 = 1,
+            已抽验 = 2
         }
 
         /// <summary>

@@ -255,6 +255,16 @@ namespace Minetro.Sczj
         }
 
         /// <summary>
+        /// 按字段名取元素
+        /// </summary>
+        /// <param name="litm">集合列表</param>
+        /// <param name="itemName">字段名</param>
+        public static IDataItem GetDataItem(List<IDataItem> litm, string itemName)
+        {
+            return Bigdesk8.Data.DataUtility.GetDataItem(litm, itemName);
+        }
+
+        /// <summary>
         /// DataTable==>json string
         /// </summary>
         /// <param name="dt"></param>

@@ -1,7 +1,5 @@
 using DevComponents.DotNetBar;
 using Microsoft.Win32;
-using SGTSC.BLL;
-using SGTSC.BLL.POCO;
 using SGTSC.Common;
 using System;
 using System.Collections.Generic;

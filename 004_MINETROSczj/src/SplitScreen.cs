@@ -1,7 +1,6 @@
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using Minetro.Sczj.Properties;
-using NetSCManager;
 using System.Windows.Forms;
 
 namespace Minetro.Sczj

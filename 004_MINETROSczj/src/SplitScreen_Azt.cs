@@ -1,8 +1,6 @@
-using SS.PDF;
 using System.IO;
 using System.Windows.Forms;
 using AxAnyPDFActiveXLib;
-using AztPrnDemo;
 using DevComponents.DotNetBar;
 
 namespace Minetro.Sczj

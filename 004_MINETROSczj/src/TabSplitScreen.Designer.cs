@@ -9,7 +9,7 @@ namespace Minetro.Sczj
     {
         private IContainer components = null;
 
-        private TabControl tabControl1;
+        private System.Windows.Forms.TabControl tabControl1;
 
         protected override void Dispose(bool disposing)
         {

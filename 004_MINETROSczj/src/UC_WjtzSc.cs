@@ -10,8 +10,7 @@ using DevComponents.AdvTree;
 using Bigdesk8;
 using Bigdesk8.Data;
 using DevComponents.DotNetBar;
-using Common;
-using SGTSC.BLL;
+using static Minetro.Sczj.Common;
 
 
 namespace Minetro.Sczj

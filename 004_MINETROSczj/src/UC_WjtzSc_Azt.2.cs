@@ -7,8 +7,6 @@ namespace Minetro.Sczj
     using DevComponents.AdvTree;
     using DevComponents.DotNetBar;
     using DevComponents.DotNetBar.Controls;
-    using DevComponents.Editors.Interop;
-    using Minetro.BLL;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -4,16 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Bigdesk8;
-using Bigdesk8.Utilities;
 using Bigdesk8.Data;
-using Bigdesk8.Windows.Forms.Aran;
-using Bigdesk8.Conditions.Data;
 using System.IO;
-using NSAran.WebServices;
-using Bigdesk8.Data.Aran;
 using System.Collections.Generic;
 using DevComponents.DotNetBar;
-using SGTSC.BLL.webService;
 
 namespace Minetro.Sczj
 {

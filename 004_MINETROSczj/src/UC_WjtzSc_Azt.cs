@@ -12,7 +12,6 @@ using System.Web.Script.Serialization;
 using System.Data.OleDb;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Common;
 using System.Web;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;

@@ -2,7 +2,7 @@ namespace Minetro.Sczj
 {
     using Bigdesk8;
     using Bigdesk8.Data;
-    using Common;
+    using static Minetro.Sczj.Common;
     using DevComponents.AdvTree;
     using DevComponents.DotNetBar;
     using RENVONIX.SGTSC.BIMFACE;

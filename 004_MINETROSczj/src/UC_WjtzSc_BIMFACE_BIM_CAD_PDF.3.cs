@@ -14,10 +14,8 @@ using Bigdesk8;
 using BIMFace.SDK.CSharp;
 using BIMFace.SDK.CSharp.Common.Extensions;
 using BIMFace.SDK.CSharp.Constants;
-using BIMFace.SDK.CSharp.Entity.Request;
 using ICSharpCode.SharpZipLib.Zip;
-using SGTSC.BLL.BIM;
-using ScccZjWjtz;
+using OBDADEX.BLL.BIM;
 using SGTSC.Common;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
@@ -29,9 +27,7 @@ using Newtonsoft.Json;
 using RENVONIX.SGTSC.BIMFACE;
 using BIMFace.SDK.CSharp.Entity.Response;
 using PdfSharp.Pdf;
-using JWT3.Core;
 using WebServiceDAL = Minetro.Sczj.WebServiceDAL;
-using BIMFace.SDK.CSharp.Entity.Common;
 namespace Minetro.Sczj
 {
 	public partial class UC_WjtzSc_BIMFACE_BIM_CAD_PDF : UserControl

@@ -16,7 +16,6 @@ using Bigdesk8;
 using Bigdesk8.Data;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
-using DevComponents.Editors;
 using ICSharpCode.SharpZipLib.Zip;
 using Minetro.Base;
 using RENVONIX.SGTSC.BIMFACE;

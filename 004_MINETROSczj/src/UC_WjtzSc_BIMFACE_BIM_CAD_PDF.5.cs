@@ -8,7 +8,7 @@ using DevComponents.DotNetBar;
 using Bigdesk8;
 using Bigdesk8.Data;
 using System.Xml;
-using Common;
+using static Minetro.Sczj.Common;
 
 namespace Minetro.Sczj
 {

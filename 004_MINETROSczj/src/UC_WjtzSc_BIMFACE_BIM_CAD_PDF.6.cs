@@ -13,11 +13,7 @@ using DevComponents.AdvTree;
 using RENVONIX.SGTSC.BIMFACE;
 using System.Linq;
 using System.Drawing;
-using RENVONIX.SGTSC.BLL;
 using System.Security.Policy;
-using BIMFACE.Util.Http;
-using SGTSC.Common.ZFB.FileUpload;
-using SGTSC.Common.Upload;
 using SGTSC.Common;
 using Microsoft.Web.WebView2.WinForms;
 using System.Net;
@@ -614,7 +610,7 @@ namespace Minetro.Sczj
                         MessageBoxIcon.Error);
 
                     // 记录日志信息
-                    Log.LogUtils.Error(
+                    SGTSC.Common.Log.LogUtils.Error(
                         "调用 GetFileTranslateStatus() 方法发生异常。");
                 }
             }
@@ -627,7 +623,7 @@ namespace Minetro.Sczj
                         MessageBoxIcon.Error);
 
                 // 记录日志信息
-                Log.LogUtils.Error(
+                SGTSC.Common.Log.LogUtils.Error(
                     "调用 GetFileTranslateStatus() 方法方法,返回的结果数据为null。");
             }
         }

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using SGTSC.BLL;
 using Bigdesk8;
 using System.Data.Common;
 using PdfSharp;
@@ -17,18 +16,11 @@ using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Rendering;
 using JWT;
-using BIMFace;
 using Newtonsoft.Json.Linq;
 using Microsoft.Web.WebView2.Core;
-using BIMFace.Marsonry;
-using BIMFace.Model;
-using BIMFace.Request;
 using Newtonsoft.Json;
-using BIMFace.CommentChange;
 using System.Web.Script.Serialization;
-using BIMFace.Comment;
 using Minetro.Sczj.Properties;
 
 namespace Minetro.Sczj
@@ -602,7 +594,7 @@ namespace Minetro.Sczj
             this.ToolSplitScreen.Size = new System.Drawing.Size(152, 30);
             this.ToolSplitScreen.Text = "分屏";
             this.ToolSplitScreen.Visible = false;
-            this.ToolSplitScreen.Click += new System.EventHandler(this.btnSplitScreen_Click);
+            this.ToolSplitScreen.Click += new System.EventHandler(this.ToolSplitScreen_Click);
             // 
             // ToolZg
             // 
@@ -820,6 +812,7 @@ namespace Minetro.Sczj
             this.dataGridViewX1.Size = new System.Drawing.Size(294, 511);
             this.dataGridViewX1.TabIndex = 26;
             this.dataGridViewX1.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewX1_CellDoubleClick);
+            this.dataGridViewX1.CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewX1_CellMouseClick);
             // 
             // xh
             // 
@@ -2362,6 +2355,7 @@ namespace Minetro.Sczj
             this.panelFloat.Name = "panelFloat";
             this.panelFloat.Size = new System.Drawing.Size(491, 372);
             this.panelFloat.TabIndex = 10;
+            this.panelFloat.DoubleClick += new System.EventHandler(this.panelFloat_DoubleClick);
             // 
             // btn_openScyj
             // 

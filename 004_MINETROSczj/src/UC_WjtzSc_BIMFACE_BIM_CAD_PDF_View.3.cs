@@ -11,8 +11,6 @@ using System.Web.Script.Serialization;
 using Bigdesk8;
 using Bigdesk8.Data;
 using SGTSC.Common;
-using SGTSC.Common.Element;
-using RENVONIX.BLL;
 using DevComponents.DotNetBar;
 using DevComponents.AdvTree;
 using System.Collections.Concurrent;
@@ -25,7 +23,6 @@ using System.Web;
 using Newtonsoft.Json.Linq;
 using BIMFace.SDK.CSharp;
 using Newtonsoft.Json;
-using SGTSC.Common.JsonCSharp;
 using Microsoft.Web.WebView2.Core;
 
 namespace Minetro.Sczj

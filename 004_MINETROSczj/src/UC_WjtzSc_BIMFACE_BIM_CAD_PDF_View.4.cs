@@ -5,7 +5,6 @@ using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using RENVONIX.SGTSC.BIMFACE;
-using SGTSC.BLL;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Common;
+using static Minetro.Sczj.Common;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;

@@ -1,16 +1,8 @@
 using DevComponents.DotNetBar;
-using RENVONIX.SGTSC.BIMFACE.BimApi;
-using RENVONIX.SGTSC.BIMFACE.BimModel;
-using RENVONIX.SGTSC.BIMFACE.Common;
-using RENVONIX.SGTSC.BIMFACE.Model;
-using Minetro.Model;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
-using SGTSC.BLL;
-using SGTSC.BLL.POCO;
 using SGTSC.Common;
-using SGTSC.Models2;
 using System.Collections.Concurrent;
 using System.Windows.Forms;
 

@@ -5,21 +5,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using AxAnyPDFActiveXLib;
 using Bigdesk8;
-using Bigdesk8.Windows.Forms;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using Minetro.Sczj.AnnotationManage;
-using Minetro.Sczj.DTO;
-using Minetro.Sczj.WebView;
 using Microsoft.Web.WebView2.WinForms;
 using Newtonsoft.Json;
 using SGTSC.Common;
 using System.Collections.Generic;
-using Minetro.Bimface;
 using Newtonsoft.Json.Linq;
-using BIMFace.SDK.Config;
-using BIMFace.SDK.Bean;
 
 namespace Minetro.Sczj
 {
@@ -551,57 +544,6 @@ namespace Minetro.Sczj
         #region 窗体的大小调整
 
         #region 变量定义与方法
-
-        /// <summary>
-        ///     定义鼠标位置枚举
-        /// </summary>
-        private enum EnumMousePointPosition
-        {
-            /// <summary>
-            ///     左边缘
-            /// </summary>
-            Left,
-
-            /// <summary>
-            ///     右边缘
-            /// </summary>
-            Right,
-
-            /// <summary>
-            ///     上边缘
-            /// </summary>
-            Up,
-
-            /// <summary>
-            ///     下边缘
-            /// </summary>
-            Bototom,
-
-            /// <summary>
-            ///     左上角
-            /// </summary>
-            Left_Up,
-
-            /// <summary>
-            ///     左下角
-            /// </summary>
-            Left_Bottom,
-
-            /// <summary>
-            ///     右上角
-            /// </summary>
-            Right_Up,
-
-            /// <summary>
-            ///     右下角
-            /// </summary>
-            Right_Bottom,
-
-            /// <summary>
-            ///     窗体内部
-            /// </summary>
-            Inside
-        }
 
         /// <summary>
         ///     保存记录鼠标的位置

@@ -1,5 +1,3 @@
-using AAAA.UI;
-using DevComponents.Tree;
 using Minetro.Sczj.Properties;
 using ICSharpCode.SharpZipLib.Zip;
 using RENVONIX.SGTSC.BIMFACE;
@@ -12,7 +10,6 @@ using Bigdesk8;
 using Bigdesk8.Data;
 using DevComponents.AdvTree;
 using Node = DevComponents.AdvTree.Node;
-using Bigdesk8.Generated.WebService.Services;
 using DevComponents.DotNetBar;
 using System.Linq;
 

@@ -7,21 +7,16 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Web;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using JWT;
 using JWT.Serializers;
 using JWT.Builder;
 using Bigdesk8;
-using Bigdesk8.Excel;
-using SGTSC.BLL;
-using SGTSC.BLL.BIM;
+using OBDADEX.BLL.BIM;
 using BIMFace.SDK.CSharp.Entity;
 using BIMFace.SDK.CSharp.Common.Extensions;
-using BIMFace.SDK.CSharp.Entity.Request;
 using BIMFace.SDK.CSharp.Entity.Response;
 using BIMFace.SDK.CSharp.Constants;
 using RENVONIX.SGTSC.BIMFACE;
-using RENVONIX.SGTSC.BIMFACE.Forms;
 
 namespace Minetro.Sczj
 {

@@ -8,22 +8,16 @@ using System.IO;
 using System.Threading;
 using System.Data.Common;
 using System.Web.Services.Protocols;
-using DecodeServersource;
 using Microsoft.Web.WebView2.WinForms;
 using Microsoft.Web.WebView2.Core;
-using Common = SGTSC.Common.Common;
 using Bigdesk8;
-using ButtonItem = DevComponents.DotNetBar.ButtonItem;
-using Label = DevComponents.DotNetBar.LabelItem;
 using RENVONIX.SGTSC.BIMFACE;
 using BIMFace.SDK.CSharp;
-using BIMFace.SDK.CSharp.Response;
 using System.Web;
 using Node = DevComponents.AdvTree.Node;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar;
 using Bigdesk8.Data;
-using static SGTSC.BLL.Interface;
 
 namespace Minetro.Sczj
 {

@@ -8,7 +8,6 @@ using DevComponents.DotNetBar;
 using Bigdesk8;
 using Microsoft.Web.WebView2.WinForms;
 using SGTSC.Common;
-using SGTSC.BLL;
 
 namespace Minetro.Sczj
 {

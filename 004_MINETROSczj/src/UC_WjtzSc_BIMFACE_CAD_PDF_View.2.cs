@@ -4,7 +4,6 @@ using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using Minetro.Sczj.Properties;
 using RENVONIX.SGTSC.BIMFACE;
-using SGTSC.BLL;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -4,7 +4,7 @@ using BIMFace.SDK.CSharp.Entity.Response;
 using Bigdesk8;
 using DevComponents.AdvTree;
 using RENVONIX.SGTSC.BIMFACE;
-using SGTSC.BLL.BIM;
+using OBDADEX.BLL.BIM;
 using SGTSC.Common;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using DevComponents.DotNetBar;
 using ICSharpCode.SharpZipLib.Zip;
 using RENVONIX.SGTSC.BIMFACE;
 using JWT;
-using SGTSC.Common.Configs;
 using SGTSC.Common.Log;
 using System;
 using System.Collections.Generic;

@@ -8,17 +8,13 @@ using Bigdesk8;
 using Bigdesk8.Data;
 using System.Xml;
 using DevComponents.DotNetBar;
-using ICSharpCode.SharpZipLib.Checksums;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Xml.Serialization;
 using RENVONIX.SGTSC.BIMFACE;
-using SGTSC.BLL;
-using Common;
-using Bigdesk8.Web;
+using static Minetro.Sczj.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DevComponents.Editors;
 namespace Minetro.Sczj
 {
     public partial class UC_WjtzSc_BIMFACE_CAD_PDF_View : UserControl

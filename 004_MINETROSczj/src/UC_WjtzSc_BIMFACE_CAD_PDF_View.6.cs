@@ -15,7 +15,6 @@ using System.Net;
 using System.Threading.Tasks;
 using RENVONIX.SGTSC.BIMFACE;
 using System.Configuration;
-using SGTSC.BLL;
 using System.Web;
 using RENVONIX;
 using MINETRO.SczjWinFrom;

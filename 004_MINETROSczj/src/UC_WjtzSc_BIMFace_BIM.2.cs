@@ -3,7 +3,6 @@ using System.Data;
 using System.Web.Security;
 using System.Windows.Forms;
 using Bigdesk8;
-using Common;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using Microsoft.Web.WebView2.WinForms;

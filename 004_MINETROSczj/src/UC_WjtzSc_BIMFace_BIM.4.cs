@@ -5,7 +5,6 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using Minetro.Sczj;
 using Newtonsoft.Json;
-using SGTSC.BLL;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -9,7 +9,6 @@ using Minetro.Sczj.Properties;
 using DevComponents.DotNetBar;
 using ICSharpCode.SharpZipLib.Zip;
 using RENVONIX.SGTSC.BIMFACE;
-using Common;
 using System.Web;
 using Bigdesk8;
 using Bigdesk8.Data;

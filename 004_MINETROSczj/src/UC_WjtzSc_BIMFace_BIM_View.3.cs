@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.AdvTree;
-using DevComponents.Editors;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Minetro.Common;
-using SGTSC.BLL;
 
 namespace Minetro.Sczj
 {

@@ -315,6 +315,7 @@ namespace Minetro.Sczj
 			this.panelFloat.Size = new System.Drawing.Size(491, 372);
 			this.panelFloat.TabIndex = 11;
 			this.panelFloat.Visible = false;
+			this.panelFloat.DoubleClick += new System.EventHandler(this.panelFloat_DoubleClick);
 			((System.Windows.Forms.Control)(this.btn_openScyj)).AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
 			this.btn_openScyj.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
 			((System.Windows.Forms.Control)(this.btn_openScyj)).Location = new System.Drawing.Point(164, 340);
@@ -323,6 +324,7 @@ namespace Minetro.Sczj
 			((System.Windows.Forms.Control)(this.btn_openScyj)).TabIndex = 26;
 			((System.Windows.Forms.Control)(this.btn_openScyj)).Text = "专家意见库";
 			((System.Windows.Forms.Control)(this.btn_openScyj)).Visible = false;
+			((System.Windows.Forms.Control)(this.btn_openScyj)).Click += new System.EventHandler(this.btn_openScyj_Click);
 			this.panel6.Controls.Add((System.Windows.Forms.Control)(this.txt_wftwh));
 			this.panel6.Controls.Add((System.Windows.Forms.Control)(this.lbl_gfbh));
 			this.panel6.Controls.Add((System.Windows.Forms.Control)(this.txt_gfbh));
@@ -396,6 +398,7 @@ namespace Minetro.Sczj
 			this.radioButton3.Tag = "qtwt";
 			this.radioButton3.Text = "其他意见";
 			this.radioButton3.UseVisualStyleBackColor = true;
+			this.radioButton3.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
 			this.radioButton2.AutoSize = true;
 			this.radioButton2.Location = new System.Drawing.Point(27, 29);
 			this.radioButton2.Name = "radioButton2";
@@ -404,6 +407,7 @@ namespace Minetro.Sczj
 			this.radioButton2.Tag = "qzxbz";
 			this.radioButton2.Text = "应执行条文";
 			this.radioButton2.UseVisualStyleBackColor = true;
+			this.radioButton2.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
 			this.radioButton1.AutoSize = true;
 			this.radioButton1.Location = new System.Drawing.Point(27, 7);
 			this.radioButton1.Name = "radioButton1";
@@ -412,6 +416,7 @@ namespace Minetro.Sczj
 			this.radioButton1.Tag = "qzxtw";
 			this.radioButton1.Text = "强制性条文";
 			this.radioButton1.UseVisualStyleBackColor = true;
+			this.radioButton1.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
 			((System.Windows.Forms.Control)(this.labelX3)).Location = new System.Drawing.Point(29, -1);
 			((System.Windows.Forms.Control)(this.labelX3)).Name = "labelX3";
 			((System.Windows.Forms.Control)(this.labelX3)).Size = new System.Drawing.Size(82, 23);
@@ -426,6 +431,7 @@ namespace Minetro.Sczj
 			((System.Windows.Forms.Control)(this.btn_Colse)).Size = new System.Drawing.Size(75, 23);
 			((System.Windows.Forms.Control)(this.btn_Colse)).TabIndex = 13;
 			((System.Windows.Forms.Control)(this.btn_Colse)).Text = "关 闭";
+			((System.Windows.Forms.Control)(this.btn_Colse)).Click += new System.EventHandler(this.btn_Colse_Click);
 			((System.Windows.Forms.Control)(this.btn_Save)).AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
 			this.btn_Save.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
 			((System.Windows.Forms.Control)(this.btn_Save)).Location = new System.Drawing.Point(281, 340);
@@ -433,6 +439,7 @@ namespace Minetro.Sczj
 			((System.Windows.Forms.Control)(this.btn_Save)).Size = new System.Drawing.Size(75, 23);
 			((System.Windows.Forms.Control)(this.btn_Save)).TabIndex = 12;
 			((System.Windows.Forms.Control)(this.btn_Save)).Text = "保 存";
+			((System.Windows.Forms.Control)(this.btn_Save)).Click += new System.EventHandler(this.btn_Save_Click);
 			((System.Windows.Forms.Control)(this.btn_Save)).Visible = false;
 			this.txt_Scyj.Font = new System.Drawing.Font("宋体", 12f);
 			this.txt_Scyj.Location = new System.Drawing.Point(150, 30);
@@ -781,7 +788,7 @@ namespace Minetro.Sczj
 			this.ToolSplitScreen.Size = new System.Drawing.Size(152, 30);
 			this.ToolSplitScreen.Text = "分屏";
 			this.ToolSplitScreen.Visible = false;
-			this.ToolSplitScreen.Click += new System.EventHandler(this.btnSplitScreen_Click);
+			this.ToolSplitScreen.Click += new System.EventHandler(this.ToolSplitScreen_Click);
 			this.ToolZg.Name = "ToolZg";
 			this.ToolZg.Size = new System.Drawing.Size(152, 30);
 			this.ToolZg.Text = "整改";
@@ -1606,6 +1613,7 @@ namespace Minetro.Sczj
 			((System.Windows.Forms.Control)(this.dataGridViewX1)).Size = new System.Drawing.Size(294, 511);
 			((System.Windows.Forms.Control)(this.dataGridViewX1)).TabIndex = 29;
 			((System.Windows.Forms.DataGridView)(this.dataGridViewX1)).CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewX1_CellDoubleClick);
+			((System.Windows.Forms.DataGridView)(this.dataGridViewX1)).CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewX1_CellMouseClick);
 			this.xh.DataPropertyName = "xh";
 			dataGridViewCellStyle4.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
 			this.xh.DefaultCellStyle = dataGridViewCellStyle4;

@@ -1,6 +1,7 @@
 #pragma warning disable CS0168
 
 using System;
+using Bigdesk8;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -13,8 +14,6 @@ using DevComponents.AdvTree;
 using RENVONIX.SGTSC.BIMFACE;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
-using DevComponents.DotNetBar.SuperGrid;
-using DevComponents.DotNetBar.Rendering;
 
 namespace Minetro.Sczj
 {
@@ -55,11 +54,6 @@ namespace Minetro.Sczj
         private const int MinWidth = 10;   // 窗体最小宽度
         private const int MinHeight = 10;  // 窗体最小高度
 
-        // 定义窗体位置枚举
-        private enum EnumMousePointPosition
-        {
-            headleft, headtop, headright, headbottom
-        }
         //  保存点击按钮左键时的坐标位置
         private Point p;
         //  保存指针的坐标位置

@@ -2,14 +2,10 @@
 
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.WinForms;
-using Common;
+using static Minetro.Sczj.Common;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using RENVONIX.SGTSC.BIMFACE;
-using RENVONIX.SGTSC.Common;
-using RENVONIX.SGTSC.SGTSC;
-using SgtscDAL;
 using System;
 using System.Collections.Generic;
 using System.Data;

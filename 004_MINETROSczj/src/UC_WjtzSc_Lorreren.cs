@@ -16,17 +16,14 @@ using SGTSC.Common;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using DevComponents.DotNetBar.Rendering;
 using System.Data;
 using AxAnyPDFActiveXLib;
 using Newtonsoft.Json;
-using SGTSC.BIMFACE.CSharp.Common;
 using System.Dynamic;
-using SkinForm;
 
 namespace Minetro.Sczj
 {
-    public partial class UC_WjtzSc_Lorreren : UserControl
+    public partial class UC_WjtzSc_Azt : UserControl
     {
         private void advTree1_DoubleClick_OLD(object sender, EventArgs e)
         {
@@ -537,7 +534,7 @@ namespace Minetro.Sczj
             }
             string fileName = Path.GetFileNameWithoutExtension(currentNode.Text) + "(" + currentNode.Name.Split('|')[1].ToString2() + ")" + Path.GetExtension(currentNode.Text);
             string splitPath = tzurl + "\\" + fileName;
-            SplitScreen_Lorreren splitScreen = new SplitScreen_Lorreren(splitPath);
+            SplitScreen_Azt splitScreen = new SplitScreen_Azt(splitPath);
             splitScreen.Show();
         }
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using AztPDF;
 using SGTSC.Common;
 using System.IO;
 using PdfSharp.Pdf;
@@ -13,6 +12,7 @@ using Newtonsoft.Json;
 using System.Net;
 using Minetro.Sczj.SgtscWebService;
 using SimpleResult = Bigdesk8.SimpleResult;
+using DataRelation = Bigdesk8.Data.DataRelation;
 namespace Minetro.Sczj
 {
     /// <summary>
@@ -1156,8 +1156,9 @@ namespace Minetro.Sczj
                 // Opened ReadOnly, so the file is never modified.
                 var open_document = PdfSharp.Pdf.IO.PdfReader.Open(file, PdfDocumentOpenMode.ReadOnly);
                 // A document without owner permissions is reported as 加密. Any document that opens
-                // with owner permissions is reported as 正常, whatever its signatures.
-                if (open_document.SecuritySettings.HasOwnerPermissions == false)
+                // with owner permissions is reported as 正常, whatever its signatures. Opened without
+                // a password, only an encrypted document lacks them (PDFsharp 6 hides that getter).
+                if (open_document.SecuritySettings.IsEncrypted)
                 {
                     return PDFVerifyresult.加密;
                 }

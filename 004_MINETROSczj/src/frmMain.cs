@@ -1,6 +1,5 @@
 using Bigdesk8;
 using Bigdesk8.Data;
-using Minetro.Sczj.FormTree;
 using SGTSC.Common;
 using System;
 using System.Collections.Generic;

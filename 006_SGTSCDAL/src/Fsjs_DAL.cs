@@ -520,8 +520,8 @@ WHERE gclb_com= @gclb_com and zllx='政策性审查资料' and CHARINDEX(Sclx,@l
                     {
                         if (zz != string.Empty)
                         {
-                            DateTime dt = Utilities.ToDateTime(zz);
-                            if (dt < Utilities.ToDateTime("2021-10-19 00:53:07.503"))
+                            DateTime rq = Utilities.ToDateTime(zz);
+                            if (rq < Utilities.ToDateTime("2021-10-19 00:53:07.503"))
                             {
                                 sql += " and No <> '2207' ";
                             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Bigdesk8.Utilities;
+using Bigdesk8;
 
 
 using SGTSC.Common;

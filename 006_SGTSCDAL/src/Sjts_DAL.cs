@@ -6,7 +6,6 @@ namespace SGTSC.DAL
     using System.Data;
     using Bigdesk8.Data;
     using Bigdesk8.Security;
-    using Bigdesk8.Storage;
     using Bigdesk8;
 
     using SGTSC.Common;

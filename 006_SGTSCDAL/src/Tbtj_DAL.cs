@@ -1,7 +1,6 @@
 using System.Linq;
 using Bigdesk8.Data;
 using System.Data;
-using Bigdesk8.Common;
 
 namespace SGTSC.DAL
 {

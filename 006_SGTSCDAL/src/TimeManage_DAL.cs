@@ -5,7 +5,6 @@ using Bigdesk8.Data;
 using SGTSC.Common;
 using Bigdesk8;
 using SGTSC.DAL;
-using SGTSC.Model;
 
 
 namespace SGTSC.DAL

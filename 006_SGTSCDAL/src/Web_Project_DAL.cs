@@ -491,7 +491,7 @@ where a.xmid = @xmid  and a.Sclx=@sclx_mfsc  and  c." + cs_str + @" is not null
         /// <returns></returns>
         public bool UpdateTzxx(string tzxxId,int sclc,string json)
         {
-            var jsonDt = SGTSC.Common.DataUtility.ToDataTable(json);
+            var jsonDt = Newtonsoft.Json.JsonConvert.DeserializeObject<DataTable>(json);
             SqlParameterCollection parameters = DB.CreateSqlParameterCollection();
             // Saves only when the JSON yields more than one row. A single-row or empty result
             // returns false, and only the first row is written.

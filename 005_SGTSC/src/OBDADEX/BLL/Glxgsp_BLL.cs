@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using OBDADEX.DAL;
+using SGTSC;
+using SGTSC.DAL;
 
 namespace OBDADEX.BLL
 {
@@ -43,14 +44,14 @@ namespace OBDADEX.BLL
         #region 工管项审批
         /// <summary>
         /// Results are always sorted by Spsj, newest first. allRecordCount is set to 0 before the
-        /// DAL fills it through ref.
+        /// DAL fills it through out.
         /// </summary>
         public FunctionResult<DataTable> RetrieveGlxgspList(List<IDataItem> condition, int pageSize, int pageIndex,
             out int allRecordCount)
         {
             allRecordCount = 0;
             DataTable dataTable = _Glxgsp.RetrieveGlxgspList(condition, pageSize, pageIndex, "Spsj desc",
-                ref allRecordCount, WorkUser);
+                out allRecordCount, WorkUser);
            
             return new FunctionResult<DataTable> { Result = dataTable };
         }

@@ -3,7 +3,8 @@ using System.Data;
 using System.Collections.Generic;
 using Bigdesk8;
 using Bigdesk8.Data;
-using OBDADEX.DAL;
+using SGTSC;
+using SGTSC.DAL;
 
 namespace OBDADEX.BLL
 {

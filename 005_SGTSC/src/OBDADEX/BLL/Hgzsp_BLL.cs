@@ -3,7 +3,9 @@ using System.Data;
 using System.Collections.Generic;
 using Bigdesk8;
 using Bigdesk8.Data;
-using OBDADEX.DAL;
+using SGTSC;
+using SGTSC.DAL;
+using SGTSC.BLL;
 
 namespace OBDADEX.BLL
 {

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Web;
-using OBDADEX.Common.Data;
-using OBDADEX.Common.Model;
-using OBDADEX.DAL;
+using SGTSC;
+using SGTSC.DAL;
 using System.Web;
-using OBDADEX.Common;
 namespace OBDADEX.BLL
 {
     public class TimeManage_BLL
@@ -45,11 +42,11 @@ namespace OBDADEX.BLL
         /// <returns></returns>
         public FunctionResult<DataTable> RetrieveTimeManageList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, int xmbz)
         {
-            // The DAL fills the total through the ref argument, so zero is only the starting
+            // The DAL fills the total through the out argument, so zero is only the starting
             // value.
             allRecordCount = 0;// 要排除的总记录条数
             // Rows are ordered by xmid descending before paging.
-            DataTable dtSchdxmb = _timemanageDal.RetrieveTimeManageList(condition, pageSize, pageIndex, "xmid desc", ref allRecordCount, xmbz, WorkUser);
+            DataTable dtSchdxmb = _timemanageDal.RetrieveTimeManageList(condition, pageSize, pageIndex, "xmid desc", out allRecordCount, xmbz, WorkUser);
             return new FunctionResult<DataTable>() { Result = dtSchdxmb };
         }
         

@@ -4,8 +4,6 @@ using Bigdesk8;
 using Bigdesk8.Data;
 using SGTSC.DAL;
 using System.Transactions;
-using Bigdesk8.Web;
-using Bigdesk8.Interface;
 
 namespace SGTSC.BLL
 {

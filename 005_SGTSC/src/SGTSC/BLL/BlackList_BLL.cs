@@ -57,11 +57,11 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveBlackList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount,string type)
         {
             // An out parameter must be assigned before return; the DAL then overwrites it through
-            // ref with the full match count.
+            // out with the full match count.
             allRecordCount = 0;
             // Paging order is fixed to newest blackListId first, so page contents stay stable
             // across requests.
-            DataTable dt = _blackListDal.RetrieveBlackList(condition, pageSize, pageIndex, " blackListId desc", ref allRecordCount,type);
+            DataTable dt = _blackListDal.RetrieveBlackList(condition, pageSize, pageIndex, " blackListId desc", out allRecordCount,type);
             return new FunctionResult<DataTable> { Result = dt };
         }
         #endregion
@@ -132,7 +132,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveBlackListdwList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            DataTable dt = _blackListDal.RetrieveBlackListdwList(condition, pageSize, pageIndex, " qyid desc", ref allRecordCount);
+            DataTable dt = _blackListDal.RetrieveBlackListdwList(condition, pageSize, pageIndex, " qyid desc", out allRecordCount);
             return new FunctionResult<DataTable> { Result = dt };
         }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Web;
 using SGTSC.DAL;
 
 
@@ -58,7 +57,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
             // Sorted by assignment date descending, then by project id descending as a
             // tie-breaker.
-            DataTable dt = _csfpDal.RetrieveCsfpList(condition, pageSize, pageIndex, "csfp_rq desc,xmid desc", ref allRecordCount, type, WorkUser);
+            DataTable dt = _csfpDal.RetrieveCsfpList(condition, pageSize, pageIndex, "csfp_rq desc,xmid desc", out allRecordCount, type, WorkUser);
 
             return new FunctionResult<DataTable>() { Result = dt };
         }

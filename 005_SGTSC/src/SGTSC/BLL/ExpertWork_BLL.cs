@@ -35,12 +35,12 @@ namespace SGTSC.BLL
         }
         public FunctionResult<DataTable> RetrieveExpertSctjgz_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
-            // Must be assigned before the call because the DAL takes it by ref; the DAL overwrites
+            // Must be assigned before the call because the DAL takes it as out; the DAL overwrites
             // it with the total row count.
             allRecordCount = 0;
             // Paging is fixed to newest submission time first; callers cannot change the sort
             // order.
-            var rst = _ExpertWorkDal.RetrieveExpertSctjgz_List(condition, pageSize, pageIndex, " tjsj desc ", ref allRecordCount);
+            var rst = _ExpertWorkDal.RetrieveExpertSctjgz_List(condition, pageSize, pageIndex, " tjsj desc ", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = rst };
         }
         public FunctionResult<DataTable> RetrieveExpertWork_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
@@ -48,7 +48,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
             // Fixed order by ZJSCXMZS descending, so the experts with the highest figure come
             // first.
-            var rst = _ExpertWorkDal.RetrieveExpertWork_List(condition, pageSize, pageIndex, " ZJSCXMZS desc ", ref allRecordCount);
+            var rst = _ExpertWorkDal.RetrieveExpertWork_List(condition, pageSize, pageIndex, " ZJSCXMZS desc ", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = rst };
         }
         public FunctionResult<DataTable> ReadExcelExportInfo(string ryID)

@@ -44,11 +44,11 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveExpertsDetails_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             // The out value is set to zero first so callers get a defined count even if the data
-            // layer never writes to the ref argument.
+            // layer never writes to the out argument.
             allRecordCount = 0;
             // Results are ordered by scrID descending, so the most recently numbered experts come
             // first on every page.
-            var workTable = _ExpertsDetailsDal.RetrieveExpertsDetails_List(condition, pageSize, pageIndex, " scrID desc ", ref allRecordCount);
+            var workTable = _ExpertsDetailsDal.RetrieveExpertsDetails_List(condition, pageSize, pageIndex, " scrID desc ", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = workTable };
         }
 
@@ -65,7 +65,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
             // This uses the same paging and descending scrID order as the list view, so an export
             // of a given page holds the rows shown on that page.
-            var workTable = _ExpertsDetailsDal.RetrieveExperts_forExcel(condition, pageSize, pageIndex, " scrID desc ", ref allRecordCount);
+            var workTable = _ExpertsDetailsDal.RetrieveExperts_forExcel(condition, pageSize, pageIndex, " scrID desc ", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = workTable };
         }
 

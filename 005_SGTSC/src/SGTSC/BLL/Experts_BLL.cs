@@ -40,7 +40,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
             // Experts are listed in descending scrID order, and the out count starts at zero
             // before the data layer fills it in.
-            var workTable = _ExpertDal.RetrieveExperts_List(condition, pageSize, pageIndex, " scrID desc ", ref allRecordCount);
+            var workTable = _ExpertDal.RetrieveExperts_List(condition, pageSize, pageIndex, " scrID desc ", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = workTable };
         }
 

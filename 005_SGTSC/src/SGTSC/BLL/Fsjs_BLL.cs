@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Web;
 using Newtonsoft.Json;
 using SGTSC.DAL;
 
@@ -78,7 +77,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             // The list is ordered by submission date, then by stage, both descending.
-            DataTable dt = _fsjsDal.RetrieveFsjsList(condition, pageSize, pageIndex, "sc_bsrq desc,sclc_com desc", ref allRecordCount, WorkUser);
+            DataTable dt = _fsjsDal.RetrieveFsjsList(condition, pageSize, pageIndex, "sc_bsrq desc,sclc_com desc", out allRecordCount, WorkUser);
 
             return new FunctionResult<DataTable>() { Result = dt };
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Office.Excel;
 using SGTSC.DAL;
 using System.Web;
 
@@ -50,10 +49,10 @@ namespace SGTSC.BLL
         /// <returns></returns>
         public FunctionResult<DataTable> RetrieveFsyjsff_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
-            // The DAL fills the total row count through the ref argument, so it is zeroed first to
+            // The DAL fills the total row count through the out argument, so it is zeroed first to
             // satisfy the out contract.
             allRecordCount = 0;
-            var table = _fsyjsffDal.RetrieveFsyjsff_List(condition, pageSize, pageIndex, " xmid desc ", ref allRecordCount);
+            var table = _fsyjsffDal.RetrieveFsyjsff_List(condition, pageSize, pageIndex, " xmid desc ", out allRecordCount);
             return new FunctionResult<DataTable> { Result = table };
         }
         /// <summary>
@@ -67,7 +66,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveFsyjsffYff_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            var table = _fsyjsffDal.RetrieveFsyjsffYff_List(condition, pageSize, pageIndex, " xmid desc ", ref allRecordCount);
+            var table = _fsyjsffDal.RetrieveFsyjsffYff_List(condition, pageSize, pageIndex, " xmid desc ", out allRecordCount);
             return new FunctionResult<DataTable> { Result = table };
         }
         /// <summary>

@@ -51,7 +51,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             var result = _FsyjspDal.RetrieveYsyjsp_List(condition, pageSize, pageIndex, " yjssprq desc,xmid desc ",
-                        ref allRecordCount);
+                        out allRecordCount);
             return new FunctionResult<DataTable> { Result = result };
         }
 
@@ -66,7 +66,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             var result = _FsyjspDal.RetrieveHgyjcs_List(condition, pageSize, pageIndex, " yjscsrq desc,xmid desc ",
-                        ref allRecordCount);
+                        out allRecordCount);
             return new FunctionResult<DataTable> { Result = result };
         }
 
@@ -81,7 +81,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             var result = _FsyjspDal.RetrieveHeyjsh_List(condition, pageSize, pageIndex, " yjsshrq desc,xmid desc ",
-                        ref allRecordCount);
+                        out allRecordCount);
             return new FunctionResult<DataTable> { Result = result };
         }
         /// <summary>

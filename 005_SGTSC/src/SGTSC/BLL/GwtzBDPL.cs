@@ -4,7 +4,6 @@ using System.Linq;
 using Bigdesk8.Data;
 using Bigdesk8;
 using Bigdesk8.Security;
-using Bigdesk8.SystemProduct;
 using System.Data;
 using SGTSC.DAL;
 

@@ -38,12 +38,12 @@ namespace SGTSC.BLL
 
         /// <summary>
         /// The list is always sorted by check date, newest first. allRecordCount is set to 0 before
-        /// the DAL fills it by ref.
+        /// the DAL fills it as out.
         /// </summary>
         public FunctionResult<DataTable> RetrieveHgzcs_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._zcxclshDal.RetrieveHgzcs_List(condition, pageSize, pageIndex, " schg_csrq desc ", ref allRecordCount, type, this.WorkUser);
+            DataTable dt = this._zcxclshDal.RetrieveHgzcs_List(condition, pageSize, pageIndex, " schg_csrq desc ", out allRecordCount, type, this.WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
         public FunctionResult<int> GetHgzcsCount(List<IDataItem> condition, string type)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Office.Excel;
 using SGTSC.DAL;
 using System.Web;
 namespace SGTSC.BLL
@@ -50,7 +49,7 @@ namespace SGTSC.BLL
        public FunctionResult<DataTable> RetrieveHmxmfpList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
        {
             allRecordCount = 0;
-            var table = _hmxmfpDal.RetrieveHmxmfpList(condition, pageSize, pageIndex, "csfp_rq desc,xmid desc", ref allRecordCount,type,WorkUser);
+            var table = _hmxmfpDal.RetrieveHmxmfpList(condition, pageSize, pageIndex, "csfp_rq desc,xmid desc", out allRecordCount,type,WorkUser);
             return new FunctionResult<DataTable> { Result = table };
         }
        /// <summary>

@@ -55,17 +55,17 @@ namespace SGTSC.BLL
          * **/
         public FunctionResult<System.Data.DataTable> RetrieveXmCsjsList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
-            // The DAL takes the count by ref, so it is reset to 0 first. It stays 0 if the DAL
+            // The DAL takes the count as out, so it is reset to 0 first. It stays 0 if the DAL
             // does not assign it.
             allRecordCount = 0;
             // Newest first-review settlement date comes first.
-            DataTable dt = _hmslDal.RetrieveXmCsjsList(WorkUser.LoginID, condition, pageSize, pageIndex,"sc_csjsrq desc", ref allRecordCount, type, WorkUser);
+            DataTable dt = _hmslDal.RetrieveXmCsjsList(WorkUser.LoginID, condition, pageSize, pageIndex,"sc_csjsrq desc", out allRecordCount, type, WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
         public FunctionResult<System.Data.DataTable> RetrieveHmqrList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             allRecordCount = 0;
-            DataTable dt = _hmslDal.RetrieveHmqrList(condition, pageSize, pageIndex, " yh_rq desc", ref allRecordCount, type, WorkUser);
+            DataTable dt = _hmslDal.RetrieveHmqrList(condition, pageSize, pageIndex, " yh_rq desc", out allRecordCount, type, WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
 
@@ -74,7 +74,7 @@ namespace SGTSC.BLL
            allRecordCount = 0;
            // Unlike the other settlement queries, this one gets only the login ID, not the whole
            // user.
-           DataTable dt = _hmslDal.RetrieveHmXmjsList(condition, pageSize, pageIndex, "sc_jsrq desc", ref allRecordCount, type, WorkUser.LoginID);
+           DataTable dt = _hmslDal.RetrieveHmXmjsList(condition, pageSize, pageIndex, "sc_jsrq desc", out allRecordCount, type, WorkUser.LoginID);
             return new FunctionResult<DataTable>() { Result = dt };
         }
 
@@ -266,7 +266,7 @@ namespace SGTSC.BLL
         public FunctionResult<System.Data.DataTable> RetrieveKcsjqyList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            DataTable dt = _hmslDal.RetrieveKcsjqyList(condition, pageSize, pageIndex, "qyid", ref allRecordCount);
+            DataTable dt = _hmslDal.RetrieveKcsjqyList(condition, pageSize, pageIndex, "qyid", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = dt };
         }
 

@@ -4,7 +4,6 @@ using Bigdesk8;
 using Bigdesk8.Data;
 using SGTSC.DAL;
 using System;
-using Bigdesk8.DbStructMapping;
 
 namespace SGTSC.BLL
 {

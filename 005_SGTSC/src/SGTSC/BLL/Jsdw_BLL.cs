@@ -43,9 +43,9 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveJsdwList(List<Bigdesk8.Data.IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            // allRecordCount is reset before being passed by ref, so the caller gets 0 unless the
+            // allRecordCount is reset before being passed as out, so the caller gets 0 unless the
             // DAL sets it. Rows are listed newest qyID first.
-            DataTable dt = _enterpriseDal.RetrieveJsdwList(condition, pageSize, pageIndex, " qyID desc ", ref allRecordCount);
+            DataTable dt = _enterpriseDal.RetrieveJsdwList(condition, pageSize, pageIndex, " qyID desc ", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

@@ -4,8 +4,6 @@ using Bigdesk8;
 using Bigdesk8.Data;
 using System.Data;
 using SGTSC.DAL;
-using Model.Model;
-using Common;
 
 namespace SGTSC.BLL
 {
@@ -77,9 +75,9 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveXmList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount,string type)
         {
             allRecordCount = 0;
-            // The DAL fills allRecordCount by ref. It starts at 0 so the out parameter is always
+            // The DAL fills allRecordCount as out. It starts at 0 so the out parameter is always
             // assigned, even if the DAL leaves it unchanged.
-            DataTable dt = this._jsdwsbDal.RetrieveXmList(WorkUser,condition, pageSize, pageIndex, "xmid desc,sclc_com desc", ref allRecordCount,type);
+            DataTable dt = this._jsdwsbDal.RetrieveXmList(WorkUser,condition, pageSize, pageIndex, "xmid desc,sclc_com desc", out allRecordCount,type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -98,7 +96,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveCsbsList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveCsbsList(WorkUser, condition, pageSize, pageIndex, "xmid desc,sclc_com desc", ref allRecordCount, type);
+            DataTable dt = this._jsdwsbDal.RetrieveCsbsList(WorkUser, condition, pageSize, pageIndex, "xmid desc,sclc_com desc", out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -112,7 +110,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveHmscList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveHmscList(WorkUser, condition, pageSize, pageIndex, "xmid desc,sclc_com desc", ref allRecordCount, type);
+            DataTable dt = this._jsdwsbDal.RetrieveHmscList(WorkUser, condition, pageSize, pageIndex, "xmid desc,sclc_com desc", out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -126,7 +124,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveFsbsList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveFsbsList(WorkUser, condition, pageSize, pageIndex, "xmid desc,sclc_com desc", ref allRecordCount, type);
+            DataTable dt = this._jsdwsbDal.RetrieveFsbsList(WorkUser, condition, pageSize, pageIndex, "xmid desc,sclc_com desc", out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -269,7 +267,7 @@ namespace SGTSC.BLL
                         // The log entry is appended before the rows are saved, so it is written
                         // even if a later save throws.
                         _HospiceDAL.AppendLog(Operation.提交.ToString(), SystemName.建设单位端.ToString(), xmid, dtxmxx.Rows[0]["sclc"].ToInt32(), ModuleName.报建.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
-                        dtsclc.Rows[0]["DataState"] = Common.XmDataState.待受理;
+                        dtsclc.Rows[0]["DataState"] = XmDataState.待受理;
                         dtsclc.Rows[0]["sj_ksrq"] = DateTime.Now.ToString();
                         // The virtual path is filled before the address because the address is
                         // derived from it. Swapping these two blocks would derive the address from
@@ -303,7 +301,7 @@ namespace SGTSC.BLL
                     // 超审复审 module rather than 报建.
                     case "cc":
                         _HospiceDAL.AppendLog(Operation.撤回.ToString(), SystemName.建设单位端.ToString(), xmid, Convert.ToInt32(sclc), ModuleName.超审复审.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
-                        dtsclc.Rows[0]["DataState"] = Common.XmDataState.报批驳回;
+                        dtsclc.Rows[0]["DataState"] = XmDataState.报批驳回;
                         dtsclc.Rows[0]["sc_jsrq"] = DateTime.Now.ToString();
                         break;
                     default:
@@ -347,7 +345,7 @@ namespace SGTSC.BLL
                         _HospiceDAL.AppendLog(Operation.编辑.ToString(), SystemName.建设单位端.ToString(), xmid, Convert.ToInt32(sclc), ModuleName.超审备案.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
                         break;
                     case "submit":
-                        dtsclc.Rows[0]["DataState"] = Common.XmDataState.超审待审核;
+                        dtsclc.Rows[0]["DataState"] = XmDataState.超审待审核;
                         dtsclc.Rows[0]["sc_bsrq"] = DateTime.Now;
                         if (dt_Htba.Rows.Count > 0)
                         {
@@ -420,7 +418,7 @@ namespace SGTSC.BLL
 
                     // "dh" returns the round to 超审驳回 and logs it as a withdrawal.
                     case "dh":
-                        dtsclc.Rows[0]["DataState"] = Common.XmDataState.超审驳回;
+                        dtsclc.Rows[0]["DataState"] = XmDataState.超审驳回;
                         _HospiceDAL.AppendLog(Operation.撤回.ToString(), SystemName.建设单位端.ToString(), xmid, Convert.ToInt32(sclc), ModuleName.超审备案.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
                         break;
                     default:
@@ -467,7 +465,7 @@ namespace SGTSC.BLL
                     // The re-review submit uses the same state and date fields as the over-limit
                     // submit. It does not refill the StorTz fields or set xmssjg.
                     case "submit":
-                        dtsclc.Rows[0]["DataState"] = Common.XmDataState.超审待审核;
+                        dtsclc.Rows[0]["DataState"] = XmDataState.超审待审核;
                         dtsclc.Rows[0]["sc_bsrq"] = DateTime.Now;
                         if (dt_Htba.Rows.Count > 0)
                         {
@@ -476,7 +474,7 @@ namespace SGTSC.BLL
                         _HospiceDAL.AppendLog(Operation.提交.ToString(), SystemName.建设单位端.ToString(), xmid, Convert.ToInt32(sclc), ModuleName.超审备案.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
                         break;
                     case "dh":
-                        dtsclc.Rows[0]["DataState"] = Common.XmDataState.超审驳回;
+                        dtsclc.Rows[0]["DataState"] = XmDataState.超审驳回;
                         _HospiceDAL.AppendLog(Operation.撤回.ToString(), SystemName.建设单位端.ToString(), xmid, Convert.ToInt32(sclc), ModuleName.超审备案.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
                         break;
 
@@ -701,7 +699,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveKcsjqyList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveKcsjqyList(condition, pageSize, pageIndex, "qyid", ref allRecordCount);
+            DataTable dt = this._jsdwsbDal.RetrieveKcsjqyList(condition, pageSize, pageIndex, "qyid", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1101,7 +1099,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveXmbsList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveXmbsList(WorkUser,condition, pageSize, pageIndex, "xmid desc", ref allRecordCount);
+            DataTable dt = this._jsdwsbDal.RetrieveXmbsList(WorkUser,condition, pageSize, pageIndex, "xmid desc", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1163,7 +1161,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveXmjdgzList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string xmlx)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveXmjdgzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", ref allRecordCount, xmlx);
+            DataTable dt = this._jsdwsbDal.RetrieveXmjdgzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", out allRecordCount, xmlx);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1236,7 +1234,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveScsf_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string sfsjzt)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveScsf_List(WorkUser, condition, pageSize, pageIndex, " xmid desc ", ref allRecordCount, sfsjzt);
+            DataTable dt = this._jsdwsbDal.RetrieveScsf_List(WorkUser, condition, pageSize, pageIndex, " xmid desc ", out allRecordCount, sfsjzt);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1331,7 +1329,7 @@ namespace SGTSC.BLL
                 sclcSchema.Rows[0]["sclc"] = 0;
                 // Projects created from this side go straight to 待受理 with a start time, with no
                 // draft state in between.
-                sclcSchema.Rows[0]["DataState"] = Common.XmDataState.待受理;
+                sclcSchema.Rows[0]["DataState"] = XmDataState.待受理;
                 sclcSchema.Rows[0]["sj_ksrq"] = DateTime.Now.ToString();
                 // The log is appended before the two rows are saved. A failed save rolls back the
                 // operator's transaction but leaves the log call already made.
@@ -1411,15 +1409,15 @@ namespace SGTSC.BLL
                 case "bc":
                     break;
                 case "dsj":
-                    dtsclc.Rows[0]["DataState"] = Common.XmDataState.待受理;
+                    dtsclc.Rows[0]["DataState"] = XmDataState.待受理;
                     break;
                 case "tj":
-                    dtsclc.Rows[0]["DataState"] = Common.XmDataState.受理通过;
+                    dtsclc.Rows[0]["DataState"] = XmDataState.受理通过;
                     dtsclc.Rows[0]["sc_bsrq"] = DateTime.Now;
                     break;
                
                 case "dh":
-                    dtsclc.Rows[0]["DataState"] = Common.XmDataState.超审驳回;
+                    dtsclc.Rows[0]["DataState"] = XmDataState.超审驳回;
                     break;
                 default:
                     break;
@@ -1446,7 +1444,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveJsdwqyList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveJsdwqyList(condition, pageSize, pageIndex, "qyid", ref allRecordCount);
+            DataTable dt = this._jsdwsbDal.RetrieveJsdwqyList(condition, pageSize, pageIndex, "qyid", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1474,7 +1472,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             // The list is ordered by review end time, newest first.
-            DataTable dt = this._jsdwsbDal.ReadXmxxList(condition, pageSize, pageIndex, "sc_jsrq desc", ref allRecordCount, Isexempt);
+            DataTable dt = this._jsdwsbDal.ReadXmxxList(condition, pageSize, pageIndex, "sc_jsrq desc", out allRecordCount, Isexempt);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1518,7 +1516,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveBaXmList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount,string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveBaXmList(WorkUser,condition, pageSize, pageIndex, "xmid desc,sclc_com desc", ref allRecordCount,type);
+            DataTable dt = this._jsdwsbDal.RetrieveBaXmList(WorkUser,condition, pageSize, pageIndex, "xmid desc,sclc_com desc", out allRecordCount,type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1554,7 +1552,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveHgzxzList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string qyID)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveHgzxzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", ref allRecordCount, qyID);
+            DataTable dt = this._jsdwsbDal.RetrieveHgzxzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", out allRecordCount, qyID);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1573,7 +1571,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveCcHgzxzList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string qyID)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveCcHgzxzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", ref allRecordCount, qyID);
+            DataTable dt = this._jsdwsbDal.RetrieveCcHgzxzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", out allRecordCount, qyID);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1592,7 +1590,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveGzsxzList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string qyID)
         {
             allRecordCount = 0;
-            DataTable dt = this._jsdwsbDal.RetrieveGzsxzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", ref allRecordCount, qyID);
+            DataTable dt = this._jsdwsbDal.RetrieveGzsxzList(WorkUser, condition, pageSize, pageIndex, "xmid desc", out allRecordCount, qyID);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1617,7 +1615,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             // The BIM list is limited to projects visible to the current login.
-            DataTable dt = _jsdwsbDal.RetrieveBIMRelationProjectList(list, WorkUser.LoginID, gclb_com, pageSize, pageIndex, "xmid desc", ref allRecordCount);
+            DataTable dt = _jsdwsbDal.RetrieveBIMRelationProjectList(list, WorkUser.LoginID, gclb_com, pageSize, pageIndex, "xmid desc", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -1628,7 +1626,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveBIMRelationProjectDtList(string xmid, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            DataTable dt = _jsdwsbDal.RetrieveBIMRelationProjectDtList(xmid, pageSize, pageIndex, "dtgcID asc", ref allRecordCount);
+            DataTable dt = _jsdwsbDal.RetrieveBIMRelationProjectDtList(xmid, pageSize, pageIndex, "dtgcID asc", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

@@ -45,7 +45,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveJsfwqr_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            var table = _jsfwxxzzDal.RetrieveJsfwqr_List(condition, pageSize, pageIndex, " jsfwqr_rq desc ", ref allRecordCount);
+            var table = _jsfwxxzzDal.RetrieveJsfwqr_List(condition, pageSize, pageIndex, " jsfwqr_rq desc ", out allRecordCount);
             return new FunctionResult<DataTable> { Result = table };
         }
         /// <summary>
@@ -61,7 +61,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             DataTable dt = new DataTable();
-            dt = _jsfwxxzzDal.RetrieveList_Jsxfh(WorkUser.LoginID, list, pageSize, pageIndex, " tjsj,xmid desc ", ref allRecordCount, fhzt);
+            dt = _jsfwxxzzDal.RetrieveList_Jsxfh(WorkUser.LoginID, list, pageSize, pageIndex, " tjsj,xmid desc ", out allRecordCount, fhzt);
             return new FunctionResult<DataTable> { Result = dt };
 
         }

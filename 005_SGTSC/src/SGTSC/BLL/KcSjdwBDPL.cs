@@ -1086,7 +1086,7 @@ SELECT * FROM
             IDataItem it = new DataItem();
             it.ItemName = "xmmc";
             it.ItemData = xmmc;
-            it.ItemRelation = DataRelation.Likefirst;
+            it.ItemRelation = Bigdesk8.Data.DataRelation.Likefirst;
             li.Add(it);
             string strSQL = string.Empty;
             allRecordCount = 0;

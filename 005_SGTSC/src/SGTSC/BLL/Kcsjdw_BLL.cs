@@ -44,7 +44,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             // Rows are sorted by RegDate, newest first; qyID breaks ties.
-            DataTable dt = _kcsjdwDal.RetrieveKcsjdwList(condition, pageSize, pageIndex, " RegDate desc,qyID desc ", ref allRecordCount);
+            DataTable dt = _kcsjdwDal.RetrieveKcsjdwList(condition, pageSize, pageIndex, " RegDate desc,qyID desc ", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

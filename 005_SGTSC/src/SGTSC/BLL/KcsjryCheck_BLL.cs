@@ -52,11 +52,11 @@ namespace SGTSC.BLL
             // "wsh" lists are sorted by kcsjryCheck_hdrq, and every other type by schg_csrq.
             if (type == "wsh")
             {
-                dt = _kcsjryckDal.RetrieveKcsjryCk_List(condition, pageSize, pageIndex, " kcsjryCheck_hdrq desc ", ref allRecordCount, type, WorkUser);
+                dt = _kcsjryckDal.RetrieveKcsjryCk_List(condition, pageSize, pageIndex, " kcsjryCheck_hdrq desc ", out allRecordCount, type, WorkUser);
             }
             else
             {
-                dt = _kcsjryckDal.RetrieveKcsjryCk_List(condition, pageSize, pageIndex, " schg_csrq desc ", ref allRecordCount, type, WorkUser);
+                dt = _kcsjryckDal.RetrieveKcsjryCk_List(condition, pageSize, pageIndex, " schg_csrq desc ", out allRecordCount, type, WorkUser);
             }
 
             return new FunctionResult<DataTable> { Result = dt };

@@ -71,7 +71,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
             // The pending list puts the newest sc_jsrq first. xmid desc breaks ties so paging
             // stays stable when dates are equal.
-            DataTable dt = _rwfpDal.RetrieveRwfpList(condition, pageSize, pageIndex, "sc_jsrq desc,xmid desc", ref allRecordCount, WorkUser);
+            DataTable dt = _rwfpDal.RetrieveRwfpList(condition, pageSize, pageIndex, "sc_jsrq desc,xmid desc", out allRecordCount, WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
 
@@ -88,7 +88,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
             // Same DAL query as the pending list but ordered by assignment date rwfp_rq. The
             // condition list is what tells pending and assigned rows apart.
-            DataTable dt = _rwfpDal.RetrieveRwfpList(condition, pageSize, pageIndex, "rwfp_rq desc,xmid desc", ref allRecordCount, WorkUser);
+            DataTable dt = _rwfpDal.RetrieveRwfpList(condition, pageSize, pageIndex, "rwfp_rq desc,xmid desc", out allRecordCount, WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
 
@@ -326,7 +326,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             // Specialties are listed in their configured OrderID sequence.
-            DataTable dt = _rwfpDal.RetrieveSczy(pageSize, pageIndex, " OrderID ", ref allRecordCount, xmid, gclb_com, lslx);
+            DataTable dt = _rwfpDal.RetrieveSczy(pageSize, pageIndex, " OrderID ", out allRecordCount, xmid, gclb_com, lslx);
             return new FunctionResult<DataTable>() { Result = dt };
         }
 
@@ -374,7 +374,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveScry(int pageSize, int pageIndex, out int allRecordCount, string xmid)
         {
             allRecordCount = 0;
-            DataTable dt = _rwfpDal.RetrieveScry(pageSize, pageIndex, " OrderID ", ref allRecordCount, xmid);
+            DataTable dt = _rwfpDal.RetrieveScry(pageSize, pageIndex, " OrderID ", out allRecordCount, xmid);
             return new FunctionResult<DataTable>() { Result = dt };
         }
 

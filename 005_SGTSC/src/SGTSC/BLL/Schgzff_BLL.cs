@@ -65,7 +65,7 @@ namespace SGTSC.BLL
 
             // Results are always sorted by the last save or submit time, newest first. A pageSize
             // of 0 returns every row and ignores pageIndex.
-            DataTable dt = _hgzffDal.RetrieveHgzff_List(condition, qs, pageSize, pageIndex, "schg_hgsffrq desc ", ref allRecordCount);
+            DataTable dt = _hgzffDal.RetrieveHgzff_List(condition, qs, pageSize, pageIndex, "schg_hgsffrq desc ", out allRecordCount);
             return new FunctionResult<DataTable>
             {
                 Result = dt

@@ -43,9 +43,9 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveScjg_List(List<Bigdesk8.Data.IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            // allRecordCount is reset before being passed by ref. Rows are listed newest jgID
+            // allRecordCount is reset before being passed as out. Rows are listed newest jgID
             // first.
-            DataTable dt = _scjgDal.RetrieveScjg_List(condition, pageSize, pageIndex, "jgID desc ", ref allRecordCount);
+            DataTable dt = _scjgDal.RetrieveScjg_List(condition, pageSize, pageIndex, "jgID desc ", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

@@ -30,7 +30,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveScsftzd_Sign_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._scsfDal.RetrieveScsftzd_Sign_List(condition, pageSize, pageIndex, " xmid desc ", ref allRecordCount, type, this.WorkUser);
+            DataTable dt = this._scsfDal.RetrieveScsftzd_Sign_List(condition, pageSize, pageIndex, " xmid desc ", out allRecordCount, type, this.WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
         public FunctionResult<int> GetScsftzdSignCount(List<IDataItem> condition, string type)
@@ -42,7 +42,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveScsftzd_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._scsfDal.RetrieveScsftzd_List(condition, pageSize, pageIndex, " xmid desc ", ref allRecordCount, type, this.WorkUser);
+            DataTable dt = this._scsfDal.RetrieveScsftzd_List(condition, pageSize, pageIndex, " xmid desc ", out allRecordCount, type, this.WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
         public FunctionResult<int> GetScsftzdCount(List<IDataItem> condition, string type)
@@ -130,7 +130,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> ReadXmxxList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string Isexempt, string gclb_com)
         {
             allRecordCount = 0;
-            DataTable dt = this._scsfDal.ReadXmxxList(condition, pageSize, pageIndex, "sc_jsrq desc", ref allRecordCount, Isexempt, gclb_com);
+            DataTable dt = this._scsfDal.ReadXmxxList(condition, pageSize, pageIndex, "sc_jsrq desc", out allRecordCount, Isexempt, gclb_com);
             return new FunctionResult<DataTable>() { Result = dt };
         }
         /// <summary>
@@ -143,15 +143,15 @@ namespace SGTSC.BLL
             DataTable dt = new DataTable();
             if (type == "wsf")
             {
-                 dt = this._scsfDal.RetrieveScsf_List(condition, pageSize, pageIndex, " sctzd_scsprq desc", ref allRecordCount, type, this.WorkUser);
+                 dt = this._scsfDal.RetrieveScsf_List(condition, pageSize, pageIndex, " sctzd_scsprq desc", out allRecordCount, type, this.WorkUser);
             }
             else if (type == "ysf")
             {
-                 dt = this._scsfDal.RetrieveScsf_List(condition, pageSize, pageIndex, " scsf_sfrq desc", ref allRecordCount, type, this.WorkUser);
+                 dt = this._scsfDal.RetrieveScsf_List(condition, pageSize, pageIndex, " scsf_sfrq desc", out allRecordCount, type, this.WorkUser);
             }
             else
             {
-                 dt = this._scsfDal.RetrieveScsf_List(condition, pageSize, pageIndex, " clsc_postbackdate desc", ref allRecordCount, type, this.WorkUser);
+                 dt = this._scsfDal.RetrieveScsf_List(condition, pageSize, pageIndex, " clsc_postbackdate desc", out allRecordCount, type, this.WorkUser);
             }
             return new FunctionResult<DataTable>() { Result = dt };
         }
@@ -188,7 +188,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveScsfgs_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount,string xmid)
         {
             allRecordCount = 0;
-            DataTable dt = this._scsfDal.RetrieveScsfgs_List(condition, pageSize, pageIndex, " scsfgsId asc ", ref allRecordCount, xmid);
+            DataTable dt = this._scsfDal.RetrieveScsfgs_List(condition, pageSize, pageIndex, " scsfgsId asc ", out allRecordCount, xmid);
             return new FunctionResult<DataTable>() { Result = dt };
         }
         public FunctionResult<DataTable> ReadScsfgs(string xmid)

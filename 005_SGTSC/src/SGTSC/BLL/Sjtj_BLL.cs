@@ -46,9 +46,9 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveSjtjList(List<IDataItem> list, int pageSize, int pageIndex, out int allRecordCount)
         {
             // The out value is assigned first as the language requires; the DAL sets the real
-            // total through ref.
+            // total through out.
             allRecordCount = 0;
-            DataTable dt = _sjtjDal.RetrieveSjtjList(list, pageSize, pageIndex, " xmid desc", ref allRecordCount, WorkUser);
+            DataTable dt = _sjtjDal.RetrieveSjtjList(list, pageSize, pageIndex, " xmid desc", out allRecordCount, WorkUser);
             return new FunctionResult<DataTable> { Result = dt };
         }
         #endregion

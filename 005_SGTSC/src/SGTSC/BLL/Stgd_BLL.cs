@@ -57,9 +57,9 @@ namespace SGTSC.BLL
             allRecordCount = 0;
 
             //执行函数，并返回执行结果
-            var data = _stgdDal.RetrieveStgd_List(condition, pageSize, pageIndex, " gd_jbrq desc ", ref allRecordCount, WorkUser);
+            var data = _stgdDal.RetrieveStgd_List(condition, pageSize, pageIndex, " gd_jbrq desc ", out allRecordCount, WorkUser);
             // Paging is delegated to the DAL with a fixed newest-filing-first order on gd_jbrq;
-            // allRecordCount is reset to 0 first so it is defined even if the DAL leaves the ref
+            // allRecordCount is reset to 0 first so it is defined even if the DAL leaves the out
             // untouched.
             return new FunctionResult<DataTable>
             {
@@ -306,7 +306,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
 
             //执行函数，并返回执行结果
-            var data = _stgdDal.RetrieveShare_List(condition, pageSize, pageIndex, " gd_jbrq desc ", ref allRecordCount, WorkUser.LoginID);
+            var data = _stgdDal.RetrieveShare_List(condition, pageSize, pageIndex, " gd_jbrq desc ", out allRecordCount, WorkUser.LoginID);
             // Uses WorkUser.LoginID, so WorkUser must be set or this throws.
             return new FunctionResult<DataTable>
             {

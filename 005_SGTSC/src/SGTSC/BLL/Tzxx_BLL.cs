@@ -371,7 +371,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
 
             //执行函数，并返回执行结果
-            var data = this._tzxxDal.RetrieveYjList(condition, pageSize, pageIndex, "sclc_com,xmsczy_com,scyjbID ", ref allRecordCount, dtgcId);
+            var data = this._tzxxDal.RetrieveYjList(condition, pageSize, pageIndex, "sclc_com,xmsczy_com,scyjbID ", out allRecordCount, dtgcId);
             // Order is fixed as sclc_com, then xmsczy_com, then scyjbID.
             return new FunctionResult<DataTable>
             {

@@ -56,13 +56,13 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> ReadXmList_csxm(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             // The out parameter must be assigned before the DAL call; the DAL then fills in the
-            // real total through ref.
+            // real total through out.
             allRecordCount = 0;
 
             // Newest first by sc_jsrq; this text is passed to the DAL as the sort clause, so it
             // must name a column of that query.
             string orderby = "sc_jsrq desc";
-            DataTable dt = webprojectDAL.ReadXmList_csxm(WorkUser, condition, orderby, pageSize, pageIndex, ref allRecordCount);
+            DataTable dt = webprojectDAL.ReadXmList_csxm(WorkUser, condition, orderby, pageSize, pageIndex, out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -82,7 +82,7 @@ namespace SGTSC.BLL
 
             // Unlike the other lists, this DAL call takes the sort clause after the page arguments
             // rather than before them.
-            DataTable dt = webprojectDAL.ReadFsXmList(WorkUser, condition, pageSize, pageIndex, "sc_jsrq desc", ref allRecordCount);
+            DataTable dt = webprojectDAL.ReadFsXmList(WorkUser, condition, pageSize, pageIndex, "sc_jsrq desc", out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -102,7 +102,7 @@ namespace SGTSC.BLL
 
             // This stage is sorted by sc_zhzrq instead of sc_jsrq.
             string orderby = "sc_zhzrq desc";
-            DataTable dt = webprojectDAL.ReadXmList_jsxm(WorkUser, condition, orderby, pageSize, pageIndex, ref allRecordCount);
+            DataTable dt = webprojectDAL.ReadXmList_jsxm(WorkUser, condition, orderby, pageSize, pageIndex, out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -123,7 +123,7 @@ namespace SGTSC.BLL
 
             // The leading space is part of the sort text handed to the DAL.
             string orderby = " yh_rq desc";
-            DataTable dt = webprojectDAL.ReadXmList_badjxm(WorkUser, condition, orderby, pageSize, pageIndex, ref allRecordCount);
+            DataTable dt = webprojectDAL.ReadXmList_badjxm(WorkUser, condition, orderby, pageSize, pageIndex, out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Web;
 using SGTSC.DAL;
 
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Web;
 using Newtonsoft.Json;
 using SGTSC.DAL;
 
@@ -48,10 +47,10 @@ namespace SGTSC.BLL
         /// <returns></returns>
         public FunctionResult<DataTable> RetrieveXmjdgzList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
-            // Set before the call because the DAL takes it by ref and a C# out parameter has to be
+            // Set before the call because the DAL takes it as out and a C# out parameter has to be
             // assigned.
             allRecordCount = 0;
-            DataTable dt = _xmjdgzDal.RetrieveXmjdgzList(condition, pageSize, pageIndex, " xmid desc", ref allRecordCount, this.WorkUser, type);
+            DataTable dt = _xmjdgzDal.RetrieveXmjdgzList(condition, pageSize, pageIndex, " xmid desc", out allRecordCount, this.WorkUser, type);
 
             return new FunctionResult<DataTable>() { Result = dt };
         }

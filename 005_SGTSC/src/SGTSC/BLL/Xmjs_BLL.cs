@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using Bigdesk8;
 using Bigdesk8.Data;
 using System.Security.Cryptography;
-using Bigdesk8.SqlTools;
 using System.Collections.Generic;
 using SGTSC.Common;
 
@@ -98,9 +97,9 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveXmCsjsList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount, string type)
         {
             // allRecordCount must be assigned because it is an out parameter. It is then passed by
-            // ref and filled with the total row count. Results are sorted newest first on sc_bsrq.
+            // out and filled with the total row count. Results are sorted newest first on sc_bsrq.
             allRecordCount = 0;
-            DataTable resultTable = _xmjsDal.RetrieveXmCsjsList(this.WorkUser, condition, pageSize, pageIndex, "sc_bsrq desc", ref allRecordCount, type);
+            DataTable resultTable = _xmjsDal.RetrieveXmCsjsList(this.WorkUser, condition, pageSize, pageIndex, "sc_bsrq desc", out allRecordCount, type);
             return new FunctionResult<DataTable>() { Result = resultTable };
         }
         #endregion
@@ -119,7 +118,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
             // This search filters by the user's LoginID only, while the first-review list passes
             // the whole WorkUser. Sorted newest first on sc_csjsrq.
-            DataTable resultTable = _xmjsDal.RetrieveXmjsList(this.WorkUser.LoginID, condition, pageSize, pageIndex, "sc_csjsrq desc", ref allRecordCount, type);
+            DataTable resultTable = _xmjsDal.RetrieveXmjsList(this.WorkUser.LoginID, condition, pageSize, pageIndex, "sc_csjsrq desc", out allRecordCount, type);
             return new FunctionResult<DataTable>() { Result = resultTable };
         }
         #endregion
@@ -754,7 +753,7 @@ namespace SGTSC.BLL
         {
             allRecordCount = 0;
             // Sorted on qyid so that paging stays stable between requests.
-            DataTable resultTable = _xmjsDal.RetrieveKcsjqyList(condition, pageSize, pageIndex, "qyid", ref allRecordCount);
+            DataTable resultTable = _xmjsDal.RetrieveKcsjqyList(condition, pageSize, pageIndex, "qyid", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = resultTable };
         }
         /// <summary>
@@ -1426,7 +1425,7 @@ namespace SGTSC.BLL
         {
             // Sorted newest first on approval date (sc_jsrq).
             allRecordCount = 0;
-            DataTable resultTable = _xmjsDal.RetrieveLJXmjsList(condition, pageSize, pageIndex, "sc_jsrq desc", ref allRecordCount);
+            DataTable resultTable = _xmjsDal.RetrieveLJXmjsList(condition, pageSize, pageIndex, "sc_jsrq desc", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = resultTable };
         }
 
@@ -1448,7 +1447,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveLSTZXmxxList(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
             allRecordCount = 0;
-            DataTable resultTable = _xmjsDal.RetrieveLSTZXmxxList(condition, pageSize, pageIndex, "sc_jsrq desc", ref allRecordCount);
+            DataTable resultTable = _xmjsDal.RetrieveLSTZXmxxList(condition, pageSize, pageIndex, "sc_jsrq desc", out allRecordCount);
             return new FunctionResult<DataTable>() { Result = resultTable };
         }
         #endregion

@@ -54,7 +54,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
 
             // A pageSize of 0 returns every row. The list is always sorted by yh_rq, newest first.
-            DataTable dt = _xmyhDal.RetrieveXmList(WorkUser, condition, pageSize, pageIndex, "yh_rq desc", ref allRecordCount, type);
+            DataTable dt = _xmyhDal.RetrieveXmList(WorkUser, condition, pageSize, pageIndex, "yh_rq desc", out allRecordCount, type);
             return new FunctionResult<DataTable>
             {
                 Result = dt

@@ -59,12 +59,12 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveYsyjsff_List(List<IDataItem> condition, string _qs, int pageSize, int pageIndex, out int allRecordCount)
         {
             // allRecordCount is zeroed first because an out parameter must be set on every path.
-            // The data layer then fills it by ref with the total row count across all pages.
+            // The data layer then fills it as out with the total row count across all pages.
             allRecordCount = 0;
             // Rows with sftzd_sjzt set sort first, and within each group the newest yjsffrq comes
             // first.
             var result = _ysyjsffDal.RetrieveYsyjsff_List(condition, _qs, pageSize, pageIndex, "sftzd_sjzt desc,yjsffrq desc ",
-                        ref allRecordCount);
+                        out allRecordCount);
             return new FunctionResult<DataTable> { Result = result };
         }
 
@@ -82,7 +82,7 @@ namespace SGTSC.BLL
             // This uses the same ordering as the list above, but keyed on the ccyjsffrq date of
             // the later-round request.
             var result = _ysyjsffDal.RetrieveCcyjsff_List(condition, _qs, pageSize, pageIndex, "sftzd_sjzt desc,ccyjsffrq desc ",
-                        ref allRecordCount);
+                        out allRecordCount);
             return new FunctionResult<DataTable> { Result = result };
         }
 

@@ -39,12 +39,12 @@ namespace SGTSC.BLL
         /// </summary>
         public FunctionResult<DataTable> RetrieveYsyjsh_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
         {
-            // allRecordCount is zeroed so it can be passed by ref. The DAL fills in the total row
+            // allRecordCount is zeroed so it can be passed as out. The DAL fills in the total row
             // count. The list is ordered by final-review date, newest first, then by xmid
             // descending.
             allRecordCount = 0;
 
-            DataTable dataSource = _ysyjspDal.RetrieveYsyjsh_List(condition, pageSize, pageIndex, " yjsshrq desc,xmid desc ", ref allRecordCount, WorkUser);
+            DataTable dataSource = _ysyjspDal.RetrieveYsyjsh_List(condition, pageSize, pageIndex, " yjsshrq desc,xmid desc ", out allRecordCount, WorkUser);
 
             return new FunctionResult<DataTable>()
             {
@@ -60,7 +60,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
 
             // Same paging as the final-review list, ordered by check date, newest first.
-            DataTable dataSource = _ysyjspDal.RetrieveYsyjxh_List(condition, pageSize, pageIndex, " yjsxhrq desc,xmid desc ", ref allRecordCount, WorkUser);
+            DataTable dataSource = _ysyjspDal.RetrieveYsyjxh_List(condition, pageSize, pageIndex, " yjsxhrq desc,xmid desc ", out allRecordCount, WorkUser);
 
             return new FunctionResult<DataTable>()
             {
@@ -76,7 +76,7 @@ namespace SGTSC.BLL
             allRecordCount = 0;
 
             // Same paging, ordered by first-review date, newest first.
-            DataTable dataSource = _ysyjspDal.RetrieveYsyjcs_List(condition, pageSize, pageIndex, " yjscsrq desc,xmid desc ", ref allRecordCount, WorkUser);
+            DataTable dataSource = _ysyjspDal.RetrieveYsyjcs_List(condition, pageSize, pageIndex, " yjscsrq desc,xmid desc ", out allRecordCount, WorkUser);
 
             return new FunctionResult<DataTable>()
             {

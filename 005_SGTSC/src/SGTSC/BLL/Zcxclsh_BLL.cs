@@ -32,7 +32,7 @@ namespace SGTSC.BLL
         public FunctionResult<DataTable> RetrieveZcxclsh_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount,string type)
         {
             allRecordCount = 0;
-            DataTable dt = this._zcxclshDal.RetrieveZcxclsh_List(condition, pageSize, pageIndex, " zcxcl_shrq desc ", ref allRecordCount, type, this.WorkUser);
+            DataTable dt = this._zcxclshDal.RetrieveZcxclsh_List(condition, pageSize, pageIndex, " zcxcl_shrq desc ", out allRecordCount, type, this.WorkUser);
             return new FunctionResult<DataTable>() { Result = dt };
         }
         public FunctionResult<int> GetZcxclshCount(List<IDataItem> condition, string type)

@@ -6,6 +6,7 @@ using Bigdesk8;
 using Bigdesk8.Data;
 using SGTSC.DAL;
 using SGTSC.Common;
+using OBDADEX.BLL.BIM;
 using BIMFace.SDK.CSharp.API;
 using BIMFace.SDK.CSharp.Entity.Response;
 using BIMFace.SDK.CSharp.Constants;

@@ -64,7 +64,7 @@ namespace SGTSC.BLL.ReviewBusiness
             // Application lists sort by application time, sqsj; approval lists sort by review
             // time, shsj.
             string orderby = " sqsj desc ";
-            DataTable dt = _ChangeChart_DAL.RetrieveChangeChar_List(condition, pageSize, pageIndex, orderby, ref allRecordCount, type);
+            DataTable dt = _ChangeChart_DAL.RetrieveChangeChar_List(condition, pageSize, pageIndex, orderby, out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -99,7 +99,7 @@ namespace SGTSC.BLL.ReviewBusiness
             allRecordCount = 0;
 
             string orderby = " shsj desc ";
-            DataTable dt = _ChangeChart_DAL.RetrieveChangeCharApproval_List(condition, pageSize, pageIndex, orderby, ref allRecordCount, type);
+            DataTable dt = _ChangeChart_DAL.RetrieveChangeCharApproval_List(condition, pageSize, pageIndex, orderby, out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -258,7 +258,7 @@ namespace SGTSC.BLL.ReviewBusiness
 
             // Contract-list requests sort by sc_jsrq, unlike the change lists.
             string orderby = " sc_jsrq desc ";
-            DataTable dt = _ChangeChart_DAL.Retrievehtsq_List(condition, pageSize, pageIndex, orderby, ref allRecordCount, type);
+            DataTable dt = _ChangeChart_DAL.Retrievehtsq_List(condition, pageSize, pageIndex, orderby, out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -279,7 +279,7 @@ namespace SGTSC.BLL.ReviewBusiness
 
             // Sorts ascending by sqjlID; no direction is given.
             string orderby = " sqjlID ";
-            DataTable dt = _ChangeChart_DAL.RetrieveScgl_tzsqjlb_List(condition, pageSize, pageIndex, orderby, ref allRecordCount);
+            DataTable dt = _ChangeChart_DAL.RetrieveScgl_tzsqjlb_List(condition, pageSize, pageIndex, orderby, out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

@@ -63,7 +63,7 @@ namespace SGTSC.BLL.ReviewBusiness
 
             // Confirmation lists show the latest created first.
             string orderby = "CreateTime desc";
-            DataTable dt = _ggDAL.RetrievePrjConfirmList(condition, pageSize, pageIndex, orderby, ref allRecordCount, type);
+            DataTable dt = _ggDAL.RetrievePrjConfirmList(condition, pageSize, pageIndex, orderby, out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -108,7 +108,7 @@ namespace SGTSC.BLL.ReviewBusiness
 
             // No direction is given, so the project list sorts by sc_jsrq ascending.
             string orderby = "sc_jsrq";
-            DataTable dt = _ggDAL.RetrieveXmxxList(condition, pageSize, pageIndex, orderby, ref allRecordCount);
+            DataTable dt = _ggDAL.RetrieveXmxxList(condition, pageSize, pageIndex, orderby, out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt
@@ -300,7 +300,7 @@ namespace SGTSC.BLL.ReviewBusiness
 
             // Verification lists sort by sc_bsrq, newest first.
             string orderby = "sc_bsrq desc";
-            DataTable dt = _ggDAL.RetrieveTzxxVerifyList(condition, pageSize, pageIndex, orderby, ref allRecordCount, type);
+            DataTable dt = _ggDAL.RetrieveTzxxVerifyList(condition, pageSize, pageIndex, orderby, out allRecordCount, type);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

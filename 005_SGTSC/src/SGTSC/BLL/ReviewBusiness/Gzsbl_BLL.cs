@@ -164,7 +164,7 @@ namespace SGTSC.BLL.ReviewBusiness
 
             // Rows are sorted first by sftzd_sjzt descending, then by yjsffrq descending.
             string orderby = " sftzd_sjzt desc,yjsffrq desc ";
-            DataTable dt = _gzsblDal.RetrieveGzsbl_List(condition, _qs, pageSize, pageIndex, orderby, ref allRecordCount);
+            DataTable dt = _gzsblDal.RetrieveGzsbl_List(condition, _qs, pageSize, pageIndex, orderby, out allRecordCount);
             return new FunctionResult<DataTable>()
             {
                 Result = dt

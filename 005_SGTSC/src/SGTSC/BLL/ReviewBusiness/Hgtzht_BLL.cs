@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using Bigdesk8;
 using Bigdesk8.Data;
-using Bigdesk8.Collections;
 
 namespace SGTSC.BLL.ReviewBusiness
 {

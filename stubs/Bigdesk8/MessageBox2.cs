@@ -1,0 +1,28 @@
+// Stand-in for Bigdesk8.MessageBox2: the library's message dialogs, shown through WinForms MessageBox.
+using System.Windows.Forms;
+
+namespace Bigdesk8
+{
+    public static class MessageBox2
+    {
+        public static void ShowError(string message)
+        {
+            MessageBox.Show(message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        public static void ShowWarning(string message)
+        {
+            MessageBox.Show(message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        public static void ShowInfo(string message)
+        {
+            MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        public static DialogResult ShowQuestionWithOkCancel(string message)
+        {
+            return MessageBox.Show(message, "询问", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+        }
+    }
+}
