@@ -3,7 +3,7 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build SGTSC.sln -nologo -v q -clp:ErrorsOnly
-scripts/db.sh start
+scripts/server.sh start || echo "the service (scripts/server.sh) did not start; its tests will fail" >&2
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 mkdir -p .run/home

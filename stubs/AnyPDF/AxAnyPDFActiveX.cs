@@ -41,8 +41,10 @@ namespace AxAnyPDFActiveXLib
 
         public string GetOCXVersion() => "1.0.0";
 
+        // Like a COM call into the control's apartment, a call from another thread runs on the control's own thread.
         public void OpenFile(int openMode, string filePath, string password, string extend)
         {
+            if (InvokeRequired) { Invoke(new Action(() => OpenFile(openMode, filePath, password, extend))); return; }
             current = new Document { FilePath = filePath };
             documents.Add(current);
             Event_OpenFile?.Invoke(this, new _DAnyPDFActiveXEvents_Event_OpenFileEvent(filePath));
@@ -51,6 +53,7 @@ namespace AxAnyPDFActiveXLib
         /// <summary>Closes the document at <paramref name="index"/>, or all of them for -1.</summary>
         public void CloseFile(int index)
         {
+            if (InvokeRequired) { Invoke(new Action(() => CloseFile(index))); return; }
             List<Document> closing = index < 0 ? documents.ToList() : documents.Skip(index).Take(1).ToList();
             foreach (Document doc in closing)
             {

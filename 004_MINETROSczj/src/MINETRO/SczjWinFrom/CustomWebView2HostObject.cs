@@ -78,9 +78,8 @@ namespace MINETRO.SczjWinFrom
                 }
                 else
                 {
-                    // Any other drawingType2 goes to the BIM-CAD dictionary, e.g.
-                    // "12|OPEN|BIM-CAD".
-                    key = key + "" + "|" + "BIM-CAD";
+                    // Any other drawingType2 goes to the BIM-CAD dictionary, which frmMain keys
+                    // like the CAD one ("dtgcID|Review").
                     if (frmMain.DicXmDtAndBIMCADForm.ContainsKey(key))
                     {
                         UC_WjtzSc_BIMFACE_BIM_CAD_PDF frm = (UC_WjtzSc_BIMFACE_BIM_CAD_PDF)frmMain.DicXmDtAndBIMCADForm[key];
