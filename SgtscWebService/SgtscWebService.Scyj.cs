@@ -37,7 +37,27 @@ where a.dtgcID = @dtgcID and a.scr_sf = @scr_sf and a.TzxxID is null and b.xmscz
         [SoapHeader("SparkSoapHeaderValue")]
         public SimpleResult<DataTable> Retrieve_ZjscYj(string dtgcID, int sclc_com, string xmsczy_com, string scr_sf, string userType, string yjtype)
         {
-            return Run(() => From(ZjscYj(dtgcID, sclc_com, xmsczy_com, scr_sf, yjtype)));
+            if (yjtype != "本专业" && yjtype != "1" && !IsOtherMajor(yjtype))
+            {
+                return Run(() => From(ZjscYj(dtgcID, sclc_com, xmsczy_com, scr_sf, yjtype)));
+            }
+            // 列同 BimReviewDAL.Retrieve_BZY_SCYJ / Retrieve_QTZY_SCYJ，那里的查询只供 CAD、RVT 审查页（去掉 PDF 图纸上的意见）；
+            // 这里 PDF 图纸上的和不在图纸上的意见都在内
+            return Run(() => Ok(Query(@"
+select a.scr_sf,a.scyjbID,a.dtgcID,c.TzxxID,c.Sczy_code as TZ_Sczy_code,b.scjlbID,
+       case ISNULL(b.sclc,0) when 0 then '一审' else '复审第' + cast(b.sclc as varchar(10)) + '轮' end as sclc,b.sclc as sclc_com,
+       b.xmsczy_com,replace(b.xmsczy,'审查','') as sczy,a.scyjfl_com,a.wftwh,
+       case a.scyjfl_com when 'qzxtw' then '强制性条文' when 'qzxbz' then '应执行条文' else '其他意见' end as yjfl,
+       isnull(c.TzFileName,'') as TzFileName,
+       case when c.TzxxID is null then a.scyj else '【图】' + a.scyj end as scyj,
+       case a.sfjryjs when '0' then '否' else '是' end as sfjryjs,
+       isnull(a.BIMAnnotationList,'') as BIMAnnotationList,a.BIMAnnotationCurrentState,isnull(c.BIMFaceFileId,'') as BIMFaceFileId
+from scgl_scyjb as a
+left join scgl_scjlb as b on a.scjlbID = b.scjlbID
+left join scgl_Tzxx as c on a.TzxxID = c.TzxxID and b.sclc = c.sclc and c.Datastate <> -1
+where a.dtgcID = @dtgcID and b.sclc in (@sclc_com,@sl_sclc) and b.Sclx = '施工图审查' and a.scr_sf = @scr_sf and b.xmsczy_com " + (IsOtherMajor(yjtype) ? "<>" : "=") + @" @xmsczy_com
+order by a.scyjbID desc,b.sclc desc,a.scyjfl_com desc,a.wftwh", null,
+                "@dtgcID", dtgcID, "@sclc_com", sclc_com, "@sl_sclc", sclc_com - 1, "@scr_sf", IsOtherMajor(yjtype) ? "0" : scr_sf, "@xmsczy_com", xmsczy_com)));
         }
 
         /// <summary>

@@ -133,7 +133,8 @@ select * from (
         }
 
         /// <summary>
-        /// 审查专家的图纸树：NodeLevel 1 为此前轮次的最新图纸，NodeLevel 2 为本轮图纸，并带图纸的状态列（Datastate、Sfzg_* ...）
+        /// 审查专家的图纸树：NodeLevel 1 为此前轮次的最新图纸，NodeLevel 2 为本轮图纸，并带图纸的状态列（Datastate、Sfzg_* ...）；
+        /// TzFileName 为上传的文件名（带扩展名，客户端按扩展名打开图纸）
         /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
@@ -146,6 +147,7 @@ select * from (
                 DataTable tree = tzxx.ReadTzxx_lc(list, dtgcID, sclc.ToString());
                 tree.Merge(tzxx.ReadChildData_lc(list, dtgcID, sclc.ToString()), false, MissingSchemaAction.Add);
                 DataTable tz = Query("select * from scgl_Tzxx where dtgcID = @dtgcID", null, "@dtgcID", dtgcID);
+                tree.Columns.Remove("TzFileName");
                 List<DataColumn> added = new List<DataColumn>();
                 foreach (DataColumn column in tz.Columns)
                 {

@@ -57,7 +57,7 @@ namespace SGTSC.WebService
         }
 
         /// <summary>
-        /// 单体工程：按 dtgcid 读一个，或按 xmid 读项目下全部
+        /// 单体工程：按 dtgcid 读一个（其后接所属项目的列，同名列以单体工程的为准），或按 xmid 读项目下全部
         /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
@@ -67,7 +67,7 @@ namespace SGTSC.WebService
             {
                 var list = ToItems(parameters);
                 string dtgcId = Item(list, "dtgcid");
-                return dtgcId != null ? Ok(new KcSjdwBDPL().ReadDtgcxx(dtgcId)) : From(new Tzxx_BLL().ReadXmDtgc(Item(list, "xmid")));
+                return dtgcId != null ? Ok(Query("select a.*,b.* from scgl_xmdtgc as a left join scgl_xmxx as b on a.xmid = b.xmid where a.dtgcID = @dtgcID", null, "@dtgcID", Utilities.ToInt32(dtgcId))) : From(new Tzxx_BLL().ReadXmDtgc(Item(list, "xmid")));
             });
         }
 
@@ -94,7 +94,7 @@ namespace SGTSC.WebService
         #region 编码
 
         /// <summary>
-        /// 审查专业：按工程类别 fl（及工程子类别 gczlb_com），或按专业代码 xmsczy_com
+        /// 审查专业（xmsczy_com、xmsczy_name、fl、gczlb_com、CodeDesc）：按工程类别 fl（及工程子类别 gczlb_com），或按专业代码 xmsczy_com
         /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
@@ -104,7 +104,11 @@ namespace SGTSC.WebService
             {
                 var list = ToItems(parameters);
                 string sczy_com = Item(list, "xmsczy_com");
-                return Ok(sczy_com != null ? new Tzxx_BLL().ReadTreeNode(sczy_com) : new Tzxx_BLL().ReadSczyxx(Item(list, "fl"), Item(list, "gczlb_com")));
+                return Ok(sczy_com != null ? new Tzxx_BLL().ReadTreeNode(sczy_com) : Query(@"
+select * from (
+    select Code as xmsczy_com,CodeInfo as xmsczy_name,ParentCode as fl,SUBSTRING(Code,CharIndex('0',Code)-1,1) as gczlb_com,CodeDesc,OrderID
+    from SGTSC_Code where CodeType = '审查专业'
+) as tt where 1=1", list));
             });
         }
 
@@ -126,7 +130,7 @@ namespace SGTSC.WebService
         }
 
         /// <summary>
-        /// 图纸类别：按专业 ParentCode，或全部
+        /// 图纸类别：按专业 ParentCode，或全部（带回复意见书的类别名称 hfmc，审查树把它放在“材料信息”下）
         /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
@@ -135,7 +139,12 @@ namespace SGTSC.WebService
             return Run(() =>
             {
                 string zybh = Item(ToItems(parameters), "ParentCode");
-                return Ok(zybh != null ? new Tzxx_BLL().ReadTzlbxx(zybh) : new Tzxx_BLL().ReadTzlbxx());
+                DataTable dt = zybh != null ? new Tzxx_BLL().ReadTzlbxx(zybh) : new Tzxx_BLL().ReadTzlbxx();
+                if (zybh == null)
+                {
+                    dt.Columns.Add(new DataColumn("hfmc", typeof(string)) { DefaultValue = "住建回复意见书" });
+                }
+                return Ok(dt);
             });
         }
 

@@ -5,7 +5,7 @@ using Bigdesk8;
 
 namespace Minetro.Sczj
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// 应用程序的主入口点：Minetro.Sczj.exe 登录名 密码

@@ -1,0 +1,29 @@
+-- The rows a start needs (loaded by scripts/db.sh after schema.sql): one expert account, one project with a
+-- building, a review round with the expert's review record, the building's drawings and the codes the
+-- client's drawing tree reads. Login demo_zj, password Demo#2024, stored as Bigdesk8's SecurityUtility.SHA256
+-- gives it (upper-case hex of SHA-256). Tests use ids of their own (9xxxxx, xmid T...).
+set search_path = dbo, public;
+
+-- 审查专家：UserState 1 = 已审核，Sfxgmm 1 = 已修改过密码
+insert into g_User (UserID, LoginName, LoginPassword, UserName, UserType, UserState, Sfxgmm)
+values (1, 'demo_zj', '5BF6F96EC61C852D54B4536D8E9F0F7782CD8A0418B6B4F5754D1FE34E7920D5', '演示专家', '专家', 1, 1);
+insert into jggl_scry (scrID, UserID, xm) values (1, 1, '演示专家');
+
+-- 编码：工程类别 FJ 下的审查专业 401（建筑）及其图纸类别
+insert into SGTSC_Code (CodeType, Code, CodeInfo, ParentCode, OrderID) values
+    ('审查专业', '401', '建筑', 'FJ', 1),
+    ('图纸类别', '40101', '建筑施工图', '401', 1);
+
+-- 项目（当前轮次 1）、单体工程（PDF 图纸）、送审轮次 1
+insert into scgl_xmxx (xmid, xmmc, gclb_com, drawingType, Isazt, Isexempt, sclc) values ('00000001', '演示项目', 'FJ', 'PDF', 0, 0, 1);
+insert into scgl_xmdtgc (dtgcID, xmid, dtgcmc) values (1, '00000001', '1#楼');
+insert into scgl_sclc (recid, xmid, sclc) values (1, '00000001', 1);
+
+-- 任务分派与审查记录：演示专家为建筑专业的项目负责人（scr_sf 0）
+insert into scgl_rwfp (rwfpID, xmid, xmsczy_com, xmsczy, scr_ID, scr_sf) values (1, '00000001', '401', '建筑', 1, '0');
+insert into scgl_scjlb (scjlbID, xmid, sclc, xmsczy_com, xmsczy, scr_sf) values (1, '00000001', 1, '401', '建筑', '0');
+
+-- 本轮的两张图纸（Datastate 10 = 已上传）
+insert into scgl_Tzxx (TzxxID, sclc, dtgcID, TzFl, Sczy_code, Sczy, Tzlb_code, Tzlb, TzFileName, TzNewFileName, Datastate) values
+    (1, 1, 1, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-01建筑设计说明.pdf', 'JS-01_1.pdf', 10),
+    (2, 1, 1, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-02首层平面图.pdf', 'JS-02_1.pdf', 10);
