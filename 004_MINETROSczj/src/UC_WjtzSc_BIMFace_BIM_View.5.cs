@@ -788,7 +788,7 @@ namespace Minetro.Sczj
 			this.ToolSplitScreen.Size = new System.Drawing.Size(152, 30);
 			this.ToolSplitScreen.Text = "分屏";
 			this.ToolSplitScreen.Visible = false;
-			this.ToolSplitScreen.Click += new System.EventHandler(this.ToolSplitScreen_Click);
+			this.ToolSplitScreen.Click += new System.EventHandler(this.btnSplitScreen_Click);
 			this.ToolZg.Name = "ToolZg";
 			this.ToolZg.Size = new System.Drawing.Size(152, 30);
 			this.ToolZg.Text = "整改";
