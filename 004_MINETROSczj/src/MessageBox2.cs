@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Minetro.Sczj
 {
     /// <summary>
-    /// 统一的消息提示框
+    /// 统一的消息提示框（同 Bigdesk8.MessageBox2）
     /// </summary>
     public static class MessageBox2
     {
@@ -12,7 +12,7 @@ namespace Minetro.Sczj
         /// </summary>
         public static void ShowError(string message)
         {
-            MessageBox.Show(message, "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            Bigdesk8.MessageBox2.ShowError(message);
         }
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace Minetro.Sczj
         /// </summary>
         public static void ShowWarning(string message)
         {
-            MessageBox.Show(message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            Bigdesk8.MessageBox2.ShowWarning(message);
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace Minetro.Sczj
         /// </summary>
         public static void ShowInfo(string message)
         {
-            MessageBox.Show(message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            Bigdesk8.MessageBox2.ShowInfo(message);
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Minetro.Sczj
         /// </summary>
         public static DialogResult ShowQuestionWithOkCancel(string message)
         {
-            return MessageBox.Show(message, "系统提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+            return Bigdesk8.MessageBox2.ShowQuestionWithOkCancel(message);
         }
     }
 }

@@ -13,19 +13,27 @@ namespace Minetro.Sczj
         public UC_WjtzView(string dtgcID, int sclc, string sczy_com, string sfhzr)
         {
             UC_WjtzSc wjtzSc = new UC_WjtzSc(dtgcID, sclc, sczy_com, string.Empty, sfhzr);
-            wjtzSc.Dock = DockStyle.Fill;
             _dtgcmc = wjtzSc._dtgcmc;
+            AddReadOnly(this, wjtzSc);
+        }
+
+        /// <summary>
+        /// 把审查控件只读地放入查看控件：隐藏意见编辑、已审/整改，禁用保存
+        /// </summary>
+        internal static void AddReadOnly(Control view, Control review)
+        {
+            review.Dock = DockStyle.Fill;
             foreach (string name in new string[] { "bar4", "bar5" })
             {
-                wjtzSc.Controls.Find(name, true)[0].Visible = false;
+                review.Controls.Find(name, true)[0].Visible = false;
             }
-            ((Bar)wjtzSc.Controls.Find("bar2", true)[0]).Items["btnCheck"].Visible = false;
+            ((Bar)review.Controls.Find("bar2", true)[0]).Items["btnCheck"].Visible = false;
             foreach (string name in new string[] { "ToolSmCheck", "ToolZg", "ToolQxZg" })
             {
-                wjtzSc.Controls.Find("advTree1", true)[0].ContextMenuStrip.Items[name].Visible = false;
+                review.Controls.Find("advTree1", true)[0].ContextMenuStrip.Items[name].Visible = false;
             }
-            wjtzSc.Controls.Find("btn_Save", true)[0].Enabled = false;
-            this.Controls.Add(wjtzSc);
+            review.Controls.Find("btn_Save", true)[0].Enabled = false;
+            view.Controls.Add(review);
         }
     }
 }

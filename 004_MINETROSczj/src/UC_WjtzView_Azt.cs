@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using DevComponents.DotNetBar;
 
 namespace Minetro.Sczj
 {
@@ -13,19 +12,8 @@ namespace Minetro.Sczj
         public UC_WjtzView_Azt(string dtgcID, int sclc, string sczy_com, string sfhzr)
         {
             UC_WjtzSc_Azt wjtzSc = new UC_WjtzSc_Azt(dtgcID, sclc, sczy_com, string.Empty, sfhzr);
-            wjtzSc.Dock = DockStyle.Fill;
             _dtgcmc = wjtzSc._dtgcmc;
-            foreach (string name in new string[] { "bar4", "bar5" })
-            {
-                wjtzSc.Controls.Find(name, true)[0].Visible = false;
-            }
-            ((Bar)wjtzSc.Controls.Find("bar2", true)[0]).Items["btnCheck"].Visible = false;
-            foreach (string name in new string[] { "ToolSmCheck", "ToolZg", "ToolQxZg" })
-            {
-                wjtzSc.Controls.Find("advTree1", true)[0].ContextMenuStrip.Items[name].Visible = false;
-            }
-            wjtzSc.Controls.Find("btn_Save", true)[0].Enabled = false;
-            this.Controls.Add(wjtzSc);
+            UC_WjtzView.AddReadOnly(this, wjtzSc);
         }
     }
 }

@@ -17,12 +17,12 @@ namespace Bigdesk8
 
         public static void ShowInfo(string message)
         {
-            MessageBox.Show(message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         public static DialogResult ShowQuestionWithOkCancel(string message)
         {
-            return MessageBox.Show(message, "询问", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+            return MessageBox.Show(message, "系统提示", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
         }
     }
 }
