@@ -166,7 +166,7 @@ namespace SGTSC.Tests
 
         /// <summary>
         /// Signs in as the test expert and runs the work on the one STA thread with a message loop that all these tests share;
-        /// message boxes raised on the way are closed and fail the test.
+        /// message boxes raised on the way (on that thread) are closed and fail the test.
         /// </summary>
         private static void OnUiThread(Action work)
         {
@@ -213,7 +213,7 @@ namespace SGTSC.Tests
                 System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
                 closer.Tick += (s, e) =>
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox)).ToList())
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox) && !f.InvokeRequired).ToList())
                     {
                         Boxes.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                         box.Close();

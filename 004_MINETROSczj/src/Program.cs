@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Windows.Forms;
 using Bigdesk8;
+using Microsoft.Win32;
 
 namespace Minetro.Sczj
 {
@@ -20,6 +22,7 @@ namespace Minetro.Sczj
             }
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Setup();
             string error = Login(args[0], args[1]);
             if (error != null)
             {
@@ -28,6 +31,22 @@ namespace Minetro.Sczj
             }
             Application.Run(new frmMain());
             return 0;
+        }
+
+        /// <summary>
+        /// 安装程序的注册（未设置时）：安装目录 SetupDir（插件安装包存于其下 Plugins）、图纸下载目录 DownLoadPath，
+        /// 以及 OpenBrowserUrl 查找的浏览器路径（App Paths\chrome.exe，此处为随客户端发布的 Browser.exe）。
+        /// </summary>
+        public static void Setup()
+        {
+            RegistryKey setup = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Minetro.Sczj\Setup");
+            if (setup.GetValue("SetupDir") == null)
+                setup.SetValue("SetupDir", Application.StartupPath);
+            if (setup.GetValue("DownLoadPath") == null)
+                setup.SetValue("DownLoadPath", Path.Combine(Application.StartupPath, "DownLoad"));
+            RegistryKey browser = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\chrome.exe");
+            if (browser.GetValue("") == null)
+                browser.SetValue("", Path.Combine(Application.StartupPath, "Browser.exe"));
         }
 
         /// <summary>

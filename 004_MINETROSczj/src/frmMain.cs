@@ -962,7 +962,7 @@ namespace Minetro.Sczj
                     {
                         Directory.CreateDirectory(root + "\\Plugins\\");
                     }
-                    dfo.SourceFile = loginUrl + @"\SGTSCPage\Common\Files\iWebPDF2018.zip";
+                    dfo.SourceFile = loginUrl + @"/SGTSCPage/Common/Files/iWebPDF2018.zip";
                     dfo.AimFile = root + "\\Plugins\\iWebPDF2018.zip";
 
                     DownloadFile(dfo);
@@ -998,7 +998,7 @@ namespace Minetro.Sczj
                     {
                         Directory.CreateDirectory(root + "\\Plugins\\");
                     }
-                    dfo.SourceFile = loginUrl + @"\SGTSCPage\Common\Files\一签通软件.zip";
+                    dfo.SourceFile = loginUrl + @"/SGTSCPage/Common/Files/一签通软件.zip";
                     dfo.AimFile = root + "\\Plugins\\一签通软件.zip";
 
                     DownloadFile(dfo);
@@ -1034,7 +1034,7 @@ namespace Minetro.Sczj
                     {
                         Directory.CreateDirectory(root + "\\Plugins\\");
                     }
-                    dfo.SourceFile = loginUrl + @"\SGTSCPage\Common\Files\readerdc_cn_ha_install.zip";
+                    dfo.SourceFile = loginUrl + @"/SGTSCPage/Common/Files/readerdc_cn_ha_install.zip";
                     dfo.AimFile = root + "\\Plugins\\readerdc_cn_ha_install.zip";
 
                     DownloadFile(dfo);

@@ -25,6 +25,7 @@ namespace OpenReview
             string job = args.Length > 0 ? args[0] : "review";
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Minetro.Sczj.Program.Setup();
             string error = Minetro.Sczj.Program.Login("demo_zj", "Demo#2024");
             if (error != null)
             {
