@@ -20,10 +20,22 @@ insert into scgl_xmdtgc (dtgcID, xmid, dtgcmc) values (1, '00000001', '1#楼');
 insert into scgl_sclc (recid, xmid, sclc) values (1, '00000001', 1);
 
 -- 任务分派与审查记录：演示专家为建筑专业的项目负责人（scr_sf 0）
-insert into scgl_rwfp (rwfpID, xmid, xmsczy_com, xmsczy, scr_ID, scr_sf) values (1, '00000001', '401', '建筑', 1, '0');
-insert into scgl_scjlb (scjlbID, xmid, sclc, xmsczy_com, xmsczy, scr_sf) values (1, '00000001', 1, '401', '建筑', '0');
+insert into scgl_rwfp (rwfpID, xmid, xmsczy_com, xmsczy, scr_ID, scr_sf, sclx) values (1, '00000001', '401', '建筑', 1, '0', '施工图审查');
+insert into scgl_scjlb (scjlbID, xmid, sclc, sclx, xmsczy_com, xmsczy, scr_sf) values (1, '00000001', 1, '施工图审查', '401', '建筑', '0');
 
 -- 本轮的两张图纸（Datastate 10 = 已上传）
 insert into scgl_Tzxx (TzxxID, sclc, dtgcID, TzFl, Sczy_code, Sczy, Tzlb_code, Tzlb, TzFileName, TzNewFileName, Datastate) values
     (1, 1, 1, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-01建筑设计说明.pdf', 'JS-01_1.pdf', 10),
     (2, 1, 1, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-02首层平面图.pdf', 'JS-02_1.pdf', 10);
+
+-- 每种图纸类型一个单体工程（审查时的 drawingType：2#楼 CAD，3#楼 BIM-CAD，4#楼 BIM 模型），图纸已在 BIMFACE 转换成功；
+-- 演示项目为安置房项目（Isazt 1：PDF 图纸在一签通 AnyPDF 中审查、批注），图纸文件在文件服务器虚拟目录
+-- SgtscFiles2024 下（SgtscWebService/web.config、nginx.conf），随 006_SGTSCDAL/sql/files 由 scripts/server.sh start 放入文件存储
+update scgl_xmxx set Isazt = 1, StorTzFileVirtualPath = 'SgtscFiles2024' where xmid = '00000001';
+insert into scgl_xmdtgc (dtgcID, xmid, dtgcmc) values (2, '00000001', '2#楼'), (3, '00000001', '3#楼'), (4, '00000001', '4#楼');
+insert into scgl_Tzxx (TzxxID, sclc, dtgcID, TzFl, Sczy_code, Sczy, Tzlb_code, Tzlb, TzFileName, TzNewFileName, Datastate, BIMFaceFileId, BIMFaceFileTranslateStatus) values
+    (3, 1, 2, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-03二层平面图.dwg', 'JS-03_3.dwg', 10, '3001', 'success'),
+    (4, 1, 3, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-04三层平面图.dwg', 'JS-04_4.dwg', 10, '3002', 'success'),
+    (5, 1, 4, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-05建筑模型.rvt', 'JS-05_5.rvt', 10, '3003', 'success');
+-- AI 审图：模型审查页签的“查看智能审查结果”查询项目 T-20210727-30，已发起一次，结果报告在文件存储 AIReview 下
+insert into scgl_xmxx (xmid, xmmc, gclb_com, AIState) values ('T-20210727-30', '智能审查演示项目', 'FJ', 1);

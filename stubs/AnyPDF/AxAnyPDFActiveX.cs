@@ -3,10 +3,13 @@
 // shown under Mono throws and hangs. It draws nothing: it keeps the documents opened in it, their ids and the
 // annotations handed to it, hands them back, and raises the viewer's events for what it does itself.
 // Annotation XML: a root with an AnnotNum count and one child per annotation, each with a <Guid> child (the
-// form the server's opinion delete reads back).
+// form the server's opinion delete reads back). A drag with the left mouse button over an open document draws a
+// rectangle annotation, as the viewer's annotation tool does: the viewer reports it (Event_AddAnnot) and selects it
+// (Event_SelectAnnot, extend "x y" where the drag ended).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -25,6 +28,7 @@ namespace AxAnyPDFActiveXLib
         private readonly List<Document> documents = new List<Document>();
         private Document current;
         private readonly Dictionary<string, string> settings = new Dictionary<string, string>();
+        private Point dragStart;
 
         /// <summary>Set by designer code; the stand-in has no ActiveX state.</summary>
         public AxHost.State OcxState { get; set; }
@@ -109,6 +113,23 @@ namespace AxAnyPDFActiveXLib
         {
             if (annots.Count == 0) return string.Empty;
             return "<Annots AnnotNum=\"" + annots.Count + "\">" + string.Concat(annots.Select(a => a.Value)) + "</Annots>";
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            dragStart = e.Location;
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            Rectangle rect = Rectangle.FromLTRB(Math.Min(dragStart.X, e.X), Math.Min(dragStart.Y, e.Y), Math.Max(dragStart.X, e.X), Math.Max(dragStart.Y, e.Y));
+            if (current == null || e.Button != MouseButtons.Left || rect.Width == 0 || rect.Height == 0) return;
+            string guid = Guid.NewGuid().ToString();
+            current.Annots.Add(new KeyValuePair<string, string>(guid, "<Annot><Guid>" + guid + "</Guid><Rect>" + rect.Left + " " + rect.Top + " " + rect.Right + " " + rect.Bottom + "</Rect></Annot>"));
+            Event_AddAnnot?.Invoke(this, new _DAnyPDFActiveXEvents_Event_AddAnnotEvent(guid));
+            Event_SelectAnnot?.Invoke(this, new _DAnyPDFActiveXEvents_Event_SelectAnnotEvent(guid, e.X + " " + e.Y));
         }
 
         /// <summary>Nothing is drawn, so there is no page to scroll to.</summary>
