@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -20,7 +21,7 @@ namespace SGTSC.Tests
     /// <summary>
     /// The review and view controls as the web work table opens them through frmMain, on rows of their own
     /// (project T7600001, building 976101, drawings 976201-976203 of rounds 0 and 1, discipline 976, opened in round 1)
-    /// read through the running SgtscWebService.
+    /// read through the running SgtscWebService; the file-store download takes a demo drawing (006_SGTSCDAL/sql/data.sql).
     /// </summary>
     [Collection("Client service")]
     public class ControlTests : IDisposable
@@ -115,6 +116,27 @@ namespace SGTSC.Tests
                 Assert.Equal("GB 50016-2014", saved["gfbh"]);
                 Assert.Equal("qzxtw", saved["scyjfl_com"]);
             });
+        }
+
+        // The demo drawings are in the file store (scripts/server.sh start) that nginx serves under the demo project's
+        // StorTzFileVirtualPath: the review control downloads one by the URL it builds from the service's UploadServerUrl.
+        [Fact]
+        public void ReviewControl_DownloadsADemoDrawing_FromTheFileStoreByTheProjectsVirtualPath()
+        {
+            string local = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+
+            OnUiThread(() =>
+            {
+                // the demo expert (006_SGTSCDAL/sql/data.sql) on the demo building
+                Global.gstrUserID = "1";
+                Global.gstrLoginName = "demo_zj";
+                Global.gstrPwd = "Demo#2024";
+                UC_WjtzSc_Azt control = new UC_WjtzSc_Azt("1", 1, "401", "1", "0");
+                control.GetType().GetMethod("DownFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { "00000001", "JS-01_1.pdf", local });
+            });
+
+            Assert.Equal(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../006_SGTSCDAL/sql/files/00000001/JS-01_1.pdf")), File.ReadAllBytes(local));
+            File.Delete(local);
         }
 
         private void AddProject(int isazt, string drawingType)

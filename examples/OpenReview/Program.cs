@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -84,9 +86,9 @@ namespace OpenReview
             Raise(viewer, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 320, 230, 0));
         }
 
-        private static System.Collections.Generic.IEnumerable<Node> Drawings(NodeCollection nodes)
+        private static IEnumerable<Node> Drawings(NodeCollection nodes)
         {
-            return nodes.SelectMany(n => (System.IO.Path.HasExtension(n.Text) ? new[] { n } : new Node[0]).Concat(Drawings(n.Nodes)));
+            return nodes.SelectMany(n => (Path.HasExtension(n.Text) ? new[] { n } : new Node[0]).Concat(Drawings(n.Nodes)));
         }
 
         private static void Raise(Control control, string method, EventArgs e)
