@@ -1,7 +1,8 @@
 -- The rows a start needs (loaded by scripts/db.sh after schema.sql): one expert account, one project with a
--- building, a review round with the expert's review record, the building's drawings and the codes the
--- client's drawing tree reads. Login demo_zj, password Demo#2024, stored as Bigdesk8's SecurityUtility.SHA256
--- gives it (upper-case hex of SHA-256). Tests use ids of their own (9xxxxx, xmid T...).
+-- building per drawing type, a review round with the expert's review record, the buildings' drawings (their files
+-- in 006_SGTSCDAL/sql/files) and the codes the client's drawing tree reads. Login demo_zj, password Demo#2024,
+-- stored as Bigdesk8's SecurityUtility.SHA256 gives it (upper-case hex of SHA-256). Tests use ids of their own
+-- (9xxxxx, xmid T...).
 set search_path = dbo, public;
 
 -- 审查专家：UserState 1 = 已审核，Sfxgmm 1 = 已修改过密码
