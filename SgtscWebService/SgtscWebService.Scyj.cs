@@ -1,4 +1,5 @@
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Web.Services;
 using System.Web.Services.Protocols;
@@ -39,12 +40,12 @@ where a.dtgcID = @dtgcID and a.scr_sf = @scr_sf and a.TzxxID is null and b.xmscz
         {
             if (yjtype != "本专业" && yjtype != "1" && !IsOtherMajor(yjtype))
             {
-                return Run(() => From(ZjscYj(dtgcID, sclc_com, xmsczy_com, scr_sf, yjtype)));
+                return Run(() => WithTzType(From(ZjscYj(dtgcID, sclc_com, xmsczy_com, scr_sf, yjtype))));
             }
-            // 列同 BimReviewDAL.Retrieve_BZY_SCYJ / Retrieve_QTZY_SCYJ，那里的查询只供 CAD、RVT 审查页（去掉 PDF 图纸上的意见）；
+            // 列同 BimReviewDAL.Retrieve_BZY_SCYJ / Retrieve_QTZY_SCYJ（另有批注名 UniqueName），那里的查询只供 CAD、RVT 审查页（去掉 PDF 图纸上的意见）；
             // 这里 PDF 图纸上的和不在图纸上的意见都在内
-            return Run(() => Ok(Query(@"
-select a.scr_sf,a.scyjbID,a.dtgcID,c.TzxxID,c.Sczy_code as TZ_Sczy_code,b.scjlbID,
+            return Run(() => WithTzType(Ok(Query(@"
+select a.scr_sf,a.UniqueName,a.scyjbID,a.dtgcID,c.TzxxID,c.Sczy_code as TZ_Sczy_code,b.scjlbID,
        case ISNULL(b.sclc,0) when 0 then '一审' else '复审第' + cast(b.sclc as varchar(10)) + '轮' end as sclc,b.sclc as sclc_com,
        b.xmsczy_com,replace(b.xmsczy,'审查','') as sczy,a.scyjfl_com,a.wftwh,
        case a.scyjfl_com when 'qzxtw' then '强制性条文' when 'qzxbz' then '应执行条文' else '其他意见' end as yjfl,
@@ -57,7 +58,7 @@ left join scgl_scjlb as b on a.scjlbID = b.scjlbID
 left join scgl_Tzxx as c on a.TzxxID = c.TzxxID and b.sclc = c.sclc and c.Datastate <> -1
 where a.dtgcID = @dtgcID and b.sclc in (@sclc_com,@sl_sclc) and b.Sclx = '施工图审查' and a.scr_sf = @scr_sf and b.xmsczy_com " + (IsOtherMajor(yjtype) ? "<>" : "=") + @" @xmsczy_com
 order by a.scyjbID desc,b.sclc desc,a.scyjfl_com desc,a.wftwh", null,
-                "@dtgcID", dtgcID, "@sclc_com", sclc_com, "@sl_sclc", sclc_com - 1, "@scr_sf", IsOtherMajor(yjtype) ? "0" : scr_sf, "@xmsczy_com", xmsczy_com)));
+                "@dtgcID", dtgcID, "@sclc_com", sclc_com, "@sl_sclc", sclc_com - 1, "@scr_sf", IsOtherMajor(yjtype) ? "0" : scr_sf, "@xmsczy_com", xmsczy_com))));
         }
 
         /// <summary>
@@ -81,8 +82,28 @@ order by a.scyjbID desc,b.sclc desc,a.scyjfl_com desc,a.wftwh", null,
                         }
                     }
                 }
-                return From(result);
+                return WithTzType(From(result));
             });
+        }
+
+        /// <summary>
+        /// 意见表格的序号 xh 与意见所在图纸的类型 Tz_Type（PDF、CAD、BIM；不在图纸上的意见为空，双击时按 PDF 打开）
+        /// </summary>
+        private static SimpleResult<DataTable> WithTzType(SimpleResult<DataTable> result)
+        {
+            DataTable dt = result.ResultObject;
+            if (dt != null)
+            {
+                dt.Columns.Add("xh", typeof(int));
+                dt.Columns.Add("Tz_Type", typeof(string));
+                for (int i = 0; i < dt.Rows.Count; i++)
+                {
+                    string extension = Path.GetExtension(dt.Rows[i]["TzFileName"].ToString2()).ToLower();
+                    dt.Rows[i]["xh"] = i + 1;
+                    dt.Rows[i]["Tz_Type"] = extension == ".pdf" ? "PDF" : extension == ".dwg" ? "CAD" : extension.Length > 0 ? "BIM" : string.Empty;
+                }
+            }
+            return result;
         }
 
         private static FunctionResult<DataTable> ZjscYj(string dtgcID, int sclc_com, string xmsczy_com, string scr_sf, string yjtype)
@@ -120,7 +141,7 @@ order by a.scyjbID desc,b.sclc desc,a.scyjfl_com desc,a.wftwh", null,
         }
 
         /// <summary>
-        /// 审查意见所在的图纸（意见不在图纸上时 TzxxID 为空）
+        /// 审查意见所在的图纸（意见不在图纸上时 TzxxID 为空），带意见的批注名 UniqueName（打开图纸后定位到该批注）
         /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
@@ -128,7 +149,7 @@ order by a.scyjbID desc,b.sclc desc,a.scyjfl_com desc,a.wftwh", null,
         {
             return Run(() => Ok(Query(@"
 select * from (
-    select a.scyjbID,t.*
+    select a.scyjbID,a.UniqueName,t.*
     from scgl_scyjb as a
     left join scgl_scjlb as c on a.scjlbID = c.scjlbID
     left join scgl_Tzxx as t on a.TzxxID = t.TzxxID and c.sclc = t.sclc

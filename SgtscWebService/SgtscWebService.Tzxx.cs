@@ -80,7 +80,7 @@ select * from (
         }
 
         /// <summary>
-        /// 单体工程下所选专业的图纸（sclc_com 为空时为全部轮次）；图纸均按单体工程存放，Grade 为 0
+        /// 单体工程下所选专业的图纸（sclc_com 为空时为全部轮次），带所属项目 xmid（下载地址按它）；图纸均按单体工程存放，Grade 为 0
         /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
@@ -89,7 +89,7 @@ select * from (
             return Run(() =>
             {
                 List<object> values = new List<object>() { "@dtgcID", dtgcId, "@TzFl", tzfl, "@sclc", sclc_com };
-                string sql = "select '0' as Grade,a.* from scgl_Tzxx as a where a.dtgcID = @dtgcID and a.TzFl = @TzFl and a.Datastate <> -1 and a.Sczy_code in (''";
+                string sql = "select '0' as Grade,b.xmid,a.* from scgl_Tzxx as a left join scgl_xmdtgc as b on a.dtgcID = b.dtgcID where a.dtgcID = @dtgcID and a.TzFl = @TzFl and a.Datastate <> -1 and a.Sczy_code in (''";
                 for (int i = 0; xmsczy_coms != null && i < xmsczy_coms.Length; i++)
                 {
                     sql += ",@sczy" + i;

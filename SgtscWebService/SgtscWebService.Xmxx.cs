@@ -57,7 +57,8 @@ namespace SGTSC.WebService
         }
 
         /// <summary>
-        /// 单体工程：按 dtgcid 读一个（其后接所属项目的列，同名列以单体工程的为准），或按 xmid 读项目下全部
+        /// 单体工程：按 dtgcid 读一个（其后接所属项目的列，同名列以单体工程的为准，只有节能目标 jnmb 取项目的：单体信息只随项目保存它），或按 xmid 读项目下全部（BIM 单体除外，同 Tzxx_DAL.ReadXmDtgc），
+        /// 带项目名称 xmmc、报建编号 bjbh（批量下载按它们建本地目录）
         /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
@@ -67,7 +68,8 @@ namespace SGTSC.WebService
             {
                 var list = ToItems(parameters);
                 string dtgcId = Item(list, "dtgcid");
-                return dtgcId != null ? Ok(Query("select a.*,b.* from scgl_xmdtgc as a left join scgl_xmxx as b on a.xmid = b.xmid where a.dtgcID = @dtgcID", null, "@dtgcID", Utilities.ToInt32(dtgcId))) : From(new Tzxx_BLL().ReadXmDtgc(Item(list, "xmid")));
+                return dtgcId != null ? Ok(Query("select b.jnmb,a.*,b.* from scgl_xmdtgc as a left join scgl_xmxx as b on a.xmid = b.xmid where a.dtgcID = @dtgcID", null, "@dtgcID", Utilities.ToInt32(dtgcId)))
+                    : Ok(Query("select a.*,b.xmmc,b.bjbh from scgl_xmdtgc as a left join scgl_xmxx as b on a.xmid = b.xmid where a.xmid = @xmid and isnull(a.dtgc_sfBIM,0)=0 order by a.dtgcID", null, "@xmid", Item(list, "xmid")));
             });
         }
 
@@ -104,20 +106,25 @@ namespace SGTSC.WebService
             {
                 var list = ToItems(parameters);
                 string sczy_com = Item(list, "xmsczy_com");
-                return Ok(sczy_com != null ? new Tzxx_BLL().ReadTreeNode(sczy_com) : Query(@"
-select * from (
-    select Code as xmsczy_com,CodeInfo as xmsczy_name,ParentCode as fl,SUBSTRING(Code,CharIndex('0',Code)-1,1) as gczlb_com,CodeDesc,OrderID
-    from SGTSC_Code where CodeType = '审查专业'
-) as tt where 1=1", list));
+                return Ok(sczy_com != null ? new Tzxx_BLL().ReadTreeNode(sczy_com) : Query(Sczyxx, list));
             });
         }
 
+        /// <summary>
+        /// 临时建筑（fl）的审查专业：同 Tzxx_DAL.ReadSczyLS 只有“绿色设计”，列同 ReadSczyxx
+        /// </summary>
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
         public SimpleResult<DataTable> ReadSczyLS(string parameters)
         {
-            return Run(() => Ok(new Tzxx_BLL().ReadSczyLS(Item(ToItems(parameters), "fl"))));
+            return Run(() => Ok(Query(Sczyxx + " and xmsczy_name = '绿色设计'", ToItems(parameters))));
         }
+
+        private const string Sczyxx = @"
+select * from (
+    select Code as xmsczy_com,CodeInfo as xmsczy_name,ParentCode as fl,SUBSTRING(Code,CharIndex('0',Code)-1,1) as gczlb_com,CodeDesc,OrderID
+    from SGTSC_Code where CodeType = '审查专业'
+) as tt where 1=1";
 
         /// <summary>
         /// 项目分派的审查专业（xmsczy_com, xmsczy）

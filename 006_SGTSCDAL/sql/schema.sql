@@ -1329,9 +1329,14 @@ create table sgtsc_scxm_htba (
     primary key (recid)
 );
 
+-- kcxmid, sczy_com, gczlb_com: the linked survey project, its discipline and sub-category, which the client
+-- reads from ReadKcXmxx (select *) to add the survey drawings to its trees and download lists
 create table sgtsc_scxm_kcscxm (
     recid integer,
+    gczlb_com varchar(200),
     kcxmguid varchar(50),
+    kcxmid varchar(50),
+    sczy_com varchar(200),
     xmguid varchar(50),
     xmid varchar(50),
     primary key (recid)
