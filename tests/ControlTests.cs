@@ -62,7 +62,9 @@ namespace SGTSC.Tests
             Sql("delete from scgl_scjlb where scjlbID = 976301");
             Sql("delete from scgl_rwfp where rwfpID = 976021");
             Sql("delete from scgl_xmxx where xmid = 'T7600001'");
-            Sql("delete from SGTSC_Code where Code in ('976', '97601')");
+            Sql("delete from SGTSC_Code where Code in ('976', '97601', '940001', '940002')");
+            Sql("delete from d_scgl_relation_xmsczy where zjsczy_com = '940001'");
+            Sql("delete from scgl_common_opinions where id between 940001 and 949999");
             Sql("delete from jggl_scry where scrID = 976011");
             Sql("delete from g_User where UserID = 976001");
         }
@@ -117,6 +119,78 @@ namespace SGTSC.Tests
             });
         }
 
+        // 专家意见库: an opinion added to the library (加入意见库) is listed again, and the review tab's 专家意见库 button
+        // lists it for the discipline's expert major and hands the chosen one (选择) to the opinion editor.
+        [Fact]
+        public void OpinionAddedToTheLibrary_IsListedAndChosenIntoTheReviewOpinion()
+        {
+            AddProject(1, "PDF");
+            Sql("insert into SGTSC_Code (CodeType, Code, CodeInfo, OrderID) values ('审查专业_专家', '940001', '测试专家专业', 1)");
+            Sql("insert into d_scgl_relation_xmsczy (xmsczy_com, zjsczy_com) values ('976', '940001')");
+            Sql("insert into scgl_common_opinions (id, major, scyjfl_com, problem_category) values (940001, '测试专家专业', 'qzxbz', '测试种类')");
+
+            OnUiThread(() =>
+            {
+                CommonScyj_Select library = new CommonScyj_Select("", "", "onlyAddOpinions");
+                library.Show();
+                Find<ComboBox>(library, "cb_major").SelectedValue = "测试专家专业";
+                Handler(library, "cb_major_SelectionChangeCommitted");
+                Find<ComboBox>(library, "cb_scyjfl").SelectedValue = "qzxbz";
+                Find<TextBox>(library, "txt_gfbh").Text = "GB 94001";
+                Find<TextBox>(library, "txt_opinions").Text = "楼梯扶手高度不足";
+                Handler(library, "btnAdd_Click");
+                DataTable listed = (DataTable)Find<DataGridView>(library, "dataGridViewX1").DataSource;
+                Assert.Equal("楼梯扶手高度不足", Assert.Single(listed.Rows.Cast<DataRow>())["opinions"]);
+                library.Close();
+
+                Control review = Open("FigureReview", "PDF");
+                Handler(review, "btnAddscyj_Click");
+                System.Windows.Forms.Timer choose = new System.Windows.Forms.Timer { Interval = 100 };
+                choose.Tick += (s, e) =>
+                {
+                    choose.Stop();
+                    CommonScyj_Select chooser = Application.OpenForms.OfType<CommonScyj_Select>().Single();
+                    DataGridView grid = Find<DataGridView>(chooser, "dataGridViewX1");
+                    DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(r.Cells["col_opinions"].Value, "楼梯扶手高度不足"));
+                    grid.CurrentCell = row.Cells["col_opinions"];
+                    Handler(chooser, "btnSelect_Click");
+                };
+                choose.Start();
+                Handler(review, "btn_openScyj_Click");
+                Assert.Equal("楼梯扶手高度不足", Find<TextBox>(review, "txt_Scyj").Text);
+                Assert.Equal("GB 94001", Find<TextBox>(review, "txt_gfbh").Text);
+                Assert.True(Find<RadioButton>(review, "radioButton2").Checked);
+            }, "系统提示: 意见已加入意见库！");
+        }
+
+        // 单体信息 in the review tab shows the building's and its project's values, and 保存 writes the changes to both.
+        [Fact]
+        public void BuildingInformation_ShowsTheValues_AndSavesThemToTheProjectAndTheBuilding()
+        {
+            AddProject(0, "PDF");
+            Sql("insert into SGTSC_Code (CodeType, Code, CodeInfo, OrderID) values ('结构体系', '940001', '测试框架', 1), ('结构体系', '940002', '测试剪力墙', 2)");
+            Sql("update scgl_xmxx set jzmj = '1200' where xmid = @p0", Xmid);
+            Sql("update scgl_xmdtgc set jgtx_com = '940001', kzsfld = '七度' where dtgcID = 976101");
+
+            OnUiThread(() =>
+            {
+                Control control = Open("FigureReview", "PDF");
+                TextBox area = Find<TextBox>(control, "txtJzmj");
+                ComboBox structure = Find<ComboBox>(control, "cmbJgtx");
+                Assert.Equal("1200", area.Text);
+                Assert.Equal("940001", structure.SelectedValue);
+                Assert.True(Find<RadioButton>(control, "radioButton24").Checked);
+
+                area.Text = "1350";
+                structure.SelectedValue = "940002";
+                Find<RadioButton>(control, "radioButton23").Checked = true;
+                Handler(control, "btnSaveXmxx_Click");
+            }, ": 信息更新成功！");
+
+            Assert.Equal("1350", _db.ExeSqlForString("select jzmj from scgl_xmxx where xmid = 'T7600001'", null));
+            Assert.Equal("940002 八度", _db.ExeSqlForString("select jgtx_com || ' ' || kzsfld from scgl_xmdtgc where dtgcID = 976101", null));
+        }
+
         private void AddProject(int isazt, string drawingType)
         {
             Sql("insert into scgl_xmxx (xmid, xmmc, gclb_com, Isazt, Isexempt, drawingType) values (@p0, '控件测试项目', 'FJ', @p1, 0, @p2)", Xmid, isazt, drawingType);
@@ -166,9 +240,9 @@ namespace SGTSC.Tests
 
         /// <summary>
         /// Signs in as the test expert and runs the work on the one STA thread with a message loop that all these tests share;
-        /// message boxes raised on the way are closed and fail the test.
+        /// message boxes raised on the way are closed and fail the test unless they are the expected ones ("title: text").
         /// </summary>
-        private static void OnUiThread(Action work)
+        private static void OnUiThread(Action work, params string[] expectedBoxes)
         {
             Global.gstrUserID = "976001";
             Global.gstrLoginName = Login;
@@ -191,7 +265,7 @@ namespace SGTSC.Tests
                 }
             }));
             Assert.True(done.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(1)), "the UI thread did not finish: " + string.Join(" | ", Boxes));
-            Assert.True(Boxes.Count == 0, string.Join("\n", Boxes) + "\n" + error);
+            Assert.True(Boxes.SequenceEqual(expectedBoxes), string.Join("\n", Boxes) + "\n" + error);
             if (error != null)
             {
                 ExceptionDispatchInfo.Capture(error).Throw();

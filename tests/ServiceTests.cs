@@ -55,6 +55,9 @@ namespace SGTSC.Tests
             _db.ExecuteNonQuerySql("delete from scgl_Tzxx where TzxxID = 970201", null);
             _db.ExecuteNonQuerySql("delete from scgl_xmdtgc where dtgcID = 970101", null);
             _db.ExecuteNonQuerySql("delete from scgl_xmxx where xmid = 'T7000001'", null);
+            _db.ExecuteNonQuerySql("delete from scgl_Tzxx where TzxxID = 940201", null);
+            _db.ExecuteNonQuerySql("delete from scgl_xmdtgc where dtgcID = 940101", null);
+            _db.ExecuteNonQuerySql("delete from scgl_xmxx where xmid = 'T9400001'", null);
         }
 
         private static WebServiceDAL SignIn(string login, string password)
@@ -107,6 +110,26 @@ namespace SGTSC.Tests
             Assert.Equal("A-01.pdf", row["TzFileName"]);
             Assert.Equal("服务测试项目", row["xmmc"]);
             Assert.Equal("1#楼", row["dtgcmc"]);
+        }
+
+        // Batch download (DownLoadTzwj, SelectDownLoadPath) reads the project's buildings, then each building's drawings
+        // of the chosen disciplines, and builds the local folders and download URLs from these columns.
+        [Fact]
+        public void DownloadList_HasTheColumnsTheBatchDownloadReads()
+        {
+            _db.ExecuteNonQuerySql("insert into scgl_xmxx (xmid, xmmc, bjbh) values ('T9400001', '下载测试项目', 'BJ940001')", null);
+            _db.ExecuteNonQuerySql("insert into scgl_xmdtgc (dtgcID, xmid, dtgcmc) values (940101, 'T9400001', '下载测试楼')", null);
+            _db.ExecuteNonQuerySql("insert into scgl_Tzxx (TzxxID, sclc, dtgcID, TzFl, Sczy_code, Sczy, Tzlb, TzFileName, TzNewFileName, Datastate) values (940201, 1, 940101, '施工图审查', '401', '建筑', '建筑施工图', 'A-01.pdf', 'A-01_940201.pdf', 10)", null);
+            WebServiceDAL dal = SignIn(Login, Password);
+
+            AssertOk(dal.ReadDtgcxxByXmid("T9400001"), out DataTable buildings);
+            AssertOk(dal.ReadDownLoadTzxxBySczys("940101", "1", new[] { "401" }, "施工图审查"), out DataTable drawings);
+
+            DataRow building = Assert.Single(buildings.Rows.Cast<DataRow>());
+            Assert.Equal(new[] { "下载测试项目", "BJ940001", "940101", "下载测试楼" }, new[] { "xmmc", "bjbh", "dtgcid", "dtgcmc" }.Select(c => building[c].ToString()));
+            DataRow drawing = Assert.Single(drawings.Rows.Cast<DataRow>());
+            Assert.Equal(new[] { "T9400001", "A-01_940201.pdf", "A-01.pdf", "1", "施工图审查", "建筑", "建筑施工图", "0" },
+                new[] { "xmid", "TzNewFileName", "TzFileName", "sclc", "TzFl", "Sczy", "Tzlb", "Grade" }.Select(c => drawing[c].ToString()));
         }
 
         [Fact]

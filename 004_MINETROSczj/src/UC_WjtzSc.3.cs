@@ -102,6 +102,7 @@ namespace Minetro.Sczj
             }
 
             LoadTree();
+            LoadPanelXmxx();
         }
 
         /// <summary>
@@ -635,6 +636,61 @@ namespace Minetro.Sczj
                 }
             }
             return value;
+        }
+
+        /// <summary>
+        /// 单体信息：人防、水库工程只填勘察等级，其余工程填设计等级、结构体系、基础形式（同 UC_WjtzSc_Azt），再按单体工程及所属项目的值赋值
+        /// </summary>
+        private void LoadPanelXmxx()
+        {
+            bool fkOrSk = _gclb_com == GclbType.FK.ToString() || _gclb_com == GclbType.SK.ToString();
+            foreach (Control pnl in PanelXmxx.Controls)
+            {
+                pnl.Visible = (pnl == panelKcdj) == fkOrSk;
+            }
+            if (fkOrSk)
+            {
+                BindCombox(cmbKcdj, WebDAL.ReadKcdj(_gclb_com).ResultObject, true);
+            }
+            else
+            {
+                BindCombox(cmbSjdj, WebDAL.ReadSjdj(_gclb_com).ResultObject, true);
+                BindCombox(cmbJgtx, WebDAL.ReadCodeInfo("结构体系").ResultObject, true);
+                BindCombox(cmbJcxs, WebDAL.ReadCodeInfo("基础形式").ResultObject, true);
+            }
+            SetPanelValue(dtDtgcxx);
+        }
+
+        /// <summary>
+        /// 与 GetControlValue 相对：Tag 为“chl|列”“rbl|列”“cmb|列”的面板按列值勾选、选中，其余面板中的控件（标签除外）按自身 Tag 列取值
+        /// </summary>
+        private void SetPanelValue(DataTable dt_Xmxx)
+        {
+            DataRow row = dt_Xmxx.Rows[0];
+            foreach (Panel pnl in this.PanelXmxx.Controls)
+            {
+                string[] arrTag = Utilities.ToString2(pnl.Tag).Split('|');
+                foreach (Control con in pnl.Controls)
+                {
+                    string value = arrTag.Length > 1 ? Utilities.ToString2(row[arrTag[1]]) : null;
+                    if (arrTag.Length == 1 && !(con is LabelX))
+                    {
+                        con.Text = Utilities.ToString2(row[Utilities.ToString2(con.Tag)]);
+                    }
+                    else if (arrTag[0] == "chl" && con is DevComponents.DotNetBar.Controls.CheckBoxX)
+                    {
+                        ((DevComponents.DotNetBar.Controls.CheckBoxX)con).Checked = Array.IndexOf(value.Split('|'), Utilities.ToString2(con.Tag)) >= 0;
+                    }
+                    else if (arrTag[0] == "rbl" && con is RadioButton)
+                    {
+                        ((RadioButton)con).Checked = value == Utilities.ToString2(con.Tag);
+                    }
+                    else if (arrTag[0] == "cmb" && con is ComboBox)
+                    {
+                        ((ComboBox)con).SelectedValue = value;
+                    }
+                }
+            }
         }
 
         private void BindCombox(ComboBox control, DataTable sourceTable, bool isAddSpace)

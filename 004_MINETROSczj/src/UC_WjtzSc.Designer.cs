@@ -67,6 +67,55 @@ namespace Minetro.Sczj
             this.tabItem2 = new DevComponents.DotNetBar.TabItem(this.components);
             this.ControlPanel_Zx = new DevComponents.DotNetBar.TabControlPanel();
             this.PanelXmxx = new DevComponents.DotNetBar.Controls.GroupPanel();
+            this.panelGd = new System.Windows.Forms.Panel();
+            this.txtJzmj = new DevComponents.DotNetBar.Controls.TextBoxX();
+            this.lblJzmj = new DevComponents.DotNetBar.LabelX();
+            this.panelSjdj = new System.Windows.Forms.Panel();
+            this.lblSjdj = new DevComponents.DotNetBar.LabelX();
+            this.cmbSjdj = new System.Windows.Forms.ComboBox();
+            this.panelKcdj = new System.Windows.Forms.Panel();
+            this.lblKcdj = new DevComponents.DotNetBar.LabelX();
+            this.cmbKcdj = new System.Windows.Forms.ComboBox();
+            this.panelJnmb = new System.Windows.Forms.Panel();
+            this.radioButton7 = new System.Windows.Forms.RadioButton();
+            this.radioButton4 = new System.Windows.Forms.RadioButton();
+            this.radioButton5 = new System.Windows.Forms.RadioButton();
+            this.radioButton6 = new System.Windows.Forms.RadioButton();
+            this.lblJnmb = new DevComponents.DotNetBar.LabelX();
+            this.panelLsjzdj = new System.Windows.Forms.Panel();
+            this.lblLsjzdj = new DevComponents.DotNetBar.LabelX();
+            this.radioButton8 = new System.Windows.Forms.RadioButton();
+            this.radioButton9 = new System.Windows.Forms.RadioButton();
+            this.radioButton10 = new System.Windows.Forms.RadioButton();
+            this.radioButton11 = new System.Windows.Forms.RadioButton();
+            this.panelKzsnyly = new System.Windows.Forms.Panel();
+            this.checkBoxX9 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX5 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX6 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX7 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX8 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX4 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX3 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX2 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX1 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.lblKzsnyly = new DevComponents.DotNetBar.LabelX();
+            this.panelJcxs = new System.Windows.Forms.Panel();
+            this.cmbJcxs = new System.Windows.Forms.ComboBox();
+            this.lblJcxs = new DevComponents.DotNetBar.LabelX();
+            this.panelKzdj = new System.Windows.Forms.Panel();
+            this.checkBoxX29 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX30 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX31 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.checkBoxX32 = new DevComponents.DotNetBar.Controls.CheckBoxX();
+            this.lblKzdj = new DevComponents.DotNetBar.LabelX();
+            this.panelKzsfld = new System.Windows.Forms.Panel();
+            this.radioButton23 = new System.Windows.Forms.RadioButton();
+            this.radioButton24 = new System.Windows.Forms.RadioButton();
+            this.radioButton25 = new System.Windows.Forms.RadioButton();
+            this.lblKzsfld = new DevComponents.DotNetBar.LabelX();
+            this.panelJgtx = new System.Windows.Forms.Panel();
+            this.labelX5 = new DevComponents.DotNetBar.LabelX();
+            this.cmbJgtx = new System.Windows.Forms.ComboBox();
             this.bar5 = new DevComponents.DotNetBar.Bar();
             this.btnSaveXmxx = new DevComponents.DotNetBar.ButtonItem();
             this.tabItem3 = new DevComponents.DotNetBar.TabItem(this.components);
@@ -110,6 +159,16 @@ namespace Minetro.Sczj
             ((System.ComponentModel.ISupportInitialize)(this.bar4)).BeginInit();
             this.ControlPanel_Zx.SuspendLayout();
             this.PanelXmxx.SuspendLayout();
+            this.panelGd.SuspendLayout();
+            this.panelSjdj.SuspendLayout();
+            this.panelKcdj.SuspendLayout();
+            this.panelJnmb.SuspendLayout();
+            this.panelLsjzdj.SuspendLayout();
+            this.panelKzsnyly.SuspendLayout();
+            this.panelJcxs.SuspendLayout();
+            this.panelKzdj.SuspendLayout();
+            this.panelKzsfld.SuspendLayout();
+            this.panelJgtx.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.bar5)).BeginInit();
             this.panelFloat.SuspendLayout();
             this.panel6.SuspendLayout();
@@ -570,10 +629,479 @@ namespace Minetro.Sczj
             // 
             this.PanelXmxx.CanvasColor = System.Drawing.SystemColors.Control;
             this.PanelXmxx.ColorSchemeStyle = DevComponents.DotNetBar.eDotNetBarStyle.Office2007;
+            this.PanelXmxx.Controls.Add(this.panelJgtx);
+            this.PanelXmxx.Controls.Add(this.panelKzsfld);
+            this.PanelXmxx.Controls.Add(this.panelKzdj);
+            this.PanelXmxx.Controls.Add(this.panelJcxs);
+            this.PanelXmxx.Controls.Add(this.panelKzsnyly);
+            this.PanelXmxx.Controls.Add(this.panelLsjzdj);
+            this.PanelXmxx.Controls.Add(this.panelJnmb);
+            this.PanelXmxx.Controls.Add(this.panelKcdj);
+            this.PanelXmxx.Controls.Add(this.panelSjdj);
+            this.PanelXmxx.Controls.Add(this.panelGd);
             this.PanelXmxx.Location = new System.Drawing.Point(4, 4);
             this.PanelXmxx.Name = "PanelXmxx";
             this.PanelXmxx.Size = new System.Drawing.Size(287, 470);
             this.PanelXmxx.TabIndex = 40;
+            // 
+            // panelGd
+            // 
+            this.panelGd.Controls.Add(this.txtJzmj);
+            this.panelGd.Controls.Add(this.lblJzmj);
+            this.panelGd.Location = new System.Drawing.Point(5, 3);
+            this.panelGd.Name = "panelGd";
+            this.panelGd.Size = new System.Drawing.Size(279, 30);
+            this.panelGd.TabIndex = 148;
+            // 
+            // txtJzmj
+            // 
+            this.txtJzmj.Border.Class = "TextBoxBorder";
+            this.txtJzmj.Location = new System.Drawing.Point(106, 2);
+            this.txtJzmj.Name = "txtJzmj";
+            this.txtJzmj.Size = new System.Drawing.Size(170, 28);
+            this.txtJzmj.TabIndex = 57;
+            this.txtJzmj.Tag = "jzmj";
+            // 
+            // lblJzmj
+            // 
+            this.lblJzmj.Location = new System.Drawing.Point(4, 2);
+            this.lblJzmj.Name = "lblJzmj";
+            this.lblJzmj.Size = new System.Drawing.Size(105, 21);
+            this.lblJzmj.TabIndex = 56;
+            this.lblJzmj.Text = "建筑面积（㎡）：";
+            // 
+            // panelSjdj
+            // 
+            this.panelSjdj.Controls.Add(this.lblSjdj);
+            this.panelSjdj.Controls.Add(this.cmbSjdj);
+            this.panelSjdj.Location = new System.Drawing.Point(5, 36);
+            this.panelSjdj.Name = "panelSjdj";
+            this.panelSjdj.Size = new System.Drawing.Size(279, 25);
+            this.panelSjdj.TabIndex = 139;
+            this.panelSjdj.Tag = "cmb|sjdj_com";
+            // 
+            // lblSjdj
+            // 
+            this.lblSjdj.Location = new System.Drawing.Point(2, 3);
+            this.lblSjdj.Name = "lblSjdj";
+            this.lblSjdj.Size = new System.Drawing.Size(69, 23);
+            this.lblSjdj.TabIndex = 59;
+            this.lblSjdj.Text = "设计等级：";
+            // 
+            // cmbSjdj
+            // 
+            this.cmbSjdj.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbSjdj.FormattingEnabled = true;
+            this.cmbSjdj.Location = new System.Drawing.Point(105, 2);
+            this.cmbSjdj.Name = "cmbSjdj";
+            this.cmbSjdj.Size = new System.Drawing.Size(170, 26);
+            this.cmbSjdj.TabIndex = 60;
+            // 
+            // panelKcdj
+            // 
+            this.panelKcdj.Controls.Add(this.lblKcdj);
+            this.panelKcdj.Controls.Add(this.cmbKcdj);
+            this.panelKcdj.Location = new System.Drawing.Point(5, 64);
+            this.panelKcdj.Name = "panelKcdj";
+            this.panelKcdj.Size = new System.Drawing.Size(279, 23);
+            this.panelKcdj.TabIndex = 147;
+            this.panelKcdj.Tag = "cmb|kcdj_com";
+            // 
+            // lblKcdj
+            // 
+            this.lblKcdj.Location = new System.Drawing.Point(4, 4);
+            this.lblKcdj.Name = "lblKcdj";
+            this.lblKcdj.Size = new System.Drawing.Size(67, 16);
+            this.lblKcdj.TabIndex = 59;
+            this.lblKcdj.Text = "勘察等级：";
+            // 
+            // cmbKcdj
+            // 
+            this.cmbKcdj.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbKcdj.FormattingEnabled = true;
+            this.cmbKcdj.Location = new System.Drawing.Point(104, 2);
+            this.cmbKcdj.Name = "cmbKcdj";
+            this.cmbKcdj.Size = new System.Drawing.Size(170, 26);
+            this.cmbKcdj.TabIndex = 60;
+            // 
+            // panelJnmb
+            // 
+            this.panelJnmb.Controls.Add(this.radioButton7);
+            this.panelJnmb.Controls.Add(this.radioButton4);
+            this.panelJnmb.Controls.Add(this.radioButton5);
+            this.panelJnmb.Controls.Add(this.radioButton6);
+            this.panelJnmb.Controls.Add(this.lblJnmb);
+            this.panelJnmb.Location = new System.Drawing.Point(5, 90);
+            this.panelJnmb.Name = "panelJnmb";
+            this.panelJnmb.Size = new System.Drawing.Size(279, 22);
+            this.panelJnmb.TabIndex = 140;
+            this.panelJnmb.Tag = "rbl|jnmb";
+            // 
+            // radioButton7
+            // 
+            this.radioButton7.Location = new System.Drawing.Point(228, 4);
+            this.radioButton7.Name = "radioButton7";
+            this.radioButton7.Size = new System.Drawing.Size(51, 22);
+            this.radioButton7.TabIndex = 128;
+            this.radioButton7.Tag = "1";
+            this.radioButton7.Text = "无";
+            // 
+            // radioButton4
+            // 
+            this.radioButton4.Location = new System.Drawing.Point(183, 4);
+            this.radioButton4.Name = "radioButton4";
+            this.radioButton4.Size = new System.Drawing.Size(69, 22);
+            this.radioButton4.TabIndex = 127;
+            this.radioButton4.Tag = "0";
+            this.radioButton4.Text = "其他";
+            // 
+            // radioButton5
+            // 
+            this.radioButton5.Location = new System.Drawing.Point(138, 4);
+            this.radioButton5.Name = "radioButton5";
+            this.radioButton5.Size = new System.Drawing.Size(60, 22);
+            this.radioButton5.TabIndex = 126;
+            this.radioButton5.Tag = "65";
+            this.radioButton5.Text = "65%";
+            // 
+            // radioButton6
+            // 
+            this.radioButton6.Location = new System.Drawing.Point(99, 4);
+            this.radioButton6.Name = "radioButton6";
+            this.radioButton6.Size = new System.Drawing.Size(60, 22);
+            this.radioButton6.TabIndex = 125;
+            this.radioButton6.Tag = "50";
+            this.radioButton6.Text = "50%";
+            // 
+            // lblJnmb
+            // 
+            this.lblJnmb.Location = new System.Drawing.Point(3, 3);
+            this.lblJnmb.Name = "lblJnmb";
+            this.lblJnmb.Size = new System.Drawing.Size(68, 17);
+            this.lblJnmb.TabIndex = 124;
+            this.lblJnmb.Text = "节能目标：";
+            // 
+            // panelLsjzdj
+            // 
+            this.panelLsjzdj.Controls.Add(this.lblLsjzdj);
+            this.panelLsjzdj.Controls.Add(this.radioButton8);
+            this.panelLsjzdj.Controls.Add(this.radioButton9);
+            this.panelLsjzdj.Controls.Add(this.radioButton10);
+            this.panelLsjzdj.Controls.Add(this.radioButton11);
+            this.panelLsjzdj.Location = new System.Drawing.Point(5, 115);
+            this.panelLsjzdj.Name = "panelLsjzdj";
+            this.panelLsjzdj.Size = new System.Drawing.Size(279, 21);
+            this.panelLsjzdj.TabIndex = 141;
+            this.panelLsjzdj.Tag = "rbl|lsjzdj";
+            // 
+            // lblLsjzdj
+            // 
+            this.lblLsjzdj.Location = new System.Drawing.Point(2, 4);
+            this.lblLsjzdj.Name = "lblLsjzdj";
+            this.lblLsjzdj.Size = new System.Drawing.Size(98, 16);
+            this.lblLsjzdj.TabIndex = 133;
+            this.lblLsjzdj.Text = "绿色建筑等级：";
+            // 
+            // radioButton8
+            // 
+            this.radioButton8.Location = new System.Drawing.Point(228, 3);
+            this.radioButton8.Name = "radioButton8";
+            this.radioButton8.Size = new System.Drawing.Size(87, 22);
+            this.radioButton8.TabIndex = 137;
+            this.radioButton8.Tag = "三星级";
+            this.radioButton8.Text = "三星级";
+            // 
+            // radioButton9
+            // 
+            this.radioButton9.Location = new System.Drawing.Point(183, 3);
+            this.radioButton9.Name = "radioButton9";
+            this.radioButton9.Size = new System.Drawing.Size(87, 22);
+            this.radioButton9.TabIndex = 136;
+            this.radioButton9.Tag = "二星级";
+            this.radioButton9.Text = "二星级";
+            // 
+            // radioButton10
+            // 
+            this.radioButton10.Location = new System.Drawing.Point(139, 3);
+            this.radioButton10.Name = "radioButton10";
+            this.radioButton10.Size = new System.Drawing.Size(87, 22);
+            this.radioButton10.TabIndex = 135;
+            this.radioButton10.Tag = "一星级";
+            this.radioButton10.Text = "一星级";
+            // 
+            // radioButton11
+            // 
+            this.radioButton11.Location = new System.Drawing.Point(100, 3);
+            this.radioButton11.Name = "radioButton11";
+            this.radioButton11.Size = new System.Drawing.Size(51, 22);
+            this.radioButton11.TabIndex = 134;
+            this.radioButton11.Tag = "无";
+            this.radioButton11.Text = "无";
+            // 
+            // panelKzsnyly
+            // 
+            this.panelKzsnyly.Controls.Add(this.checkBoxX9);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX5);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX6);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX7);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX8);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX4);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX3);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX2);
+            this.panelKzsnyly.Controls.Add(this.checkBoxX1);
+            this.panelKzsnyly.Controls.Add(this.lblKzsnyly);
+            this.panelKzsnyly.Location = new System.Drawing.Point(5, 139);
+            this.panelKzsnyly.Name = "panelKzsnyly";
+            this.panelKzsnyly.Size = new System.Drawing.Size(279, 78);
+            this.panelKzsnyly.TabIndex = 142;
+            this.panelKzsnyly.Tag = "chl|qtkzsnyly";
+            // 
+            // checkBoxX9
+            // 
+            this.checkBoxX9.Location = new System.Drawing.Point(210, 55);
+            this.checkBoxX9.Name = "checkBoxX9";
+            this.checkBoxX9.Size = new System.Drawing.Size(37, 21);
+            this.checkBoxX9.TabIndex = 117;
+            this.checkBoxX9.Tag = "无";
+            this.checkBoxX9.Text = "无";
+            // 
+            // checkBoxX5
+            // 
+            this.checkBoxX5.Location = new System.Drawing.Point(210, 14);
+            this.checkBoxX5.Name = "checkBoxX5";
+            this.checkBoxX5.Size = new System.Drawing.Size(65, 23);
+            this.checkBoxX5.TabIndex = 113;
+            this.checkBoxX5.Tag = "地表水";
+            this.checkBoxX5.Text = "地表水";
+            // 
+            // checkBoxX6
+            // 
+            this.checkBoxX6.Location = new System.Drawing.Point(133, 34);
+            this.checkBoxX6.Name = "checkBoxX6";
+            this.checkBoxX6.Size = new System.Drawing.Size(55, 23);
+            this.checkBoxX6.TabIndex = 114;
+            this.checkBoxX6.Tag = "海水";
+            this.checkBoxX6.Text = "海水";
+            // 
+            // checkBoxX7
+            // 
+            this.checkBoxX7.Location = new System.Drawing.Point(11, 54);
+            this.checkBoxX7.Name = "checkBoxX7";
+            this.checkBoxX7.Size = new System.Drawing.Size(112, 23);
+            this.checkBoxX7.TabIndex = 115;
+            this.checkBoxX7.Tag = "太阳能光伏应用";
+            this.checkBoxX7.Text = "太阳能光伏应用";
+            // 
+            // checkBoxX8
+            // 
+            this.checkBoxX8.Location = new System.Drawing.Point(11, 15);
+            this.checkBoxX8.Name = "checkBoxX8";
+            this.checkBoxX8.Size = new System.Drawing.Size(116, 23);
+            this.checkBoxX8.TabIndex = 116;
+            this.checkBoxX8.Tag = "太阳能光热应用";
+            this.checkBoxX8.Text = "太阳能光热应用";
+            // 
+            // checkBoxX4
+            // 
+            this.checkBoxX4.Location = new System.Drawing.Point(11, 34);
+            this.checkBoxX4.Name = "checkBoxX4";
+            this.checkBoxX4.Size = new System.Drawing.Size(55, 23);
+            this.checkBoxX4.TabIndex = 112;
+            this.checkBoxX4.Tag = "土壤";
+            this.checkBoxX4.Text = "土壤";
+            // 
+            // checkBoxX3
+            // 
+            this.checkBoxX3.Location = new System.Drawing.Point(210, 34);
+            this.checkBoxX3.Name = "checkBoxX3";
+            this.checkBoxX3.Size = new System.Drawing.Size(55, 23);
+            this.checkBoxX3.TabIndex = 111;
+            this.checkBoxX3.Tag = "风能";
+            this.checkBoxX3.Text = "风能";
+            // 
+            // checkBoxX2
+            // 
+            this.checkBoxX2.Location = new System.Drawing.Point(133, 54);
+            this.checkBoxX2.Name = "checkBoxX2";
+            this.checkBoxX2.Size = new System.Drawing.Size(58, 23);
+            this.checkBoxX2.TabIndex = 110;
+            this.checkBoxX2.Tag = "其它";
+            this.checkBoxX2.Text = "其它";
+            // 
+            // checkBoxX1
+            // 
+            this.checkBoxX1.Location = new System.Drawing.Point(133, 14);
+            this.checkBoxX1.Name = "checkBoxX1";
+            this.checkBoxX1.Size = new System.Drawing.Size(70, 23);
+            this.checkBoxX1.TabIndex = 109;
+            this.checkBoxX1.Tag = "地下水";
+            this.checkBoxX1.Text = "地下水";
+            // 
+            // lblKzsnyly
+            // 
+            this.lblKzsnyly.Location = new System.Drawing.Point(2, 1);
+            this.lblKzsnyly.Name = "lblKzsnyly";
+            this.lblKzsnyly.Size = new System.Drawing.Size(117, 18);
+            this.lblKzsnyly.TabIndex = 108;
+            this.lblKzsnyly.Text = "可再生资源利用：";
+            // 
+            // panelJcxs
+            // 
+            this.panelJcxs.Controls.Add(this.cmbJcxs);
+            this.panelJcxs.Controls.Add(this.lblJcxs);
+            this.panelJcxs.Location = new System.Drawing.Point(5, 220);
+            this.panelJcxs.Name = "panelJcxs";
+            this.panelJcxs.Size = new System.Drawing.Size(279, 27);
+            this.panelJcxs.TabIndex = 143;
+            this.panelJcxs.Tag = "cmb|jcxs_com";
+            // 
+            // cmbJcxs
+            // 
+            this.cmbJcxs.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbJcxs.FormattingEnabled = true;
+            this.cmbJcxs.Location = new System.Drawing.Point(72, 2);
+            this.cmbJcxs.Name = "cmbJcxs";
+            this.cmbJcxs.Size = new System.Drawing.Size(193, 26);
+            this.cmbJcxs.TabIndex = 120;
+            // 
+            // lblJcxs
+            // 
+            this.lblJcxs.Location = new System.Drawing.Point(1, 3);
+            this.lblJcxs.Name = "lblJcxs";
+            this.lblJcxs.Size = new System.Drawing.Size(69, 14);
+            this.lblJcxs.TabIndex = 119;
+            this.lblJcxs.Text = "基础形式：";
+            // 
+            // panelKzdj
+            // 
+            this.panelKzdj.Controls.Add(this.checkBoxX29);
+            this.panelKzdj.Controls.Add(this.checkBoxX30);
+            this.panelKzdj.Controls.Add(this.checkBoxX31);
+            this.panelKzdj.Controls.Add(this.checkBoxX32);
+            this.panelKzdj.Controls.Add(this.lblKzdj);
+            this.panelKzdj.Location = new System.Drawing.Point(5, 250);
+            this.panelKzdj.Name = "panelKzdj";
+            this.panelKzdj.Size = new System.Drawing.Size(279, 24);
+            this.panelKzdj.TabIndex = 144;
+            this.panelKzdj.Tag = "chl|kzdj";
+            // 
+            // checkBoxX29
+            // 
+            this.checkBoxX29.Location = new System.Drawing.Point(224, 6);
+            this.checkBoxX29.Name = "checkBoxX29";
+            this.checkBoxX29.Size = new System.Drawing.Size(53, 16);
+            this.checkBoxX29.TabIndex = 128;
+            this.checkBoxX29.Tag = "三级";
+            this.checkBoxX29.Text = "三级";
+            // 
+            // checkBoxX30
+            // 
+            this.checkBoxX30.Location = new System.Drawing.Point(176, 6);
+            this.checkBoxX30.Name = "checkBoxX30";
+            this.checkBoxX30.Size = new System.Drawing.Size(50, 16);
+            this.checkBoxX30.TabIndex = 127;
+            this.checkBoxX30.Tag = "二级";
+            this.checkBoxX30.Text = "二级";
+            // 
+            // checkBoxX31
+            // 
+            this.checkBoxX31.Location = new System.Drawing.Point(63, 6);
+            this.checkBoxX31.Name = "checkBoxX31";
+            this.checkBoxX31.Size = new System.Drawing.Size(63, 17);
+            this.checkBoxX31.TabIndex = 125;
+            this.checkBoxX31.Tag = "特一级";
+            this.checkBoxX31.Text = "特一级";
+            // 
+            // checkBoxX32
+            // 
+            this.checkBoxX32.Location = new System.Drawing.Point(123, 6);
+            this.checkBoxX32.Name = "checkBoxX32";
+            this.checkBoxX32.Size = new System.Drawing.Size(57, 17);
+            this.checkBoxX32.TabIndex = 126;
+            this.checkBoxX32.Tag = "一级";
+            this.checkBoxX32.Text = "一级";
+            // 
+            // lblKzdj
+            // 
+            this.lblKzdj.Location = new System.Drawing.Point(-2, 4);
+            this.lblKzdj.Name = "lblKzdj";
+            this.lblKzdj.Size = new System.Drawing.Size(66, 19);
+            this.lblKzdj.TabIndex = 123;
+            this.lblKzdj.Text = "抗震等级：";
+            // 
+            // panelKzsfld
+            // 
+            this.panelKzsfld.Controls.Add(this.radioButton23);
+            this.panelKzsfld.Controls.Add(this.radioButton24);
+            this.panelKzsfld.Controls.Add(this.radioButton25);
+            this.panelKzsfld.Controls.Add(this.lblKzsfld);
+            this.panelKzsfld.Location = new System.Drawing.Point(5, 277);
+            this.panelKzsfld.Name = "panelKzsfld";
+            this.panelKzsfld.Size = new System.Drawing.Size(279, 23);
+            this.panelKzsfld.TabIndex = 145;
+            this.panelKzsfld.Tag = "rbl|kzsfld";
+            // 
+            // radioButton23
+            // 
+            this.radioButton23.Location = new System.Drawing.Point(216, 4);
+            this.radioButton23.Name = "radioButton23";
+            this.radioButton23.Size = new System.Drawing.Size(69, 22);
+            this.radioButton23.TabIndex = 137;
+            this.radioButton23.Tag = "八度";
+            this.radioButton23.Text = "八度";
+            // 
+            // radioButton24
+            // 
+            this.radioButton24.Location = new System.Drawing.Point(159, 4);
+            this.radioButton24.Name = "radioButton24";
+            this.radioButton24.Size = new System.Drawing.Size(69, 22);
+            this.radioButton24.TabIndex = 136;
+            this.radioButton24.Tag = "七度";
+            this.radioButton24.Text = "七度";
+            // 
+            // radioButton25
+            // 
+            this.radioButton25.Location = new System.Drawing.Point(100, 4);
+            this.radioButton25.Name = "radioButton25";
+            this.radioButton25.Size = new System.Drawing.Size(69, 22);
+            this.radioButton25.TabIndex = 135;
+            this.radioButton25.Tag = "六度";
+            this.radioButton25.Text = "六度";
+            // 
+            // lblKzsfld
+            // 
+            this.lblKzsfld.Location = new System.Drawing.Point(2, 4);
+            this.lblKzsfld.Name = "lblKzsfld";
+            this.lblKzsfld.Size = new System.Drawing.Size(92, 17);
+            this.lblKzsfld.TabIndex = 134;
+            this.lblKzsfld.Text = "抗震设防烈度：";
+            // 
+            // panelJgtx
+            // 
+            this.panelJgtx.Controls.Add(this.labelX5);
+            this.panelJgtx.Controls.Add(this.cmbJgtx);
+            this.panelJgtx.Location = new System.Drawing.Point(5, 303);
+            this.panelJgtx.Name = "panelJgtx";
+            this.panelJgtx.Size = new System.Drawing.Size(279, 27);
+            this.panelJgtx.TabIndex = 146;
+            this.panelJgtx.Tag = "cmb|jgtx_com";
+            // 
+            // labelX5
+            // 
+            this.labelX5.Location = new System.Drawing.Point(1, 3);
+            this.labelX5.Name = "labelX5";
+            this.labelX5.Size = new System.Drawing.Size(69, 14);
+            this.labelX5.TabIndex = 119;
+            this.labelX5.Text = "结构体系：";
+            // 
+            // cmbJgtx
+            // 
+            this.cmbJgtx.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cmbJgtx.FormattingEnabled = true;
+            this.cmbJgtx.Location = new System.Drawing.Point(72, 2);
+            this.cmbJgtx.Name = "cmbJgtx";
+            this.cmbJgtx.Size = new System.Drawing.Size(193, 26);
+            this.cmbJgtx.TabIndex = 120;
             // 
             // bar5
             // 
@@ -860,6 +1388,16 @@ namespace Minetro.Sczj
             ((System.ComponentModel.ISupportInitialize)(this.bar4)).EndInit();
             this.ControlPanel_Zx.ResumeLayout(false);
             this.PanelXmxx.ResumeLayout(false);
+            this.panelGd.ResumeLayout(false);
+            this.panelSjdj.ResumeLayout(false);
+            this.panelKcdj.ResumeLayout(false);
+            this.panelJnmb.ResumeLayout(false);
+            this.panelLsjzdj.ResumeLayout(false);
+            this.panelKzsnyly.ResumeLayout(false);
+            this.panelJcxs.ResumeLayout(false);
+            this.panelKzdj.ResumeLayout(false);
+            this.panelKzsfld.ResumeLayout(false);
+            this.panelJgtx.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.bar5)).EndInit();
             this.panelFloat.ResumeLayout(false);
             this.panelFloat.PerformLayout();
@@ -912,6 +1450,55 @@ namespace Minetro.Sczj
         private DevComponents.DotNetBar.TabControlPanel ControlPanel_Zx;
         private DevComponents.DotNetBar.Controls.GroupPanel PanelXmxx;
         private DevComponents.DotNetBar.Bar bar5;
+        private System.Windows.Forms.Panel panelGd;
+        private DevComponents.DotNetBar.Controls.TextBoxX txtJzmj;
+        private DevComponents.DotNetBar.LabelX lblJzmj;
+        private System.Windows.Forms.Panel panelSjdj;
+        private DevComponents.DotNetBar.LabelX lblSjdj;
+        private System.Windows.Forms.ComboBox cmbSjdj;
+        private System.Windows.Forms.Panel panelKcdj;
+        private DevComponents.DotNetBar.LabelX lblKcdj;
+        private System.Windows.Forms.ComboBox cmbKcdj;
+        private System.Windows.Forms.Panel panelJnmb;
+        private System.Windows.Forms.RadioButton radioButton7;
+        private System.Windows.Forms.RadioButton radioButton4;
+        private System.Windows.Forms.RadioButton radioButton5;
+        private System.Windows.Forms.RadioButton radioButton6;
+        private DevComponents.DotNetBar.LabelX lblJnmb;
+        private System.Windows.Forms.Panel panelLsjzdj;
+        private DevComponents.DotNetBar.LabelX lblLsjzdj;
+        private System.Windows.Forms.RadioButton radioButton8;
+        private System.Windows.Forms.RadioButton radioButton9;
+        private System.Windows.Forms.RadioButton radioButton10;
+        private System.Windows.Forms.RadioButton radioButton11;
+        private System.Windows.Forms.Panel panelKzsnyly;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX9;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX5;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX6;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX7;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX8;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX4;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX3;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX2;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX1;
+        private DevComponents.DotNetBar.LabelX lblKzsnyly;
+        private System.Windows.Forms.Panel panelJcxs;
+        private System.Windows.Forms.ComboBox cmbJcxs;
+        private DevComponents.DotNetBar.LabelX lblJcxs;
+        private System.Windows.Forms.Panel panelKzdj;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX29;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX30;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX31;
+        private DevComponents.DotNetBar.Controls.CheckBoxX checkBoxX32;
+        private DevComponents.DotNetBar.LabelX lblKzdj;
+        private System.Windows.Forms.Panel panelKzsfld;
+        private System.Windows.Forms.RadioButton radioButton23;
+        private System.Windows.Forms.RadioButton radioButton24;
+        private System.Windows.Forms.RadioButton radioButton25;
+        private DevComponents.DotNetBar.LabelX lblKzsfld;
+        private System.Windows.Forms.Panel panelJgtx;
+        private DevComponents.DotNetBar.LabelX labelX5;
+        private System.Windows.Forms.ComboBox cmbJgtx;
         private DevComponents.DotNetBar.ButtonItem btnSaveXmxx;
         private DevComponents.DotNetBar.TabItem tabItem3;
         private System.Windows.Forms.Panel panelFloat;

@@ -27,3 +27,31 @@ insert into scgl_scjlb (scjlbID, xmid, sclc, xmsczy_com, xmsczy, scr_sf) values 
 insert into scgl_Tzxx (TzxxID, sclc, dtgcID, TzFl, Sczy_code, Sczy, Tzlb_code, Tzlb, TzFileName, TzNewFileName, Datastate) values
     (1, 1, 1, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-01建筑设计说明.pdf', 'JS-01_1.pdf', 10),
     (2, 1, 1, '施工图审查', '401', '建筑', '40101', '建筑施工图', 'JS-02首层平面图.pdf', 'JS-02_1.pdf', 10);
+
+-- 专家意见库（常用功能 → 专家意见库，审查页意见框的“专家意见库”）：专家专业（审查专业_专家），审查专业 401 对应的专家专业，
+-- 库中每个意见分类一条意见（意见分类、问题种类、关键字的下拉列表取自库中已有的意见）
+insert into SGTSC_Code (CodeType, Code, CodeInfo, OrderID) values
+    ('审查专业_专家', '01', '建筑', 1),
+    ('审查专业_专家', '02', '结构', 2),
+    ('审查专业_专家', '03', '给排水', 3),
+    ('审查专业_专家', '04', '暖通', 4),
+    ('审查专业_专家', '05', '电气', 5);
+insert into d_scgl_relation_xmsczy (xmsczy_com, zjsczy_com) values ('401', '01');
+insert into scgl_common_opinions (id, major, scyjfl_com, sfaqyh_com, problem_category, keyword, gfbh, gfmc, wftwh, opinions) values
+    (1, '建筑', 'qzxtw', '1', '防火', '疏散距离', 'GB 50016-2014', '建筑设计防火规范', '5.5.17', '房间疏散门至最近安全出口的距离超过规范限值，请复核并调整。'),
+    (2, '建筑', 'qzxbz', '0', '无障碍', '坡道', 'GB 50763-2012', '无障碍设计规范', '3.4.4', '轮椅坡道坡度大于1:12，请按规范调整。'),
+    (3, '建筑', 'qtwt', '0', '设计深度', '设计说明', '', '', '', '设计说明未注明屋面防水等级，请补充。');
+
+-- 审查页“单体信息”：设计等级（工程类别 FJ）、结构体系、基础形式的编码，演示项目（建筑面积、设计等级、节能目标、绿色建筑等级、
+-- 可再生资源利用）与单体工程（结构体系、基础形式、抗震等级、抗震设防烈度）的值
+insert into SGTSC_Code (CodeType, Code, CodeInfo, ParentCode, OrderID) values
+    ('设计等级', '1', '甲级', 'FJ', 1),
+    ('设计等级', '2', '乙级', 'FJ', 2),
+    ('结构体系', '1', '框架结构', null, 1),
+    ('结构体系', '2', '框架-剪力墙结构', null, 2),
+    ('结构体系', '3', '剪力墙结构', null, 3),
+    ('基础形式', '1', '独立基础', null, 1),
+    ('基础形式', '2', '筏板基础', null, 2),
+    ('基础形式', '3', '桩基础', null, 3);
+update scgl_xmxx set jzmj = '12580', sjdj_com = '2', jnmb = '65', lsjzdj = '一星级', qtkzsnyly = '太阳能光热应用|' where xmid = '00000001';
+update scgl_xmdtgc set jgtx_com = '2', jcxs_com = '2', kzdj = '二级|', kzsfld = '七度' where dtgcID = 1;
