@@ -139,6 +139,7 @@ namespace SGTSC.Tests
 
             Assert.Equal(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../006_SGTSCDAL/sql/files/00000001/JS-01_1.pdf")), File.ReadAllBytes(local));
             File.Delete(local);
+        }
 
         // 专家意见库: an opinion added to the library (加入意见库) is listed again, and the review tab's 专家意见库 button
         // lists it for the discipline's expert major and hands the chosen one (选择) to the opinion editor.
