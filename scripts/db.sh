@@ -42,6 +42,8 @@ DO $$ BEGIN
 END $$;
 CREATE DATABASE sgtsc OWNER sgtsc;
 ALTER ROLE sgtsc IN DATABASE sgtsc SET search_path = dbo, public;
+-- no JIT: the planner's estimates for the larger list queries would start a compile of a minute
+ALTER DATABASE sgtsc SET jit = off;
 SQL
         psql_as -U sgtsc -d sgtsc -c "CREATE SCHEMA dbo"
         for f in $files; do

@@ -1,6 +1,6 @@
 -- Stand-in for SQL Server's own functions and operators that the data layer's T-SQL calls, defined on
 -- PostgreSQL so that the given SQL runs unchanged (loaded by scripts/db.sh into schema dbo).
--- Forms no function can take (CONVERT(type, x, style), TOP n, a bare DATEDIFF part, [names]) are
+-- Forms no function can take (CONVERT(type, x, style), TOP n, FOR XML PATH, PIVOT, [names] ...) are
 -- rewritten by the Bigdesk8 operator stand-in (stubs/Bigdesk8/Data/SqlServerSyntax.cs).
 
 -- ISNULL(a, b): b when a is null, in a's type (SQL Server reads a text b as a number for a number a, '' as 0,
@@ -16,17 +16,23 @@ CREATE FUNCTION isnull(numeric, text) RETURNS numeric
 CREATE FUNCTION isnull(text, numeric) RETURNS text
     LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2::text)';
 
--- The comparisons of text with a whole number: the text is read as a number ('' as 0), as SQL Server converts it.
+-- The comparisons of text with a whole number or a date: the text is read as a number ('' as 0) or as a date
+-- ('' as 1900-01-01), as SQL Server converts it.
 CREATE FUNCTION tsql_int(text) RETURNS integer
     LANGUAGE sql IMMUTABLE STRICT AS 'SELECT (CASE WHEN trim($1) = '''' THEN ''0'' ELSE trim($1) END)::integer';
+CREATE FUNCTION tsql_timestamp(text) RETURNS timestamp
+    LANGUAGE sql IMMUTABLE STRICT AS 'SELECT (CASE WHEN trim($1) = '''' THEN ''1900-01-01'' ELSE trim($1) END)::timestamp';
 DO $$
 DECLARE pair text[];
+DECLARE type text;
 BEGIN
-    FOREACH pair SLICE 1 IN ARRAY ARRAY[['=', 'eq'], ['<>', 'ne'], ['<', 'lt'], ['>', 'gt'], ['<=', 'le'], ['>=', 'ge']] LOOP
-        EXECUTE format('CREATE FUNCTION tsql_%s(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS ''SELECT tsql_int($1) %s $2''', pair[2], pair[1]);
-        EXECUTE format('CREATE OPERATOR %s (LEFTARG = text, RIGHTARG = integer, FUNCTION = tsql_%s)', pair[1], pair[2]);
-        EXECUTE format('CREATE FUNCTION tsql_%s(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS ''SELECT $1 %s tsql_int($2)''', pair[2], pair[1]);
-        EXECUTE format('CREATE OPERATOR %s (LEFTARG = integer, RIGHTARG = text, FUNCTION = tsql_%s)', pair[1], pair[2]);
+    FOREACH type IN ARRAY ARRAY['int', 'timestamp'] LOOP
+        FOREACH pair SLICE 1 IN ARRAY ARRAY[['=', 'eq'], ['<>', 'ne'], ['<', 'lt'], ['>', 'gt'], ['<=', 'le'], ['>=', 'ge']] LOOP
+            EXECUTE format('CREATE FUNCTION tsql_%s(text, %s) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS ''SELECT tsql_%s($1) %s $2''', pair[2], type, type, pair[1]);
+            EXECUTE format('CREATE OPERATOR %s (LEFTARG = text, RIGHTARG = %s, FUNCTION = tsql_%s)', pair[1], type, pair[2]);
+            EXECUTE format('CREATE FUNCTION tsql_%s(%s, text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT AS ''SELECT $1 %s tsql_%s($2)''', pair[2], type, pair[1], type);
+            EXECUTE format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = text, FUNCTION = tsql_%s)', pair[1], type, pair[2]);
+        END LOOP;
     END LOOP;
 END $$;
 
@@ -128,3 +134,9 @@ CREATE FUNCTION tsql_add(text, numeric) RETURNS numeric LANGUAGE sql IMMUTABLE S
 CREATE OPERATOR + (LEFTARG = text, RIGHTARG = numeric, FUNCTION = tsql_add);
 CREATE FUNCTION tsql_add(numeric, text) RETURNS numeric LANGUAGE sql IMMUTABLE STRICT AS 'SELECT $1 + trim($2)::numeric';
 CREATE OPERATOR + (LEFTARG = numeric, RIGHTARG = text, FUNCTION = tsql_add);
+
+-- (SELECT x FROM ... FOR XML PATH('')), called by the operator as (SELECT for_xml_path((x)::text) FROM ...): the rows'
+-- values joined in their order, with &, < and > written as XML writes them; null values are left out, null when none is left.
+CREATE FUNCTION for_xml_path_step(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS
+    'SELECT CASE WHEN $2 IS NULL THEN $1 ELSE coalesce($1, '''') || replace(replace(replace($2, ''&'', ''&amp;''), ''<'', ''&lt;''), ''>'', ''&gt;'') END';
+CREATE AGGREGATE for_xml_path(text) (SFUNC = for_xml_path_step, STYPE = text);

@@ -1149,7 +1149,7 @@ SELECT a.xmid,a.dtgcID,a.dtgcmc,a.jzmj_ds,a.jzmj_dx,a.cs_ds,a.cs_dx,a.gd,a.jrqmj
 FROM scgl_xmdtgc as a
 LEFT JOIN scgl_xmxx AS c ON a.xmid = c.xmid 
 LEFT JOIN SGTSC_CODE as b  ON  a.gczlb_com= b.Code  and c.gclb_com=b.ParentCode and b.CodeType  ='工程子类别'
-WHERE xmid = @xmid and dtgcID = @dtgcID ";
+WHERE a.xmid = @xmid and dtgcID = @dtgcID ";
             return DB.ExeSqlForDataTable(querySQL, dbParams, "dt");
         }
 
@@ -1385,8 +1385,7 @@ WHERE a.xmid = @xmid ";
         /// <returns></returns>
         public DataTable GetSchemaXmFsxx()
         {
-            // Despite the region, this reads the project table's schema, not scgl_xmfsxx.
-            string querySQL = "select * from scgl_xmxx where 1=2";
+            string querySQL = "select * from scgl_xmfsxx where 1=2";
             return DB.ExeSqlForDataTable(querySQL, null, "dt");
         }
         /// <summary>

@@ -573,8 +573,7 @@ WHERE TzxxID = @tzxxID and sclc > @sclc";
         {
             SqlParameterCollection dbParameterCollection = DB.CreateSqlParameterCollection();
             dbParameterCollection.Add("@dtgcID", dtgcID);
-            // Comment-marked names here use ☆, while the other queries use ★. @sclc is not added
-            // by this method, so it must come from the search list.
+            // Comment-marked names here use ☆, while the other queries use ★.
             string sql = @" 
 SELECT tt.* FROM (
       select 1 as NodeLevel,a.TzxxID,a.sclc,a.dtgcID,a1.isExistYj,a.TzFl,a.Sczy_code,a.Sczy,a.Tzlb_code,a.Tzlb,a.TzNewFileName,
@@ -588,7 +587,7 @@ SELECT tt.* FROM (
         select MAX(a.sclc) as sclc,a.TzxxID
         from scgl_Tzxx as a
         LEFT JOIN scgl_xmdtgc as b on a.dtgcID=b.dtgcID
-        where b.dtgcID = @dtgcID and a.sclc < @sclc and a.Datastate<>-1
+        where b.dtgcID = @dtgcID and a.Datastate<>-1
         GROUP BY TzxxID
     ) as  b on a.sclc = b.sclc and a.TzxxID = b.TzxxID
     LEFT JOIN
@@ -605,6 +604,7 @@ SELECT tt.* FROM (
 	    ) as d
     ) as a1 on a.TzxxID = a1.TzxxID and a.sclc = a1.sclc
     LEFT JOIN scgl_xmdtgc AS c ON a.dtgcID=c.dtgcID
+    LEFT JOIN scgl_xmxx AS e ON c.xmid=e.xmid
     where c.dtgcID = @dtgcID
 ) as tt where 1 = 1
 

@@ -2121,7 +2121,7 @@ where a.state=0";
 
             DataUtility.GetSearchClause(list, sps, ref strSql);
             // GROUP BY must follow the search clauses, like the ORDER BY in Readsljl.
-            strSql += @"GROUP BY a.xmid
+            strSql += @" GROUP BY a.xmid
                     order by a.xmid";
             return DB.ExeSqlForDataTable(strSql, sps, "dt");
         }

@@ -71,10 +71,11 @@ namespace Bigdesk8.Data
             return ExeSqlForString(sql, null);
         }
 
-        /// <summary>The first cell as text; "" when there is no row or the cell is null.</summary>
+        /// <summary>The first cell as text; null when there is no row, "" when the cell is null.</summary>
         public string ExeSqlForString(string sql, SqlParameterCollection parameters)
         {
-            return ExeSqlForObject(sql, parameters).ToString2();
+            object value = Run(sql, parameters, command => command.ExecuteScalar());
+            return value == null ? null : value.ToString2();
         }
 
         public object ExeSqlForObject(string sql)
@@ -161,9 +162,11 @@ namespace Bigdesk8.Data
             NpgsqlConnection connection = _connection ?? Open();
             try
             {
-                using (NpgsqlCommand command = new NpgsqlCommand(SqlServerSyntax.Translate(sql), connection, _transaction))
+                Blanks blanks = new Blanks();
+                using (NpgsqlCommand command = new NpgsqlCommand(SqlServerSyntax.Translate(sql, blanks), connection, _transaction))
                 {
-                    if (parameters != null) parameters.CopyTo(command.Parameters);
+                    if (parameters != null) parameters.CopyTo(command.Parameters, command.CommandText);
+                    SqlServerSyntax.Resolve(command, blanks);
                     return action(command);
                 }
             }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using Npgsql;
 using NpgsqlTypes;
 
@@ -24,14 +25,18 @@ namespace Bigdesk8.Data
         /// <summary>
         /// Whole numbers (enums as their numbers) and decimals go typed; text, dates and flags go as untyped
         /// text, so PostgreSQL reads each as the type of the column it meets, as SQL Server converts them;
-        /// byte arrays go as bytea.
+        /// byte arrays go as bytea. Text that is empty or that sql joins with + goes as text, as SQL Server
+        /// reads a string parameter (so '' compared with a number reads as 0, stubs/sqlserver-functions.sql).
         /// </summary>
-        internal void CopyTo(NpgsqlParameterCollection parameters)
+        internal void CopyTo(NpgsqlParameterCollection parameters, string sql)
         {
             foreach (KeyValuePair<string, object> item in _items)
             {
                 object value = item.Value;
-                if (value is byte[])
+                string name = Regex.Escape(item.Key.StartsWith("@") ? item.Key : "@" + item.Key);
+                if (value is string text && (text.Length == 0 || Regex.IsMatch(sql, @"\+\s*" + name + @"\b|" + name + @"\s*\+")))
+                    parameters.Add(new NpgsqlParameter(item.Key, NpgsqlDbType.Text) { Value = text });
+                else if (value is byte[])
                     parameters.Add(new NpgsqlParameter(item.Key, NpgsqlDbType.Bytea) { Value = value });
                 else if (value is int || value is short || value is byte || value is Enum)
                     parameters.Add(new NpgsqlParameter(item.Key, NpgsqlDbType.Integer) { Value = Convert.ToInt32(value) });

@@ -1075,10 +1075,9 @@ namespace SGTSC.BLL
                 string xmFsxxId = this._jsdwsbDal.GetxmFsxxId();
                 dt_Fsxx.Rows[0]["xmfsxxId"] = xmFsxxId;
                 dt_Fsxx.Rows[0]["xmid"] = xmid;
-                // The re-review record keeps the round it belongs to in Fs_sclc and is stored
-                // through the project-row submit call.
+                // The re-review record keeps the round it belongs to in Fs_sclc.
                 dt_Fsxx.Rows[0]["Fs_sclc"] = sclc;
-                this._jsdwsbDal.submitChangeXmxx(dt_Fsxx);
+                new Fsjs_DAL { DB = this._jsdwsbDal.DB }.submitChangeXmFsxx(dt_Fsxx);
                 return new FunctionResult<string>() { Result = xmid };
             }
             catch (Exception ex)

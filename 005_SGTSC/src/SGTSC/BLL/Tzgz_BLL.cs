@@ -126,8 +126,7 @@ namespace SGTSC.BLL
                 }
                 else
                 {
-                    // Assigning null to a DataRow column is accepted by ADO.NET as DBNull.
-                    dtxmxx.Rows[0]["gz_jbr"] = null;
+                    dtxmxx.Rows[0]["gz_jbr"] = DBNull.Value;
                     dtxmxx.Rows[0]["gz_jbrq"] = DateTime.Now;
                     dtxmxx.Rows[0]["gz_sjzt"] = 0;
                 }
@@ -219,7 +218,7 @@ namespace SGTSC.BLL
                 }
                 else
                 {
-                    dtxmxx.Rows[0]["gz_jbr"] = null;
+                    dtxmxx.Rows[0]["gz_jbr"] = DBNull.Value;
                     dtxmxx.Rows[0]["gz_jbrq"] = DateTime.Now;
                     dtxmxx.Rows[0]["gz_sjzt"] = 0;
                     dtxmxx.Rows[0]["gd_sjzt"] = 0;
