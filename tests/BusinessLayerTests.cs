@@ -17,7 +17,7 @@ namespace SGTSC.Tests
 
         static int NewId() { lock (Rnd) return Rnd.Next(10000000, 99999999); }
 
-        static void Insert(string table, params object[] nameValues)
+        internal static void Insert(string table, params object[] nameValues)
         {
             DBOperator db = new DatabaseOperator();
             SqlParameterCollection pc = db.CreateSqlParameterCollection();
@@ -30,7 +30,7 @@ namespace SGTSC.Tests
             db.ExecuteNonQuerySql("insert into " + table + "(" + string.Join(",", names) + ") values(@" + string.Join(",@", names) + ")", pc);
         }
 
-        static string Scalar(string sql, params object[] nameValues)
+        internal static string Scalar(string sql, params object[] nameValues)
         {
             DBOperator db = new DatabaseOperator();
             SqlParameterCollection pc = db.CreateSqlParameterCollection();
@@ -38,7 +38,7 @@ namespace SGTSC.Tests
             return db.ExeSqlForString(sql, pc);
         }
 
-        static List<IDataItem> Items(params string[] nameValues)
+        internal static List<IDataItem> Items(params string[] nameValues)
         {
             var list = new List<IDataItem>();
             for (int i = 0; i < nameValues.Length; i += 2) DataUtility.AddDataItem(list, nameValues[i], nameValues[i + 1]);

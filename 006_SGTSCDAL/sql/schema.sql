@@ -1460,6 +1460,10 @@ begin
         t := d;
     end loop;
 end $$;
+-- the same with the deadline as text: a UNION whose branches all give NULL for it passes it as text here, where
+-- SQL Server passes that NULL on to the datetime parameter
+create or replace function dbo.fungetybjtime(blqx text, kssj timestamp, gzxs numeric, xmbz integer, isexempt integer default 0)
+returns timestamp language sql immutable as $$ select dbo.fungetybjtime(blqx::timestamp, kssj, gzxs, xmbz, isexempt) $$;
 
 -- Working hours between two moments (超期/剩余工时), two decimals.
 create or replace function dbo.fungetdiffworkhourcount(a timestamp, b timestamp) returns numeric

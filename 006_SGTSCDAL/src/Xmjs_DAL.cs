@@ -2087,7 +2087,7 @@ where a.state=0 ";
             // Search clauses go before the ORDER BY. Appending them after it would break the
             // statement.
             DataUtility.GetSearchClause(list, sps, ref strSql);
-            strSql += "order by a.xmid";
+            strSql += " order by a.xmid";
             return DB.ExeSqlForDataTable(strSql, sps, "dt");
         }
 

@@ -62,7 +62,7 @@ namespace Bigdesk8.Data
         // DECLARE @v type [= x]; SELECT @v = x [FROM ...]; SET @v = x; then statements reading @v
         private static readonly Regex Declare = new Regex(@"^(?:\s|" + Kept + @")*declare\s+@(\w+)\s+(?:as\s+)?(\w+(?:\s*\([^()]*\))?)\s*(?:=(.*))?$", Ci | RegexOptions.Singleline);
         private static readonly Regex Assign = new Regex(@"^(?:\s|" + Kept + @")*(?:select|set)\s+@(\w+)\s*=", Ci);
-        private static readonly Regex SelectStart = new Regex(@"\Gselect\s+(?:(?:distinct|all)\s+)?(?:top\s*\(?\s*\d+\s*\)?\s+)?", Ci);
+        private static readonly Regex SelectStart = new Regex(@"\Gselect\b\s*(?:(?:distinct|all)\b\s*)?(?:top\s*\(?\s*\d+\s*\)?\s*)?", Ci);
         private static readonly Regex SelectWord = new Regex(@"\bselect\b", Ci);
         private static readonly Regex ListStop = new Regex(@"\G(?:from|where|group|order|having|union|except|intersect|into|for|limit)\b", Ci);
         private static readonly Regex SetStop = new Regex(@"\G(?:union|except|intersect)\b", Ci);
@@ -248,7 +248,7 @@ namespace Bigdesk8.Data
             for (int i = 0; i + 1 < bounds.Count; i++)
             {
                 string name = LastName.Match(text.Substring(bounds[i] + 1, bounds[i + 1] - bounds[i] - 1)).Groups[1].Value;
-                if (name.Length > 0 && !name.Equals(aggregated, System.StringComparison.OrdinalIgnoreCase) && !name.Equals(pivoted, System.StringComparison.OrdinalIgnoreCase)) groups.Add(name);
+                if (name.Length > 0 && !name.Equals(aggregated, StringComparison.OrdinalIgnoreCase) && !name.Equals(pivoted, StringComparison.OrdinalIgnoreCase)) groups.Add(name);
             }
             List<string> columns = new List<string>(groups);
             foreach (string value in body.Groups[3].Value.Split(','))
@@ -267,16 +267,16 @@ namespace Bigdesk8.Data
         private static string Variables(string text)
         {
             if (!Declare.IsMatch(text.Split(';')[0])) return text;
-            Dictionary<string, string[]> variables = new Dictionary<string, string[]>(System.StringComparer.OrdinalIgnoreCase);
+            Dictionary<string, string[]> variables = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
             List<string> statements = new List<string>();
             int from = 0;
             List<int> ends = Commas(text, 0, text.Length, ';');
             ends.Add(text.Length);
+            Func<string, string> values = sql => Regex.Replace(sql, @"@(\w+)", v => variables.ContainsKey(v.Groups[1].Value) ? "(" + variables[v.Groups[1].Value][1] + ")" : v.Value);
             foreach (int to in ends)
             {
                 string statement = text.Substring(from, to - from);
                 from = to + 1;
-                Func<string, string> values = sql => Regex.Replace(sql, @"@(\w+)", v => variables.ContainsKey(v.Groups[1].Value) ? "(" + variables[v.Groups[1].Value][1] + ")" : v.Value);
                 Match declare = Declare.Match(statement), assign = Assign.Match(statement);
                 if (declare.Success)
                     variables[declare.Groups[2].Value] = new[] { declare.Groups[3].Value, "cast(" + (declare.Groups[4].Success ? values(declare.Groups[4].Value) : "null") + " as " + declare.Groups[3].Value + ")" };
