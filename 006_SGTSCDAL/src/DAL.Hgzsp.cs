@@ -592,9 +592,8 @@ WHERE 1=1 ";
             // table.
             DataUtility.GetSearchClause(list, paramCollection, ref sql);
             // GROUP BY has to be appended after GetSearchClause so the search conditions stay
-            // inside the WHERE clause. It relies on the trailing space at the end of the query
-            // text to keep the keywords apart.
-            sql += @"GROUP BY d.gclb
+            // inside the WHERE clause.
+            sql += @" GROUP BY d.gclb
                      ORDER BY d.gclb";
             return DB.ExeSqlForDataTable(sql, paramCollection, "dt");
         }  
