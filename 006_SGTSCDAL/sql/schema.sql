@@ -607,6 +607,8 @@ create table scgl_rwfp (
 create table scgl_scjlb (
     scjlbid integer,
     chehsj timestamp,
+    islssj integer,
+    isxfaqx integer,
     mjhsrid_1 integer,
     scjl integer,
     sclc integer,

@@ -70,6 +70,10 @@ namespace Bigdesk8.Data
         // SELECT TOP n ... -> SELECT ... LIMIT n, the limit closing that SELECT
         private static readonly Regex Union = new Regex(@"\Gunion\b", Ci);
         private static readonly Regex Top = new Regex(@"\bselect\s+(distinct\s+)?top\s*\(?\s*(\d+)\s*\)?\s", Ci);
+        // a UNION's ORDER BY keys -> ORDER BY keys, 1, ..., n: SQL Server drops the UNION's duplicates in the sort of the
+        // ORDER BY, which goes on over the columns in turn (NULL first), so rows equal in the keys keep that order
+        private static readonly Regex OrderBy = new Regex(@"\Gorder\s+by\b", Ci);
+        private static readonly Regex OrderEnd = new Regex(@"\G(?:limit|offset|for)\b", Ci);
 
         /// <summary>The statement in PostgreSQL's words; its '' and NULL whose type comes from other branches go into blanks.</summary>
         public static string Translate(string sql, Blanks blanks)
@@ -115,6 +119,7 @@ namespace Bigdesk8.Data
                 string select = "select " + m.Groups[1].Value + text.Substring(m.Index + m.Length, end - m.Index - m.Length) + " limit " + m.Groups[2].Value;
                 text = text.Substring(0, m.Index) + (branch ? "(" + select + ") " : select + " ") + text.Substring(end);
             }
+            text = UnionOrder(text);
             text = SelectLists(text, kept, blanks);
             for (int i = 0; i < blanks.Unions.Count; i++)
                 for (int j = 0; j < blanks.Unions[i].Count; j++)
@@ -230,6 +235,26 @@ namespace Bigdesk8.Data
                 if (union >= 0) blanks.Unions[union].Insert(0, text.Substring(selects[s].Index, ClauseEnd(text, Items(text, selects[s].Index)[0] + 1, SetStop) - selects[s].Index));
             }
             return text;
+        }
+
+        /// <summary>The ORDER BY closing a statement whose SELECTs are joined by UNION, with the columns after its keys.</summary>
+        private static string UnionOrder(string text)
+        {
+            bool union = false;
+            int order = -1;
+            for (int i = 0, depth = 0; i < text.Length; i++)
+            {
+                if (text[i] == '(') depth++;
+                else if (text[i] == ')') depth--;
+                else if (depth > 0 || i > 0 && (char.IsLetterOrDigit(text[i - 1]) || text[i - 1] == '_')) continue;
+                else if (IsUnionAt(text, i)) union |= !Regex.IsMatch(text.Substring(i, Math.Min(20, text.Length - i)), @"^union\s+all\b", Ci);
+                else if (OrderBy.Match(text, i).Success) order = i;
+            }
+            if (!union || order < 0) return text;
+            int columns = Items(text, SelectWord.Match(text).Index).Count - 1, end = ClauseEnd(text, order + OrderBy.Match(text, order).Length, OrderEnd);
+            string keys = text.Substring(0, end).TrimEnd();
+            for (int c = 1; c <= columns; c++) keys += ", " + c + " nulls first";
+            return keys + " " + text.Substring(end);
         }
 
         /// <summary>The PIVOT matched by m (at the ")" closing its derived-table source) as a grouped select.</summary>
