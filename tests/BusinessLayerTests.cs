@@ -8,6 +8,9 @@ using SGTSC.BLL.BIM;
 using SGTSC.DAL;
 using Xunit;
 
+// One test at a time: the business layer numbers new rows (log entries, project ids) as MAX+1, as one user's work does.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SGTSC.Tests
 {
     // The business layer on PostgreSQL (scripts/db.sh): each test puts in its own rows under fresh ids.
