@@ -12,7 +12,7 @@ using static SGTSC.Tests.BusinessLayerTests;
 namespace SGTSC.Tests
 {
     // Registries, statistics, data exchange, users and rights and BIM review, called as the platform's web side calls them.
-    // Own rows: ids 98xxxx, xmid 'T98…' ('98…' where the SQL reads xmid as a number), names and logins 'T98…'; removed before each test.
+    // Own rows: ids 98xxxx, xmid, names and logins 'T98…'; removed before each test.
     public class RegistryAndQueryTests
     {
         const string Xmid = "T9800001";
@@ -20,8 +20,8 @@ namespace SGTSC.Tests
 
         public RegistryAndQueryTests()
         {
-            foreach (string table in new[] { "scgl_xmxx", "scgl_sclc", "scgl_xmdtgc", "SGTSC_DataExRealation", "scgl_Tzxx_BIMCompare" })
-                Scalar("delete from " + table + " where xmid like 'T98%' or xmid like '98%'");
+            foreach (string table in new[] { "scgl_xmxx", "scgl_sclc", "scgl_xmdtgc", "scgl_Tzxx_BIMCompare" })
+                Scalar("delete from " + table + " where xmid like 'T98%'");
             Scalar("delete from jggl_scryzy where scrID in (select scrID from jggl_scry where xm like 'T98%')");
             Scalar("delete from jggl_scry where xm like 'T98%'");
             Scalar("delete from g_UserRole where UserID in (select UserID from g_User where LoginName like 'T98%') or RoleID in (select RoleID from g_Role where RoleName like 'T98%')");
@@ -75,23 +75,26 @@ namespace SGTSC.Tests
             Assert.Equal("一审通过", dt.Rows[0]["sfzg"]);
         }
 
-        // 数据推送: a passed project waits to be pushed; recording the push moves it to the pushed ones.
+        // 数据推送: a passed project of category FJ waits and is read for the push (the SQL names the categories in lower
+        // case, which SQL Server compares without regard to case); recording the push moves it to the pushed ones.
         [Fact]
-        public void PushedProjectLeavesTheWaitingList()
+        public void PassedProjectIsReadForThePushAndPushed()
         {
-            const string xmid = "98000001";
-            Insert("scgl_xmxx", "xmid", xmid, "xmmc", "T98项目", "gclb_com", "FJ", "state", 0, "sclc", 0, "schg_spsjzt", 100, "kcsjryCheck_sjzt", 100, "Isjsfwxm", 0);
-            Insert("scgl_sclc", "RecId", 980001, "xmid", xmid, "sclc", 0, "scjl", 100);
-            var sjts = new Sjts_BLL(User);
+            Insert("scgl_xmxx", "xmid", Xmid, "xmmc", "T98项目", "gclb_com", "FJ", "gczlb_com", "15", "state", 0, "sclc", 0, "schg_sjzt", 100,
+                "ssds_com", "320100", "dataTransToWxt_sjzt", 0, "DataTransToWxtState", 0);
+            Insert("scgl_sclc", "RecId", 980001, "xmid", Xmid, "sclc", 0, "sc_jsrq", DateTime.Now);
+            var wxt = new SjtsToWxt_BLL(User);
 
-            DataTable waiting = sjts.RetrieveDataExchage(User, Items("xmid", xmid, "sjts_sjzt", "0"), 10, 0, out int count).Result;
-            FunctionResult<string> pushed = sjts.CreateSGTSC_DataExRealation(xmid, "G98");
+            wxt.RetrieveDataExchage(User, Items("xmid", Xmid, "dataTransToWxt_sjzt", "0"), 10, 0, out int waiting);
+            DataRow push = wxt.ReadSgtprojectInfo().Rows.Cast<DataRow>().Single(r => r["xmid"].Equals(Xmid));
+            FunctionResult<string> pushed = wxt.UpdateXmxx(Xmid, Items("dataTransToWxt_sjzt", "100", "DataTransToWxtState", "1"));
 
-            Assert.Equal(1, count);
-            Assert.Equal("一审", waiting.Rows[0]["sclc"]);
-            Assert.Null(pushed.Message);
-            Assert.Equal(0, sjts.GetDataExchangeCount(Items("xmid", xmid), "wts").Result);
-            Assert.Equal(1, sjts.GetDataExchangeCount(Items("xmid", xmid), "yts").Result);
+            Assert.Equal(1, waiting);
+            Assert.Equal("房屋建筑工程", push["gclb"]);
+            Assert.Equal("居住建筑", push["gclb2"]);
+            Assert.Equal("success", pushed.Result);
+            Assert.Equal(0, wxt.GetDataExchangeCount(Items("xmid", Xmid), "wts").Result);
+            Assert.Equal(1, wxt.GetDataExchangeCount(Items("xmid", Xmid), "yts").Result);
         }
 
         // 用户权限: a new user given a role that holds a module has the right on it; deleting the user drops the binding.

@@ -384,9 +384,8 @@ where a.state=0 and (a.schg_sjzt=100 or (b.DataState = 100 and a.Isexempt=1 and 
                     string gczlbTxt = string.Empty;
                     string gclbTxt = string.Empty;
                     string gclbJcfx = string.Empty;
-                    // The comparison is case-sensitive. The SQL only lets through the lower-case
-                    // 'fj', 'fk', 'sk', 'sz' and 'zx', so those rows reach the loop with
-                    // lower-case codes.
+                    // The comparison is case-sensitive. The SQL lets 'fj', 'fk', 'sk', 'sz' and 'zx'
+                    // through in either case, so the stored upper-case codes reach the loop as they are.
                     if (gclb == "FJ")
                     {
                         switch (gczlb)
