@@ -102,7 +102,7 @@ namespace SGTSC.Tests
         public void UserWithRoleHasTheRolesRight()
         {
             var bfp = new UserRightManageBFP();
-            Insert("g_Module", "ModuleID", 980001, "ModuleCode", "980001", "ModuleName", "T98模块");
+            Insert("g_Module", "ModuleID", 980001, "ModuleCode", "T980001", "ModuleName", "T98模块");
 
             RoleModel role = bfp.CreateRole(new RoleModel { RoleName = "T98审查", RoleDesc = "测试" });
             UserModel user = bfp.CreateUser(new UserModel { LoginName = "T98yh", UserName = "T98用户", LoginPassword = "pw", UserType = "专家" });
@@ -112,7 +112,7 @@ namespace SGTSC.Tests
 
             Assert.True(bfp.UserExists("T98yh"));
             Assert.True(Convert.ToBoolean(roles.Rows[0]["HaveRelation"]));
-            Assert.True(bfp.IsExistUserRight(user.UserID.ToString(), 980001).Result);
+            Assert.True(new SundriesBFP().HaveRight(user.UserID, "T980001").Result);
             bfp.DeleteUser(user.UserID);
             Assert.Equal(0, bfp.ReadUserRoleByUserId(user.UserID.ToString()).Rows.Count);
             Assert.False(bfp.UserExists("T98yh"));

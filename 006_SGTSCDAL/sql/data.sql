@@ -68,3 +68,8 @@ insert into SGTSC_Code (CodeType, Code, CodeInfo, ParentCode, OrderID) values
     ('基础形式', '3', '桩基础', null, 3);
 update scgl_xmxx set jzmj = '12580', sjdj_com = '2', jnmb = '65', lsjzdj = '一星级', qtkzsnyly = '太阳能光热应用|' where xmid = '00000001';
 update scgl_xmdtgc set jgtx_com = '2', jcxs_com = '2', kzdj = '二级|', kzsfld = '七度' where dtgcID = 1;
+
+-- 专家的待办任务（平台网页的专家首页，SczjBDPL.RetrieveXmscList_Task_*）：演示项目在审（state 0）、任务已分派（rwfp_sjzt），
+-- 送审轮次 1 已接收（DataState 100，接收日期 sc_jsrq），演示专家的建筑专业审查记录在复审待汇总中
+update scgl_xmxx set state = 0, rwfp_sjzt = 100, rwfp_rq = '2024-05-06 09:00' where xmid = '00000001';
+update scgl_sclc set DataState = 100, sc_jsrq = '2024-05-08 09:00' where xmid = '00000001' and sclc = 1;
