@@ -43,13 +43,13 @@ namespace SGTSC.Tests
 
             string userId = details.CreateUserInfo(form).Result;
             string scrId = details.CreateExpertsXx(userId, form).Result;
-            FunctionResult<string> zy = experts.CreateExpertsZy(scrId, Items("sczy_com", "401", "zydj_com", "1", "status", "1"));
+            FunctionResult<string> zy = experts.CreateExpertsZy(scrId, Items("sczy_com", "T98专业", "zydj_com", "1", "status", "1"));
             DataTable list = experts.RetrieveExperts_List(Items("a.xm", "T98张工"), 10, 0, out int count).Result;
 
             Assert.Null(zy.Message);
             Assert.Equal(1, count);
             Assert.Equal(userId, list.Rows[0]["UserID"].ToString());
-            Assert.Equal("401", list.Rows[0]["sczyxx"]);
+            Assert.Equal("T98专业", list.Rows[0]["sczyxx"]);
             Assert.Equal("专家", Scalar("select UserType from g_User where LoginName = 'T98zg'"));
             Assert.Null(experts.DeleteExpertsXx(scrId).Message);
             Assert.Equal("0", Scalar("select count(*) from jggl_scryzy where scrID = @s", "s", Convert.ToInt32(scrId)));
