@@ -28,8 +28,8 @@ namespace SGTSC.Tests
             Scalar("delete from g_RoleRight where RoleID in (select RoleID from g_Role where RoleName like 'T98%')");
             Scalar("delete from g_User where LoginName like 'T98%'");
             Scalar("delete from g_Role where RoleName like 'T98%'");
-            Scalar("delete from g_Module where ModuleID between 980000 and 989999");
-            Scalar("delete from scgl_scyjb where scyjbID between 980000 and 989999");
+            Scalar("delete from g_Module where ModuleID = 980001");
+            Scalar("delete from scgl_scyjb where dtgcID = 980001");
         }
 
         // 专家登记: the account, the expert and a speciality; the expert list then shows the expert with the speciality,

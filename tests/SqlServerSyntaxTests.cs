@@ -11,20 +11,22 @@ using static SGTSC.Tests.BusinessLayerTests;
 namespace SGTSC.Tests
 {
     // Given SQL in the T-SQL forms the Bigdesk8 stand-in translates, one method that needs each, on PostgreSQL.
-    // Own rows: ids 96xxxxxx, xmid 'T96…', code 'T96…', removed before each test.
-    public class SqlServerSyntaxTests
+    // Own rows: ids 96xxxxxx, xmid 'T96…', code 'T96…', removed before and after each test.
+    public class SqlServerSyntaxTests : IDisposable
     {
         const string Xmid = "T9600001";
         static readonly DBOperator Db = new DatabaseOperator();
         static readonly AppUser User = new AppUser { LoginID = "1", UserName = "测试" };
 
-        public SqlServerSyntaxTests()
+        public SqlServerSyntaxTests() => Dispose();
+
+        public void Dispose()
         {
             foreach (string table in new[] { "scgl_xmxx", "scgl_sclc", "scgl_xmdtgc", "scgl_rwfp", "scgl_scjlb" })
                 Scalar("delete from " + table + " where xmid like 'T96%'");
             foreach (string table in new[] { "scgl_Tzxx:TzxxID", "scgl_scyjb:scyjbID", "jggl_scry:scrID", "jggl_scryzy:scrID", "g_User:UserID" })
                 Scalar("delete from " + table.Split(':')[0] + " where " + table.Split(':')[1] + " between 96000000 and 96999999");
-            Scalar("delete from SGTSC_Code where Code like 'T96%'");
+            Scalar("delete from SGTSC_Code where Code like 'T96%' or ParentCode = 'T96'");
             Scalar("delete from scgl_xmxx where bjbh like 'FJ-%-996'");
         }
 
