@@ -320,20 +320,7 @@ select * from (
         [SoapHeader("SparkSoapHeaderValue")]
         public SimpleResult<DataTable> GetMajorList()
         {
-            return Run(() => OrderById(new BimReviewBLL().GetMajorList()));
-        }
-
-        /// <summary>
-        /// 按 id 排序，空白项（全部）在首：SQL Server 的 union 去重后按序返回，PostgreSQL 不保证顺序，窗体默认选中首项
-        /// </summary>
-        private static SimpleResult<DataTable> OrderById(FunctionResult<DataTable> result)
-        {
-            if (result.Result != null)
-            {
-                result.Result.DefaultView.Sort = "id";
-                result.Result = result.Result.DefaultView.ToTable();
-            }
-            return From(result);
+            return Run(() => From(new BimReviewBLL().GetMajorList()));
         }
 
         /// <summary>
@@ -349,7 +336,7 @@ from SGTSC_Code as a
 inner join d_scgl_relation_xmsczy as r on a.Code = r.xmsczy_com
 inner join SGTSC_Code as c on r.zjsczy_com = c.Code and c.CodeType = '审查专业_专家'
 where a.CodeType = '审查专业' and a.ParentCode = @gclb_com
-union select '' as id,'' as value order by id", null, "@gclb_com", projectCategory)));
+union select '' as id,'' as value", null, "@gclb_com", projectCategory)));
         }
 
         [WebMethod]
@@ -360,21 +347,21 @@ union select '' as id,'' as value order by id", null, "@gclb_com", projectCatego
 select distinct scyjfl_com as id,
        case scyjfl_com when 'qzxbz' then '应执行条文' when 'qzxtw' then '强制性条文' when 'qtwt' then '其他意见' else '' end as value
 from scgl_common_opinions where (major = @major or @major = '')
-union select '' as id,'' as value order by id", null, "@major", major ?? string.Empty)));
+union select '' as id,'' as value", null, "@major", major ?? string.Empty)));
         }
 
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
         public SimpleResult<DataTable> GetDistinctProblemCategoryBySearch(string major, string opinions_category)
         {
-            return Run(() => OrderById(new BimReviewBLL().GetDistinctProblemCategory(major)));
+            return Run(() => From(new BimReviewBLL().GetDistinctProblemCategory(major)));
         }
 
         [WebMethod]
         [SoapHeader("SparkSoapHeaderValue")]
         public SimpleResult<DataTable> GetDistinctKeywordBySearch(string major, string opinions_category, string problem_category)
         {
-            return Run(() => OrderById(new BimReviewBLL().GetDistinctKeyword(major, problem_category)));
+            return Run(() => From(new BimReviewBLL().GetDistinctKeyword(major, problem_category)));
         }
 
         /// <summary>

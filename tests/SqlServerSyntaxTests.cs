@@ -4,6 +4,7 @@ using System.Linq;
 using Bigdesk8;
 using Bigdesk8.Data;
 using SGTSC.BLL;
+using SGTSC.BLL.BIM;
 using SGTSC.DAL;
 using Xunit;
 using static SGTSC.Tests.BusinessLayerTests;
@@ -178,6 +179,18 @@ namespace SGTSC.Tests
             Assert.True(new KcSjdwBDPL().DoChangeDrawingType(Xmid, "CAD", "nochange").Result);
             Assert.Equal("CAD", Scalar("select DrawingType from scgl_xmxx where xmid = @x", "x", Xmid));
             Assert.Equal("PDF、CAD、", Scalar("select DrawingTypeChangeHistory from scgl_xmxx where xmid = @x", "x", Xmid));
+        }
+
+        // A UNION without ORDER BY comes sorted over its columns, as SQL Server's sort that drops its duplicates gives it.
+        [Fact]
+        public void UnionWithoutOrderByComesSortedWithTheBlankFirst()
+        {
+            Insert("SGTSC_Code", "CodeType", "审查专业_专家", "Code", "T9601", "CodeInfo", "T96专业", "OrderID", 1);
+
+            string[] ids = new BimReviewBLL().GetMajorList().Result.Rows.Cast<DataRow>().Select(r => r["id"].ToString()).ToArray();
+
+            Assert.Equal("", ids[0]);
+            Assert.Equal(ids.OrderBy(id => id, StringComparer.Ordinal), ids);
         }
 
         // ExeSqlForString gives null when there is no row, which Convert.ToDateTime reads as DateTime.MinValue.

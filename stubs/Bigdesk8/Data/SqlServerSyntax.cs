@@ -67,11 +67,11 @@ namespace Bigdesk8.Data
         private static readonly Regex ListStop = new Regex(@"\G(?:from|where|group|order|having|union|except|intersect|into|for|limit)\b", Ci);
         private static readonly Regex SetStop = new Regex(@"\G(?:union|except|intersect)\b", Ci);
         private static readonly Regex LastName = new Regex(@"(\w+)\s*$");
-        // SELECT TOP n ... -> SELECT ... LIMIT n, the limit closing that SELECT
         private static readonly Regex Union = new Regex(@"\Gunion\b", Ci);
+        // SELECT TOP n ... -> SELECT ... LIMIT n, the limit closing that SELECT
         private static readonly Regex Top = new Regex(@"\bselect\s+(distinct\s+)?top\s*\(?\s*(\d+)\s*\)?\s", Ci);
-        // a UNION's ORDER BY keys -> ORDER BY keys, 1, ..., n: SQL Server drops the UNION's duplicates in the sort of the
-        // ORDER BY, which goes on over the columns in turn (NULL first), so rows equal in the keys keep that order
+        // a UNION's ORDER BY keys -> ORDER BY keys, 1, ..., n, and a UNION without ORDER BY -> ORDER BY 1, ..., n: SQL Server
+        // drops the UNION's duplicates in a sort over the columns in turn (NULL first), which the ORDER BY goes on from
         private static readonly Regex OrderBy = new Regex(@"\Gorder\s+by\b", Ci);
         private static readonly Regex OrderEnd = new Regex(@"\G(?:limit|offset|for)\b", Ci);
 
@@ -107,13 +107,7 @@ namespace Bigdesk8.Data
             text = CaseBlank.Replace(text, m => kept[int.Parse(m.Groups[3].Value)] != "''" ? m.Value : m.Groups[1].Value + m.Groups[2].Value + Blank(blanks.InCase));
             for (Match m = Top.Match(text); m.Success; m = Top.Match(text))
             {
-                int end = m.Index + m.Length, depth = 0;
-                while (end < text.Length && (depth > 0 || (text[end] != ')' && !IsUnionAt(text, end))))
-                {
-                    if (text[end] == '(') depth++;
-                    if (text[end] == ')') depth--;
-                    end++;
-                }
+                int end = ClauseEnd(text, m.Index + m.Length, Union);
                 // a branch of a UNION takes its LIMIT inside parentheses
                 bool branch = end < text.Length && text[end] != ')' || Regex.IsMatch(text.Substring(0, m.Index), @"\bunion(\s+all)?\s*$", Ci);
                 string select = "select " + m.Groups[1].Value + text.Substring(m.Index + m.Length, end - m.Index - m.Length) + " limit " + m.Groups[2].Value;
@@ -237,24 +231,25 @@ namespace Bigdesk8.Data
             return text;
         }
 
-        /// <summary>The ORDER BY closing a statement whose SELECTs are joined by UNION, with the columns after its keys.</summary>
+        /// <summary>The ORDER BY of a statement whose SELECTs are joined by UNION, with the columns after its keys.</summary>
         private static string UnionOrder(string text)
         {
             bool union = false;
-            int order = -1;
-            for (int i = 0, depth = 0; i < text.Length; i++)
+            int order = -1, end = text.Length;
+            for (int i = 0, depth = 0; i < end; i++)
             {
                 if (text[i] == '(') depth++;
                 else if (text[i] == ')') depth--;
+                else if (depth == 0 && text[i] == ';') end = i;
                 else if (depth > 0 || i > 0 && (char.IsLetterOrDigit(text[i - 1]) || text[i - 1] == '_')) continue;
                 else if (IsUnionAt(text, i)) union |= !Regex.IsMatch(text.Substring(i, Math.Min(20, text.Length - i)), @"^union\s+all\b", Ci);
                 else if (OrderBy.Match(text, i).Success) order = i;
             }
-            if (!union || order < 0) return text;
-            int columns = Items(text, SelectWord.Match(text).Index).Count - 1, end = ClauseEnd(text, order + OrderBy.Match(text, order).Length, OrderEnd);
-            string keys = text.Substring(0, end).TrimEnd();
-            for (int c = 1; c <= columns; c++) keys += ", " + c + " nulls first";
-            return keys + " " + text.Substring(end);
+            if (!union) return text;
+            if (order >= 0) end = ClauseEnd(text, order + OrderBy.Match(text, order).Length, OrderEnd);
+            List<string> columns = new List<string>();
+            for (int c = 1; c < Items(text, SelectWord.Match(text).Index).Count; c++) columns.Add(c + " nulls first");
+            return text.Substring(0, end).TrimEnd() + (order >= 0 ? ", " : " order by ") + string.Join(", ", columns) + " " + text.Substring(end);
         }
 
         /// <summary>The PIVOT matched by m (at the ")" closing its derived-table source) as a grouped select.</summary>
