@@ -23,9 +23,9 @@ namespace SGTSC.Tests
 
         public void Dispose()
         {
-            foreach (string table in new[] { "scgl_xmxx", "scgl_sclc", "scgl_xmdtgc", "scgl_rwfp", "scgl_scjlb" })
+            foreach (string table in new[] { "scgl_xmxx", "scgl_sclc", "scgl_xmdtgc", "scgl_rwfp", "scgl_scjlb", "scgl_sqjlb" })
                 Scalar("delete from " + table + " where xmid like 'T96%'");
-            foreach (string table in new[] { "scgl_Tzxx:TzxxID", "scgl_scyjb:scyjbID", "jggl_scry:scrID", "jggl_scryzy:scrID", "g_User:UserID" })
+            foreach (string table in new[] { "scgl_Tzxx:TzxxID", "scgl_scyjb:scyjbID", "jggl_scry:scrID", "jggl_scryzy:scrID", "g_User:UserID", "scgl_tzsqjlb:sqjlID" })
                 Scalar("delete from " + table.Split(':')[0] + " where " + table.Split(':')[1] + " between 96000000 and 96999999");
             Scalar("delete from SGTSC_Code where Code like 'T96%' or ParentCode = 'T96'");
             Scalar("delete from scgl_xmxx where bjbh like 'FJ-%-996'");
@@ -140,6 +140,19 @@ namespace SGTSC.Tests
 
             Assert.Equal(2, new Ysyjsp_DAL { DB = Db }.DeleteScyjByscjlbID("96000001"));
             Assert.Equal("0", Scalar("select count(*) from scgl_scyjb where scjlbID = 96000001"));
+        }
+
+        // delete from scgl_sqjlb ... delete from scgl_tzsqjlb ...: two statements without ";".
+        [Fact]
+        public void StatementsWithoutSemicolonRunInTurn()
+        {
+            Insert("scgl_sqjlb", "sqjlID", 96000001, "xmid", Xmid, "ryId", 96000001);
+            Insert("scgl_tzsqjlb", "scjltzID", 96000001, "sqjlID", 96000001);
+
+            new SczjBDPL().deleteSqjlb(Xmid, "96000001");
+
+            Assert.Equal("0", Scalar("select count(*) from scgl_sqjlb where sqjlID = 96000001"));
+            Assert.Equal("0", Scalar("select count(*) from scgl_tzsqjlb where sqjlID = 96000001"));
         }
 
         // DECLARE @maxSclc int = 0; SELECT @maxSclc = MAX(sclc) ...; SELECT ... WHERE st.sclc = @maxSclc

@@ -74,12 +74,15 @@ namespace Bigdesk8.Data
         // drops the UNION's duplicates in a sort over the columns in turn (NULL first), which the ORDER BY goes on from
         private static readonly Regex OrderBy = new Regex(@"\Gorder\s+by\b", Ci);
         private static readonly Regex OrderEnd = new Regex(@"\G(?:limit|offset|for)\b", Ci);
+        // ... DELETE/INSERT/UPDATE at the top level after a complete statement -> ...; DELETE/INSERT/UPDATE (T-SQL needs no ";")
+        private static readonly Regex NextStatement = new Regex(@"\G(?:delete|insert|update)\b", Ci);
 
         /// <summary>The statement in PostgreSQL's words; its '' and NULL whose type comes from other branches go into blanks.</summary>
         public static string Translate(string sql, Blanks blanks)
         {
             List<string> kept = new List<string>();
             string text = Untouched.Replace(sql, m => { kept.Add(m.Value); return "\u0001" + (kept.Count - 1) + "\u0002"; });
+            text = Statements(text);
             text = Variables(text);
             for (Match m = Pivot.Match(text); m.Success; m = Pivot.Match(text)) text = PivotAt(text, m, kept);
             text = Bracketed.Replace(text, m => char.IsDigit(m.Groups[1].Value[0]) ? "\"" + m.Groups[1].Value + "\"" : m.Groups[1].Value);
@@ -250,6 +253,24 @@ namespace Bigdesk8.Data
             List<string> columns = new List<string>();
             for (int c = 1; c < Items(text, SelectWord.Match(text).Index).Count; c++) columns.Add(c + " nulls first");
             return text.Substring(0, end).TrimEnd() + (order >= 0 ? ", " : " order by ") + string.Join(", ", columns) + " " + text.Substring(end);
+        }
+
+        /// <summary>A ";" before each DELETE, INSERT or UPDATE at the top level that follows a statement without one.</summary>
+        private static string Statements(string text)
+        {
+            for (int i = 0, depth = 0, start = 0; i < text.Length; i++)
+            {
+                if (text[i] == '(') depth++;
+                else if (text[i] == ')') depth--;
+                else if (depth == 0 && text[i] == ';') start = i + 1;
+                else if (depth == 0 && (i == 0 || !char.IsLetterOrDigit(text[i - 1]) && text[i - 1] != '_') && NextStatement.Match(text, i).Success
+                    && Regex.Replace(text.Substring(start, i - start), Kept, "").Trim().Length > 0)
+                {
+                    text = text.Insert(i, ";");
+                    start = ++i;
+                }
+            }
+            return text;
         }
 
         /// <summary>The PIVOT matched by m (at the ")" closing its derived-table source) as a grouped select.</summary>
