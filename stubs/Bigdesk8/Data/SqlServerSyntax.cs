@@ -244,9 +244,9 @@ namespace Bigdesk8.Data
                 if (text[i] == '(') depth++;
                 else if (text[i] == ')') depth--;
                 else if (depth == 0 && text[i] == ';') end = i;
-                else if (depth > 0 || i > 0 && (char.IsLetterOrDigit(text[i - 1]) || text[i - 1] == '_')) continue;
-                else if (IsUnionAt(text, i)) union |= !Regex.IsMatch(text.Substring(i, Math.Min(20, text.Length - i)), @"^union\s+all\b", Ci);
-                else if (OrderBy.Match(text, i).Success) order = i;
+                else if (depth > 0) continue;
+                else if (IsWordAt(text, i, Union)) union |= !Regex.IsMatch(text.Substring(i, Math.Min(20, text.Length - i)), @"^union\s+all\b", Ci);
+                else if (IsWordAt(text, i, OrderBy)) order = i;
             }
             if (!union) return text;
             if (order >= 0) end = ClauseEnd(text, order + OrderBy.Match(text, order).Length, OrderEnd);
@@ -263,8 +263,7 @@ namespace Bigdesk8.Data
                 if (text[i] == '(') depth++;
                 else if (text[i] == ')') depth--;
                 else if (depth == 0 && text[i] == ';') start = i + 1;
-                else if (depth == 0 && (i == 0 || !char.IsLetterOrDigit(text[i - 1]) && text[i - 1] != '_') && NextStatement.Match(text, i).Success
-                    && Regex.Replace(text.Substring(start, i - start), Kept, "").Trim().Length > 0)
+                else if (depth == 0 && IsWordAt(text, i, NextStatement) && Regex.Replace(text.Substring(start, i - start), Kept, "").Trim().Length > 0)
                 {
                     text = text.Insert(i, ";");
                     start = ++i;
@@ -385,7 +384,7 @@ namespace Bigdesk8.Data
                 char c = text[i];
                 if (c == '(') depth++;
                 else if (c == ')' && depth-- == 0) return i;
-                else if (depth == 0 && (c == ';' || (i == 0 || !char.IsLetterOrDigit(text[i - 1]) && text[i - 1] != '_') && stop.Match(text, i).Success)) return i;
+                else if (depth == 0 && (c == ';' || IsWordAt(text, i, stop))) return i;
             }
             return text.Length;
         }
@@ -403,9 +402,10 @@ namespace Bigdesk8.Data
             return found;
         }
 
-        private static bool IsUnionAt(string text, int index)
+        /// <summary>Whether word matches at index at the start of a word.</summary>
+        private static bool IsWordAt(string text, int index, Regex word)
         {
-            return (index == 0 || !char.IsLetterOrDigit(text[index - 1]) && text[index - 1] != '_') && Union.Match(text, index).Success;
+            return (index == 0 || !char.IsLetterOrDigit(text[index - 1]) && text[index - 1] != '_') && word.Match(text, index).Success;
         }
     }
 }
