@@ -177,7 +177,8 @@ namespace Minetro.Sczj
                 { "digitUserId", Global.gstrUserID},
                 { "digitUserName", Global.gstrUserName},
                 { "operateRole", "审图专家" },
-                { "operateType", operateType }
+                { "operateType", operateType },
+                { "exp", secondsSinceEpoch }
             };
             string token = CreateJwtToken(payload, secret, extraHeaders);
             return token;
