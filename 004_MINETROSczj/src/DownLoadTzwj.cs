@@ -86,6 +86,11 @@ namespace Minetro.Sczj
 
         ConcurrentBag<Guid> lstBag = new ConcurrentBag<Guid>();
 
+        /// <summary>
+        /// 下载失败的文件数
+        /// </summary>
+        private int failCount = 0;
+
         private System.ComponentModel.IContainer components = null;
 
         #region 构造函数
@@ -204,6 +209,11 @@ namespace Minetro.Sczj
             }
             // uploadState is set before the worker starts, so the cancel and save-to-local buttons
             // refuse to act while a download runs.
+            if (uploadState)
+            {
+                MessageBox.Show("请等待下载完毕！");
+                return;
+            }
             uploadState = true;
             string[] cys = new string[chl_sczy.CheckedItems.Count];
             for (int i = 0; i < chl_sczy.CheckedItems.Count; i++)
@@ -243,6 +253,7 @@ namespace Minetro.Sczj
                 // A fresh bag restarts the completed-file count that drives progress and the
                 // finish check.
                 lstBag = new ConcurrentBag<Guid>();
+                failCount = 0;
 
                 Thread thddownload = new Thread(DownLoadTz_Thread);
                 thddownload.IsBackground = true;
@@ -341,6 +352,9 @@ namespace Minetro.Sczj
                         imgList.Add(new DownLoadPara() { xmId = fileXmid, tzNewFileName = tzNewFileName, oldTzPath = oldTzPath, localPath = localPath_rl });
                     }
                 }
+
+                if (imgList.Count == 0)
+                    uploadState = false;
 
                 #region 多线程
                 // Parallel.ForEach only starts the downloads; each DownFile2 call returns at once,
@@ -469,18 +483,21 @@ namespace Minetro.Sczj
                 }
             }
             // Every completion is counted, failed ones included, so progress and the finish check
-            // measure attempts, not successes.
+            // measure attempts, not successes. A failure is counted first, so the finish check sees it.
+            if (e.Error != null)
+            {
+                Interlocked.Increment(ref failCount);
+            }
             lstBag.Add(Guid.NewGuid());
             object[] userToken = (object[])e.UserState;
             Exception error = e.Error;
-            // Failed or cancelled downloads stop here, so they never trigger the progress update
-            // or the completion message.
+            // Cancelled downloads stop here; failed downloads are counted and still reach the
+            // progress update and the finish check.
             if (error != null)
             {
                 this.Invoke(new MethodInvoker(() =>
                 {
                 }));
-                return;
             }
             if (e.Cancelled)
             {
@@ -509,6 +526,12 @@ namespace Minetro.Sczj
             {
                 stopwatch.Stop();
                 long ts = stopwatch.ElapsedMilliseconds;//运行的时间
+                if (failCount > 0)
+                {
+                    MessageBox.Show("下载结束，失败：" + failCount.ToString() + "(个)");
+                    uploadState = false;
+                    return;
+                }
                 MessageBox.Show("全部下载完成！ " + "下载总数：" + lstBag.Count.ToString() + "(个)");
                 uploadState = true;
                 this.DialogResult = DialogResult.OK;
