@@ -120,6 +120,10 @@ namespace Minetro.Sczj
 
             // On failure the dialog stays open with the timer running, and the user leaves through
             // Cancel.
+            if (e.Cancelled)
+            {
+                return;
+            }
             if (e.Error != null)
             {
                 MessageBox2.ShowError(@"下载失败：" + e.Error.Message);
