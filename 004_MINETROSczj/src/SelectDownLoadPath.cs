@@ -74,6 +74,11 @@ namespace Minetro.Sczj
 
         private System.Collections.Concurrent.ConcurrentBag<Guid> lstBag = new System.Collections.Concurrent.ConcurrentBag<Guid>();
 
+        /// <summary>
+        /// 下载失败的文件数
+        /// </summary>
+        private int failCount = 0;
+
         public SelectDownLoadPath()
         {
             InitializeComponent();
@@ -288,6 +293,9 @@ namespace Minetro.Sczj
                         list.Add(new DownLoadPara { xmId = xmid, tzNewFileName = tzNewFileName, oldTzPath = local_path, localPath = localPath });
                     }
                 }
+                if (list.Count == 0)
+                    uploadState = false;
+
                 // DownloadFileAsync returns at once, so this loop only starts the downloads.
                 // Finished files are counted in WebClient_DownloadFileCompleted.
                 var resultLoopOper = Parallel.ForEach(list, (item, state) =>
@@ -416,20 +424,23 @@ namespace Minetro.Sczj
             }
             // Every finished attempt adds one entry before the checks below, whether it failed,
             // was cancelled or succeeded. A ConcurrentBag is used because handlers run at the same
-            // time.
+            // time. A failure is counted first, so the completion test sees it.
+            if (e.Error != null)
+            {
+                Interlocked.Increment(ref failCount);
+            }
             lstBag.Add(Guid.NewGuid());
 
             object[] userToken = (object[])e.UserState;
 
             Exception ex = e.Error;
-            // A failed or cancelled download returns before the progress update and the completion
-            // test.
+            // A cancelled download returns before the progress update; a failed one is counted
+            // and still reaches the progress update and the completion test.
             if (ex != null)
             {
                 this.Invoke((MethodInvoker)delegate
                 {
                 });
-                return;
             }
             if (e.Cancelled)
             {
@@ -463,6 +474,12 @@ namespace Minetro.Sczj
             {
                 stopwatch.Stop();
                 long elapsedMilliseconds = stopwatch.ElapsedMilliseconds;
+                if (failCount > 0)
+                {
+                    MessageBox.Show("下载结束，失败：" + failCount.ToString() + "(个)");
+                    uploadState = false;
+                    return;
+                }
 
                 MessageBox.Show("全部下载完成！ 下载总数：" + lstBag.Count.ToString() + "(个)");
                 uploadState = true;
@@ -508,6 +525,11 @@ namespace Minetro.Sczj
 
             // uploadState is set before any work so Cancel is refused. The folder is saved so the
             // next open starts with it.
+            if (uploadState)
+            {
+                MessageBox.Show("请等待下载完毕！");
+                return;
+            }
             uploadState = true;
             WriteRegister(txt_Path.Text.ToString());
 
@@ -547,6 +569,7 @@ namespace Minetro.Sczj
                 // A fresh bag keeps the previous run's count from carrying over. It must be
                 // replaced before the thread starts.
                 lstBag = new ConcurrentBag<Guid>();
+                failCount = 0;
                 Thread myThread = new Thread(DownLoadTz_Thread);
                 // As a background thread, it does not keep the process alive once the main form
                 // exits.
