@@ -321,7 +321,15 @@ namespace Minetro.Sczj
 		//删除问题
 		private void btnDelYj_Click(object sender, EventArgs e)
 		{
-			string scyjbId = dataGridViewX1.CurrentRow.Cells[0].Value.ToString();
+			if (dataGridViewX1.CurrentRow == null)
+			{
+				return;
+			}
+			string scyjbId = Utilities.ToString2(dataGridViewX1.CurrentRow.Cells[0].Value);
+			if (string.IsNullOrEmpty(scyjbId))
+			{
+				return;
+			}
 			string uniqueName = Utilities.ToString2(WebDAL.ReadScyjbBYScyjbID(scyjbId).ResultObject.Rows[0]["UniqueName"]);
 			// Comments with a UniqueName belong to an annotation on the drawing. They are removed
 			// from the drawing, not from this grid.
@@ -389,6 +397,10 @@ namespace Minetro.Sczj
 			fileName = Path.GetFileNameWithoutExtension(nodeSelected.Text) + "(" + Utilities.ToString2(nodeSelected.Name.Split('|')[1]) + ")" + Path.GetExtension(nodeSelected.Text);
 
 			string _tzPath = urlPath + "\\" + fileName;
+			if (_tzPath.Contains("\\勘察\\") && !string.IsNullOrEmpty(_kcxmid))
+			{
+				_tzPath = _tzPath.Replace("\\" + _dtgcId + "\\" + nodeSelected.Parent.Parent.Parent.Text, "");
+			}
 			SplitScreen s = new SplitScreen(_tzPath);
 			s.Show();
 		}
