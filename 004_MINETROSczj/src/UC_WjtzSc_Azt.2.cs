@@ -527,12 +527,29 @@ namespace Minetro.Sczj
                                     XmlDocument document2 = new XmlDocument();
                                     document2.LoadXml(xmlDocument);
                                     // Only the last child of the active annotation's info is
-                                    // appended to the stored AnnotXML. The viewer's full set is
+                                    // written to the stored AnnotXML, replacing the stored node
+                                    // for the same guid or else appended. The viewer's full set is
                                     // not written here, so annotations already stored for other
                                     // reviewers on a technical review file stay in the shared
                                     // column.
                                     XmlNode newChild = document2.ImportNode(document.DocumentElement.LastChild, true);
-                                    document2.DocumentElement.AppendChild(newChild);
+                                    XmlNode oldChild = null;
+                                    foreach (XmlNode node in document2.DocumentElement.ChildNodes)
+                                    {
+                                        if (node.OuterXml.Contains(str7))
+                                        {
+                                            oldChild = node;
+                                            break;
+                                        }
+                                    }
+                                    if (oldChild != null)
+                                    {
+                                        document2.DocumentElement.ReplaceChild(newChild, oldChild);
+                                    }
+                                    else
+                                    {
+                                        document2.DocumentElement.AppendChild(newChild);
+                                    }
                                     xmlDocument = document2.InnerXml;
                                 }
                                 else
