@@ -99,22 +99,21 @@ namespace Minetro.Sczj
             if (localPath.Contains(@"\勘察\") && !string.IsNullOrEmpty(this._kcxmid))
             {
                 string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedDownUrl = tzSignedUrl + _kcxmid + "/" + fileName;  //先下载签章文件
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                tzSignedDownUrl = signedUrl + _kcxmid + "/" + fileName;  //先下载签章文件
                 // The signed copy is preferred. If the existence check fails, the unsigned upload
                 // is downloaded instead.
                 if (!JudgeFileExist(tzSignedDownUrl))
                 {
-                    tzSignedDownUrl = tzUploadUrl + _kcxmid + "/" + fileName;
+                    tzSignedDownUrl = uploadUrl + _kcxmid + "/" + fileName;
                 }
             }
             else
             {
                 string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedDownUrl = tzUploadUrl + xmid + "/" + fileName;
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                tzSignedDownUrl = uploadUrl + xmid + "/" + fileName;
             }
 
             FrmDownLoadAsync frm = new FrmDownLoadAsync(tzSignedDownUrl, localPath, true);
