@@ -645,6 +645,10 @@ namespace Minetro.Sczj
         {
             // DBNull is copied as a single space because Clipboard.SetText rejects empty text.
             string value = this.dataGridViewX1.CurrentCell.Value == DBNull.Value ? " " : this.dataGridViewX1.CurrentCell.Value.ToString().Trim();
+            if (value.Length == 0)
+            {
+                value = " ";
+            }
             Clipboard.SetText(value);
         }
 
@@ -711,6 +715,7 @@ namespace Minetro.Sczj
                 else
                 {
                     System.Data.DataTable dt2 = WebDAL.Retrieve_Yjmx(_sczy_com, Bigdesk8.Utilities.ToString2(dt.Rows[0]["scyjfl_com"]), Global.gstrUserType).ResultObject;
+                    this.ddl_yjfl.Enabled = true;
                     this.BindCombox(this.ddl_yjfl, dt2, true);
                     this.ddl_yjfl.SelectedValue = Bigdesk8.Utilities.ToString2(dt.Rows[0]["qtfl_com"]);
 
@@ -752,6 +757,7 @@ namespace Minetro.Sczj
                 radioButton3.Checked = true;
 
                 System.Data.DataTable dt2 = WebDAL.Retrieve_Yjmx(_sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+                this.ddl_yjfl.Enabled = true;
                 this.BindCombox(this.ddl_yjfl, dt2, true);
                 // Here 人防 is matched on the first character of the current code, unlike the prefix
                 // comparison used for stored comments above.
