@@ -346,7 +346,15 @@ namespace Minetro.Sczj
 
         private void btnDelYj_Click(object sender, EventArgs e)
         {
-            string scyjbID = dataGridViewX1.CurrentRow.Cells["scyjbID"].Value.ToString();
+            if (dataGridViewX1.CurrentRow == null)
+            {
+                return;
+            }
+            string scyjbID = dataGridViewX1.CurrentRow.Cells["scyjbID"].Value.ToString2();
+            if (string.IsNullOrEmpty(scyjbID))
+            {
+                return;
+            }
             string uniqueName = WebDAL.ReadScyjbBYScyjbID(scyjbID).ResultObject.Rows[0]["UniqueName"].ToString2();
             // An opinion with a UniqueName belongs to a PDF annotation, so it can only be deleted
             // from the drawing.
@@ -393,7 +401,7 @@ namespace Minetro.Sczj
             selectedNode = advTree1.SelectedNode;
             try
             {
-                if (selectedNode.Tag.ToString2().Split('|')[1].ToString2() == "1")
+                if (((NodeTagObject)selectedNode.Tag).NodeLevel == 1)
                 {
                     dir = dir + @"\" + selectedNode.Parent.Parent.Parent.Text + @"\" + selectedNode.Parent.Parent.Text +
                           @"\" + selectedNode.Parent.Name;
@@ -412,6 +420,10 @@ namespace Minetro.Sczj
             string txt = Path.GetFileNameWithoutExtension(selectedNode.Text) + "(" + selectedNode.Name.Split('|')[1].ToString2() + ")" + Path.GetExtension(selectedNode.Text);
 
             string path = dir + @"\" + txt;
+            if (path.Contains(@"\勘察\") && !string.IsNullOrEmpty(_kcxmid))
+            {
+                path = path.Replace(@"\" + _dtgcId + "\\" + selectedNode.Parent.Parent.Parent.Text, "");
+            }
 
             SplitScreen_Azt splitScreen_Azt = new SplitScreen_Azt(path);
             splitScreen_Azt.Show();
