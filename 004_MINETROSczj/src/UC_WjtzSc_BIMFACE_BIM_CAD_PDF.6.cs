@@ -271,28 +271,28 @@ namespace Minetro.Sczj
                 // 先到_kcxmid的签章图纸地址下载，如果没有，则到_kcxmid的上传图纸地址下载
 
                 String virtualPath = WebDAL.GetStorTzFileVirtualPath(this._kcxmid);
-                // The substitution is written back into the fields, so after the first call the
-                // placeholder is gone and later calls keep the virtual path found first.
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
+                // The substitution goes into locals, so the fields keep the placeholder for later
+                // calls.
+                String uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
+                String signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
 
-                downUrl = tzSignedUrl + this._kcxmid + "/" + fileName;
+                downUrl = signedUrl + this._kcxmid + "/" + fileName;
 
                 // The check makes a full request to the server, so each 勘察 download costs one
                 // extra round trip.
                 if (JudgeFileExist(downUrl) == false)
                 {
-                    downUrl = tzUploadUrl + this._kcxmid + "/" + fileName;
+                    downUrl = uploadUrl + this._kcxmid + "/" + fileName;
                 }
             }
             else
             {
                 String virtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
 
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
+                String uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
+                String signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
 
-                downUrl = tzUploadUrl + xmid + "/" + fileName;
+                downUrl = uploadUrl + xmid + "/" + fileName;
             }
 
             // ShowDialog blocks this control until the download dialog closes.
@@ -487,9 +487,13 @@ namespace Minetro.Sczj
         /// <param name="bimFaceFileId"></param>
         public void LoadWebBrowser(WebView2 webView2Control, String bimFaceFileId)
         {
-            // This needs a selected node whose Name reads "tzxxID|sclc_com" and whose Tag is a
+            LoadWebBrowser(webView2Control, bimFaceFileId, this.advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(WebView2 webView2Control, String bimFaceFileId, DevComponents.AdvTree.Node current_node)
+        {
+            // This needs a node whose Name reads "tzxxID|sclc_com" and whose Tag is a
             // NodeTagObject. The split needs both parts.
-            DevComponents.AdvTree.Node current_node = this.advTree1.SelectedNode;
 
             String url = ConfigurationManager.AppSettings["BIMFaceReviewPath"];
 
@@ -506,7 +510,7 @@ namespace Minetro.Sczj
             // _sclc_com 3 gives "0", and with 4 it gives "1".
             url = url
                 + "?fileId=" + bimFaceFileId
-                + "&tzName=" + System.Web.HttpUtility.UrlEncode(this.tzName)
+                + "&tzName=" + System.Web.HttpUtility.UrlEncode(current_node.Text)
                 + "&xmid=" + this._xmid
                 + "&dtgcID=" + this._dtgcId
                 + "&tzxxID=" + tzxxID_And_sclc_com[0]
@@ -517,7 +521,7 @@ namespace Minetro.Sczj
                 + "&scr_sf=" + this._scrsf
                 + "&scyjbh=" + this._sclc_com.ToString()
                 + "&gclb_com=" + this._gclb_com
-                + "&tz_sczy_code=" + ((NodeTagObject)this.advTree1.SelectedNode.Tag).TZ_SCZY_Code
+                + "&tz_sczy_code=" + ((NodeTagObject)current_node.Tag).TZ_SCZY_Code
                 + "&drawingType=BIM"
                 + "&drawingType2=CAD"
                 + "&sclc_is_change=" + (tzxxID_And_sclc_com[1].ToInt32() == this._sclc_com ? "0" : "1");
@@ -656,11 +660,19 @@ namespace Minetro.Sczj
 
             #region Load Web
 
+            if (!this._openingTabNames.Add(nodeSelected.Name)) return;
             WebView2 webView2Control = new WebView2();
             // CoreWebView2 must be ready before LoadWebBrowser adds the host object. Because this
             // is async void, exceptions raised after the await reach the UI thread, not the
             // caller.
-            await InitializeCoreWebView2Async(webView2: webView2Control);
+            try
+            {
+                await InitializeCoreWebView2Async(webView2: webView2Control);
+            }
+            finally
+            {
+                this._openingTabNames.Remove(nodeSelected.Name);
+            }
 
             webView2Control.Dock = DockStyle.Fill;
             #endregion
@@ -681,7 +693,7 @@ namespace Minetro.Sczj
             this.tabControl_BIMFACE.SelectedTab = tabItem;
 
             // 加载模型
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
             //下一步存储webControl
             this.dicTzAndWebBrowsers.Add(nodeSelected.Name, webView2Control);
@@ -730,8 +742,16 @@ namespace Minetro.Sczj
             }
 
             #region Load Web            
+            if (!this._openingTabNames.Add(nameForTab)) return;
             WebView2 webView2Control = new WebView2();
-            await InitializeCoreWebView2Async(webView2: webView2Control);
+            try
+            {
+                await InitializeCoreWebView2Async(webView2: webView2Control);
+            }
+            finally
+            {
+                this._openingTabNames.Remove(nameForTab);
+            }
 
             webView2Control.Dock = DockStyle.Fill;
             #endregion
@@ -788,6 +808,8 @@ namespace Minetro.Sczj
             // name that is already open.
             this.dicTzAndWebBrowsers.Add(nameForTab, webView2Control);
         }
+
+        private readonly HashSet<String> _openingTabNames = new HashSet<String>();
 
         private static String ToJsStringLiteral(String value)
         {
