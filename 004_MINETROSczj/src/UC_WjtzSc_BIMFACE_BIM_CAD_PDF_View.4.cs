@@ -28,7 +28,7 @@ namespace Minetro.Sczj
 
             Node node1 = advTree1.SelectedNode;
             // Drawing nodes carry a Tag containing '|' and a Name of the form "TzxxID|sclc".
-            if (!Utilities.ToString2(node1.Tag).Contains("|"))
+            if (node1 == null || !Utilities.ToString2(node1.Tag).Contains("|"))
             {
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
                 return;
