@@ -647,23 +647,23 @@ namespace Minetro.Sczj
             if (localPath.Contains("\\勘察\\") && !string.IsNullOrEmpty(_kcxmid))
             {
                 var StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
-                // The placeholder is replaced in the fields themselves. After the first call,
-                // later calls find no placeholder and keep the first path.
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                // The placeholder is replaced in local copies, so the fields keep it for
+                // later calls.
+                var uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                var signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
                 // For 勘察 files the signed URL under _kcxmid is tried first. If it cannot be
                 // reached, the upload URL is used instead.
-                releativeUrl = tzSignedUrl + _kcxmid + "/" + fileName;
+                releativeUrl = signedUrl + _kcxmid + "/" + fileName;
                 if (!JudgeFileExist(releativeUrl)) {
-                    releativeUrl = tzUploadUrl + _kcxmid + "/" + fileName;
+                    releativeUrl = uploadUrl + _kcxmid + "/" + fileName;
                 }
             }
             else
             {
                 var StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                releativeUrl = tzUploadUrl + xmid + "/" + fileName;
+                var uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                var signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                releativeUrl = uploadUrl + xmid + "/" + fileName;
             }
             FrmDownLoadAsync frm = new FrmDownLoadAsync(releativeUrl, localPath, true);
             // ShowDialog blocks until the download form closes.
