@@ -384,7 +384,7 @@ namespace Minetro.Sczj
                 + "&scyjbh=" + scjlbID.ToString()
                 + "&gclb_com=" + this._gclb_com
                 + "&tz_sczy_code=" + tz_sczy_code
-                + "&drawingType=BIM" + drawingType
+                + "&drawingType=" + drawingType
                 + "&action=" + action
                 + "&actionFrom=newTabWeb"
                 + "&zy_lx=" + zy_lx
