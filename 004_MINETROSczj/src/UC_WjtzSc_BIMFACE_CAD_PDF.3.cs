@@ -344,9 +344,10 @@ namespace Minetro.Sczj
         /// </summary>
         private void ToolCopy_Click(object sender, System.EventArgs e)
         {
-            // Clipboard.SetText throws on an empty string, so a DBNull cell is copied as a single
-            // space instead.
-            string currentCellText = (dataGridViewX1.CurrentCell.Value == DBNull.Value) ? " " : dataGridViewX1.CurrentCell.Value.ToString().Trim();
+            // Clipboard.SetText throws on an empty string, so a null, DBNull or blank cell is copied
+            // as a single space instead.
+            object cellValue = dataGridViewX1.CurrentCell.Value;
+            string currentCellText = (cellValue == null || cellValue == DBNull.Value || string.IsNullOrWhiteSpace(cellValue.ToString())) ? " " : cellValue.ToString().Trim();
             Clipboard.SetText(currentCellText);
         }
 
