@@ -382,6 +382,7 @@ namespace Minetro.Sczj
                     }
                     try
                     {
+                        SimpleResult tzResult = null;
                         // The drawing's annotation columns are rewritten only when the comment is
                         // tied to an annotation. Comments without a UniqueName update just their
                         // own record.
@@ -426,7 +427,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(whereTz, "AnnotXML_0", annotXML);
                                 DataUtility.AddDataItem(whereTz, "Sfcy_0", "1");
                                 DataUtility.AddDataItem(whereTz, "Sfzg_0", Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                             }
                             else
                             {
@@ -441,7 +442,7 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(whereTz, "xfsc_AnnotXML_" + _scrsf, annotXML);
                                     DataUtility.AddDataItem(whereTz, "xfsc_sfcy_" + _scrsf, "1");
                                     DataUtility.AddDataItem(whereTz, "xfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                                 }
                                 else if (this._sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString())
                                 {
@@ -451,7 +452,7 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(whereTz, "mfsc_AnnotXML_" + _scrsf, annotXML);
                                     DataUtility.AddDataItem(whereTz, "mfsc_sfcy_" + _scrsf, "1");
                                     DataUtility.AddDataItem(whereTz, "mfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                                 }
                                 else
                                 {
@@ -461,15 +462,19 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(whereTz, "AnnotXML_" + _scrsf, annotXML);
                                     DataUtility.AddDataItem(whereTz, "sfcy_" + _scrsf, "1");
                                     DataUtility.AddDataItem(whereTz, "Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                                 }
                             }
                         }
 
+                        if (tzResult != null && !tzResult.ResultCode)
+                        {
+                            MessageBox2.ShowWarning("意见填写失败！" + tzResult.ResultMessage);
+                        }
                         // An existing record ID means update. Otherwise a new record is created,
                         // with an order number fetched for this project, round, discipline and
                         // reviewer.
-                        if (!string.IsNullOrEmpty(id_com))
+                        else if (!string.IsNullOrEmpty(id_com))
                         {
                             SimpleResult result = WebDAL.UpdateScyjb(id_com, DataUtility.ToJson(DataUtility.ToDataTable(where)));
                             if (result.ResultCode)
