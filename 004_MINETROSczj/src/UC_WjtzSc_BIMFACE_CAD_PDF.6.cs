@@ -159,23 +159,22 @@ namespace Minetro.Sczj
                     // Survey drawings are looked up under _kcxmid instead of xmid when the local
                     // path contains a "\勘察\" folder and _kcxmid is set.
                     string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
-                    tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                    tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                    string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                    string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
                     // The signed location is tried first. If it does not answer, the upload
                     // location for the same survey project is used.
-                    sUrl = tzSignedUrl + _kcxmid + "/" + fileName;
+                    sUrl = signedUrl + _kcxmid + "/" + fileName;
                     bool blFile = JudgeFileExist(sUrl);
                     if (!blFile)
                     {
-                        sUrl = tzUploadUrl + _kcxmid + "/" + fileName;
+                        sUrl = uploadUrl + _kcxmid + "/" + fileName;
                     }
                 }
                 else
                 {
                     string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                    tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                    tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                    sUrl = tzUploadUrl + xmid + "/" + fileName;
+                    string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                    sUrl = uploadUrl + xmid + "/" + fileName;
                 }
 
                 FrmDownLoadAsync frmDownLoadAsync = new FrmDownLoadAsync(sUrl, localPath, true);
@@ -513,11 +512,16 @@ namespace Minetro.Sczj
                 return;
             }
 
-            // The duplicate-tab check above runs before this await. The dictionary Add at the end
-            // throws if the same key was added while initialization was pending.
+            // The duplicate-tab check above runs before this await, so the dictionary is checked
+            // again once initialization has completed.
             var webView2Control = new WebView2();
             // 初始化CoreWebView2
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nodeSelected.Name))
+            {
+                webView2Control.Dispose();
+                return;
+            }
             webView2Control.Dock = DockStyle.Fill;
             //非常关键的代码。  
             DevComponents.DotNetBar.TabControlPanel tabPanel = new DevComponents.DotNetBar.TabControlPanel();
