@@ -103,7 +103,7 @@ namespace Minetro.Sczj
                                                 Node node_Child_2 = new Node();
                                                 node_Child_2.DragDropEnabled = false;
                                                 node_Child_2.Name = item.elementId;
-                                                node_Child_2.Text = "【修改构件】" + (rows.CurrentFrame != null ? rows.CurrentFrame.Name.Replace("unknown-name", "未知图框") : "未知图框");
+                                                node_Child_2.Text = "【修改构件】" + (rows.CurrentFrame != null ? rows.CurrentFrame.Name.ToString2().Replace("unknown-name", "未知图框") : "未知图框");
                                                 node_Child_2.TagString = String.Empty;
                                                 node_Child_2.Tag = String.Empty;
                                                 node_Child_2.Image = DataUtility.GetYjImage(20);
