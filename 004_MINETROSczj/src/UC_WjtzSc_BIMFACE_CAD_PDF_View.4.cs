@@ -191,7 +191,15 @@ namespace Minetro.Sczj
         }
         private void btnDelYj_Click(object sender, EventArgs e)
         {
-            string scyjID = dataGridViewX1.CurrentRow.Cells[0].Value.ToString();//选中行批注唯一ID。
+            if (dataGridViewX1.CurrentRow == null)
+            {
+                return;
+            }
+            string scyjID = Convert.ToString(dataGridViewX1.CurrentRow.Cells[0].Value);//选中行批注唯一ID。
+            if (string.IsNullOrEmpty(scyjID))
+            {
+                return;
+            }
             // An opinion with a UniqueName belongs to a PDF annotation and must be removed from
             // the drawing, not from this list.
             string tzUniqueKey = Utilities.ToString2(WebDAL.ReadScyjbBYScyjbID(scyjID).ResultObject.Rows[0]["UniqueName"]);
