@@ -352,9 +352,9 @@ namespace Minetro.Sczj
                     if (Utilities.HasData(dt) && Utilities.ToString2(dt.Rows[0]["CodeDesc"]) == "技术审查文件")
                     {
                         string xmlStr2 = string.Empty;
-                        // A 技术审查文件 keeps its accumulated XML. The last child element of the active
-                        // annotation's info is appended to the stored XML, so annotations from
-                        // other reviewers already stored are kept.
+                        // A 技术审查文件 keeps its accumulated XML. Stored entries for this annotation
+                        // guid are removed and the last child element of the active annotation's
+                        // info is appended, so annotations from other reviewers already stored are kept.
                         xmlStr2 = dt.Rows[0]["AnnotXML"].ToString();
                         if (!string.IsNullOrEmpty(xmlStr2))
                         {
@@ -365,6 +365,13 @@ namespace Minetro.Sczj
                             doc4.LoadXml(xmlStr2);
                             // ImportNode is needed because the node belongs to doc3. The deep copy
                             // brings its children.
+                            for (int i = doc4.DocumentElement.ChildNodes.Count - 1; i >= 0; i--)
+                            {
+                                if (doc4.DocumentElement.ChildNodes[i].OuterXml.Contains(guid))
+                                {
+                                    doc4.DocumentElement.RemoveChild(doc4.DocumentElement.ChildNodes[i]);
+                                }
+                            }
                             XmlNode node1 = doc4.ImportNode(doc3.DocumentElement.LastChild, true);
                             doc4.DocumentElement.AppendChild(node1);
                             xmlStr2 = doc4.InnerXml;
