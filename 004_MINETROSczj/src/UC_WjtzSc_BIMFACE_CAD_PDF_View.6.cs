@@ -282,23 +282,23 @@ namespace Minetro.Sczj
                 string kcXmPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
                 // Both templates carry the {StorTzFileVirtualPath} placeholder, and the project's
                 // virtual path is substituted into it.
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
                 // 优先下载已签名的pdf文件用来查看
-                newUrl = $"{tzSignedUrl}{_kcxmid}/{fileName}";
+                newUrl = $"{signedUrl}{_kcxmid}/{fileName}";
                 // A missing signed file falls back to the uploaded original. Only this branch
                 // tries the signed copy first.
                 if (!JudgeFileExist(newUrl))
                 {
-                    newUrl = $"{tzUploadUrl}{_kcxmid}/{fileName}";
+                    newUrl = $"{uploadUrl}{_kcxmid}/{fileName}";
                 }
             }
             else
             {
                 string xmPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", xmPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", xmPath);
-                newUrl = $"{tzUploadUrl}{xmid}/{fileName}";
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", xmPath);
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", xmPath);
+                newUrl = $"{uploadUrl}{xmid}/{fileName}";
             }
             FrmDownLoadAsync frmDownLoad = new FrmDownLoadAsync(newUrl, localPath, true);
             frmDownLoad.ShowDialog();
@@ -733,7 +733,7 @@ namespace Minetro.Sczj
             url = url + "?fileId=" + bimFaceFileId + "&tzName=" + System.Web.HttpUtility.UrlEncode(tzFileName) +
                 "&xmid=" + xmId + "&dtgcID=" + dtgcID + "&tzxxID=" + tzxxID + "&sclc_com=" +
                 _sclc_com + "&sczy_com=" + sczy_code + "&scyjbID=" + scyjbID + "&bimAnnotationId=" + bimAnnotationId + "&scjlbID=" + scjlbID + "&scr_sf=" +
-                _scrsf + "&scyjbh=" + scjlbID + "&gclb_com=" + _gclb_com + "&tz_sczy_code=" + tz_sczy_code + "&drawingType=" + drawingType + "&drawingType2=CAD&callerSource=SCZJ&zy_lx=" + zy_lx;
+                _scrsf + "&scyjbh=" + scjlbID + "&gclb_com=" + _gclb_com + "&tz_sczy_code=" + tz_sczy_code + "&drawingType=" + drawingType + "&drawingType2=CAD&callerSource=SCZJ&zy_lx=" + zy_lx + "&sclc_is_change=" + sclc_is_change;
 
             webView2Control.CoreWebView2.AddHostObjectToScript("customWebView2HostObject", new CustomWebView2HostObject());
             webView2Control.Source = new Uri(url); // 设置 WebBrowser 控件的 URL
