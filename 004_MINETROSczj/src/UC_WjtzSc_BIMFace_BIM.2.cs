@@ -526,9 +526,9 @@ namespace Minetro.Sczj
 
         private void ToolCopy_Click(object sender, EventArgs e)
         {
-            // Clipboard.SetText rejects empty text, so a DBNull cell is copied as one space.
-            string text = this.dataGridViewX1.CurrentCell.Value == DBNull.Value ? " " : this.dataGridViewX1.CurrentCell.Value.ToString().Trim();
-            Clipboard.SetText(text);
+            // Clipboard.SetText rejects empty text, so a DBNull, null or blank cell is copied as one space.
+            string text = this.dataGridViewX1.CurrentCell.Value == DBNull.Value ? " " : Convert.ToString(this.dataGridViewX1.CurrentCell.Value).Trim();
+            Clipboard.SetText(text.Length == 0 ? " " : text);
         }
 
         /// <summary>
@@ -597,6 +597,7 @@ namespace Minetro.Sczj
                     // The combo is bound before SelectedValue is set; otherwise the stored
                     // qtfl_com value would have no item to select.
                     BindCombox(ddl_yjfl, dt_yjmx, true);
+                    this.ddl_yjfl.Enabled = true;
                     this.ddl_yjfl.SelectedValue = dt.Rows[0]["qtfl_com"].ToString2();
                 }
                 // Save is offered only when this reviewer may edit the opinion: same discipline,
@@ -646,6 +647,10 @@ namespace Minetro.Sczj
                     _sczy_com == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.消防).ToString() || _gclb_com == Common.GclbType.LJ.ToString())
                 {
                     this.ddl_yjfl.Enabled = false;
+                }
+                else
+                {
+                    this.ddl_yjfl.Enabled = true;
                 }
 
                 // radioButton3 was just checked, so the clause fields always start disabled for a
