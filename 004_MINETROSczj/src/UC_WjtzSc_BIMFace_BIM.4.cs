@@ -723,23 +723,23 @@ namespace Minetro.Sczj
             {
                 var storTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(this._kcxmid);
                 //图纸上传url
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
                 //图纸预览url
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
-                url = this.tzSignedUrl + this._kcxmid + @"/" + fileName;
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
+                url = signedUrl + this._kcxmid + @"/" + fileName;
                 if (!JudgeFileExist(url))//增加验证宏杉文件系统中是否存在
                 {
-                    url = this.tzUploadUrl + this._kcxmid + @"/" + fileName;
+                    url = uploadUrl + this._kcxmid + @"/" + fileName;
                 }
             }
             else
             {
                 var storTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
                 //图纸上传url
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
                 //图纸预览url
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
-                url = this.tzUploadUrl + xmid + @"/" + fileName;
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
+                url = uploadUrl + xmid + @"/" + fileName;
             }
             //调用异步服务端下载
             FrmDownLoadAsync frmSC = new FrmDownLoadAsync(url, localPath, true);
