@@ -441,6 +441,7 @@ namespace Minetro.Sczj
             // Clipboard.SetText rejects null or an empty string, so a DBNull cell is copied as one
             // space.
             string content = dataGridViewX1.CurrentCell.Value == DBNull.Value ? " " : dataGridViewX1.CurrentCell.Value.ToString().Trim();
+            if (string.IsNullOrEmpty(content)) content = " ";
             Clipboard.SetText(content);
         }
         /// <summary>
