@@ -26,7 +26,11 @@ namespace Minetro.Sczj
         /// <param name="bimFaceFileId">图纸模型的 bimFace计算机ID</param>
         public void LoadWebBrowser(Microsoft.Web.WebView2.WinForms.WebView2 webView2Control,string bimFaceFileId)
         {
-            Node nodeSelected = advTree1.SelectedNode;
+            LoadWebBrowser(webView2Control, bimFaceFileId, advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(Microsoft.Web.WebView2.WinForms.WebView2 webView2Control, string bimFaceFileId, Node nodeSelected)
+        {
             // The node name must have the form "tzxxID|sclc_com". A name without '|' throws at
             // sA[1], and having no selected node throws at the line above.
             string[] sA = nodeSelected.Name.Split('|');
@@ -45,7 +49,7 @@ namespace Minetro.Sczj
                 + "&scr_sf=" + _scrsf
                 + "&scyjbh=" + _sclc_com.ToString()
                 + "&gclb_com=" + _gclb_com
-                + "&tz_sczy_code=" + ((RENVONIX.SGTSC.BIMFACE.NodeTagObject)advTree1.SelectedNode.Tag).TZ_SCZY_Code
+                + "&tz_sczy_code=" + ((RENVONIX.SGTSC.BIMFACE.NodeTagObject)nodeSelected.Tag).TZ_SCZY_Code
                 + "&drawingType=BIM"
                 + "&sclc_is_change=" + (Utilities.ToInt32(sA[1]) == _sclc_com ? 0 : 1);
 
@@ -145,6 +149,8 @@ namespace Minetro.Sczj
         }
 
 
+        private readonly HashSet<string> _pendingTabNames = new HashSet<string>();
+
         public async void ChangeTabAndLoadWebBrowser(string bIMFaceFileId, string tzFileName, string xmId, int dtgcID, int tzxxID, int sclc_com,
             int sclc_is_change, int sczy_code, int scjlbID, string scr_sf, int scyjbID, string gclb_com, string tz_sczy_code,
             string drawingType, string sc_action, string action, string zy_lx,
@@ -196,10 +202,21 @@ namespace Minetro.Sczj
 
 
             // 多个 WebBrowser 这些代码需要写在一起 Start
+            if (!_pendingTabNames.Add(nameForTab))
+            {
+                return;
+            }
             Microsoft.Web.WebView2.WinForms.WebView2 webView2Control = new Microsoft.Web.WebView2.WinForms.WebView2();
             // CoreWebView2 is null until this await finishes, so the host object and Source below
             // must come after it.
-            await InitializeCoreWebView2Async(webView2Control);
+            try
+            {
+                await InitializeCoreWebView2Async(webView2Control);
+            }
+            finally
+            {
+                _pendingTabNames.Remove(nameForTab);
+            }
             webView2Control.Dock = DockStyle.Fill;
             DevComponents.DotNetBar.TabControlPanel tabPanel = new DevComponents.DotNetBar.TabControlPanel();
             tabPanel.Name = nameForTab;
@@ -278,8 +295,20 @@ namespace Minetro.Sczj
             }
 
             // 多个 WebBrowser 这些代码需要写在一起 Start
+            string nameForTab = nodeSelected.Name;
+            if (!_pendingTabNames.Add(nameForTab))
+            {
+                return;
+            }
             Microsoft.Web.WebView2.WinForms.WebView2 webView2Control = new Microsoft.Web.WebView2.WinForms.WebView2();
-            await InitializeCoreWebView2Async(webView2Control);
+            try
+            {
+                await InitializeCoreWebView2Async(webView2Control);
+            }
+            finally
+            {
+                _pendingTabNames.Remove(nameForTab);
+            }
             webView2Control.Dock = DockStyle.Fill;
             DevComponents.DotNetBar.TabControlPanel tabPanel = new DevComponents.DotNetBar.TabControlPanel();
             tabPanel.Name = nodeSelected.Name;
@@ -295,7 +324,7 @@ namespace Minetro.Sczj
             // 多个 WebBrowser 这些代码需要写在一起 End
 
             // 加载每个tabItem 当前页签使用的 WebView2 的内容
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
             // The key equals the tab's Name, which is how the tab lookups above find the browser.
             dicTzAndWebBrowsers.Add(nodeSelected.Name, webView2Control);
