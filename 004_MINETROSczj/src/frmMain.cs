@@ -686,7 +686,12 @@ namespace Minetro.Sczj
                             else
                             {
                                 isError = false;
+                                MessageBox.Show("图纸文件上传失败：" + wjmc, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
+                        }
+                        else
+                        {
+                            MessageBox.Show("图纸文件上传失败：" + wjmc, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                 }
@@ -1110,14 +1115,21 @@ namespace Minetro.Sczj
         {
             //获取文件保存位置
             WebClient wc = sender as WebClient;
-            //进行文件下载保存
-            byte[] outFilePath = e.Result;
-            //保存前判断该目录是否存在
-            FileStream outFileStream = new FileStream(wc.QueryString.GetValues("FileName")[0], System.IO.FileMode.Create);
-            outFileStream.Write(outFilePath, 0, outFilePath.Length);
-            outFileStream.Flush();
-            outFileStream.Close();
-            outFileStream.Dispose();
+            if (e.Error != null || e.Cancelled)
+            {
+                MessageBox.Show("下载失败，可能的原因：" + (e.Error != null ? e.Error.Message : "已取消"), "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            else
+            {
+                //进行文件下载保存
+                byte[] outFilePath = e.Result;
+                //保存前判断该目录是否存在
+                FileStream outFileStream = new FileStream(wc.QueryString.GetValues("FileName")[0], System.IO.FileMode.Create);
+                outFileStream.Write(outFilePath, 0, outFilePath.Length);
+                outFileStream.Flush();
+                outFileStream.Close();
+                outFileStream.Dispose();
+            }
             if (wc.QueryString.GetValues("FileName")[0].IndexOf("iWebPDF2018.zip") > 0)
             {
                 btniSignaturePlugin.Text = "iWebPDF2018安装(&I)";
