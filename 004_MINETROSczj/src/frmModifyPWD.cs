@@ -352,6 +352,7 @@ namespace Minetro.Sczj
             StartPosition = FormStartPosition.CenterParent;
             Text = "密码修改";
             Load += frmModifyPWD_Load;
+            FormClosing += frmModifyPWD_FormClosing;
             ResumeLayout(false);
             PerformLayout();
 
