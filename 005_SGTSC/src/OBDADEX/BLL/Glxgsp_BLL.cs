@@ -117,13 +117,14 @@ namespace OBDADEX.BLL
                     // non-numeric sclc throws here.
                     string ScjlZj = Convert.ToString(Convert.ToInt32(ScjlCur) - 1);
                     var xmid = dataTable.Rows[0]["xmid"].ToString();
-                    // iscan is only ever cleared, never set back. Once one key has no saved chain,
-                    // every later key's rows are also renumbered below.
+                    // iscan is set back for each key and cleared only when that key has no saved
+                    // chain, so only that key's rows are renumbered below.
                     bool iscan = true;
                     foreach (var item in Scjl)
                     {
                         if (!String.IsNullOrWhiteSpace(item))
                         {
+                            iscan = true;
                             //读取之前的审批链条
                             DataTable dtlcyqbsaved = _Glxgsp.ReadScjlbxx(xmid, item, ScjlZj);
                             if (dtlcyqbsaved.Rows.Count == 0)
