@@ -541,7 +541,7 @@ namespace OBDADEX.BLL
                         {
                             strgcczjl = strgcczjl + "<font color='#FF0000'> ";
                         }
-                        strgcczjl = strgcczjl + drsGcczjl["czjl"].ToString() + ";  <br/>";
+                        strgcczjl = strgcczjl + HttpUtility.HtmlEncode(drsGcczjl["czjl"].ToString()) + ";  <br/>";
                         if (!string.IsNullOrEmpty(drsGcczjl["tjsj"].ToString()) && !string.IsNullOrEmpty(dr["ybjsj"].ToString()) && Utilities.ToDateTime(drsGcczjl["tjsj"]) > Utilities.ToDateTime(dr["ybjsj"]))
                         {
                             strgcczjl = strgcczjl + "</font>";
@@ -631,11 +631,14 @@ namespace OBDADEX.BLL
                     // The process records for all projects are loaded once, and then narrowed here
                     // to the current project before the stage filter is applied.
                     DataRow[] drsGcczjl = dtGcczjl.Select("xmid='" + drxmyb["xmid"].ToString() + "'");
+                    if (drsGcczjl.Length == 0 && Utilities.ToInt32(drxmyb["xmbz"]) < 14)
+                    {
+                        continue;
+                    }
                     if (Utilities.ToInt32(drxmyb["xmbz"]) == 1)
                     { //1项目预备设立，2项目预备补充材料，3项目准备，4项目任务分配，5方案设计，6初设复核，7初设或施工图评审（委托方），8优化完善设计成果，其中校审和图纸下载合为一个阶段，9施工图校审，施工图报送备案，施工图审批备案3个阶段
                         // CopyToDataTable throws InvalidOperationException when the project has no
-                        // process rows. The outer handler catches this and rethrows it, which ends
-                        // the export.
+                        // process rows, so such stage rows are skipped before this point.
                         drsGcczjl = drsGcczjl.CopyToDataTable().Select(" sclc=0");//提交
                         foreach (DataRow dr in drsGcczjl)
                         {
