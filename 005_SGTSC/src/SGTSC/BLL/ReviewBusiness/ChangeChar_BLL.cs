@@ -140,12 +140,10 @@ namespace SGTSC.BLL.ReviewBusiness
                 // branches, so the shared save at the end writes no rejection row for them.
                 DataTable dthtd = _ChangeChart_DAL.ReadScglPostBack();
 
-                // For a rejection, both application tables are deleted before the log row is
-                // built, so an error in the log part happens after the deletion.
+                // For a rejection, both application tables are deleted only after the log row is
+                // built and saved, so an error in the log part leaves the records in place.
                 if (czlx == "shth")
                 {
-                    _ChangeChart_DAL.DeleteTzsqjlb(sqjlbId);
-                    _ChangeChart_DAL.DeleteSqjlb(sqjlbId);
                     dthtd.Rows.Add(dthtd.NewRow());
                     // Both rejection branches fill the row at index 0; this relies on
                     // ReadScglPostBack returning an empty table so the new row is the first.
@@ -165,8 +163,6 @@ namespace SGTSC.BLL.ReviewBusiness
                 }
                 else if (czlx == "spth")
                 {
-                    _ChangeChart_DAL.DeleteTzsqjlb(sqjlbId);
-                    _ChangeChart_DAL.DeleteSqjlb(sqjlbId);
                     dthtd.Rows.Add(dthtd.NewRow());
                     dthtd.Rows[0]["LogID"] = _ChangeChart_DAL.GetRecID();
                     dthtd.Rows[0]["xmid"] = sqjlbId;
@@ -204,6 +200,11 @@ namespace SGTSC.BLL.ReviewBusiness
                 // Runs for every czlx; for an unknown value nothing changes and an empty table is
                 // submitted.
                 _ChangeChart_DAL.submitChangePostBack(dthtd);
+                if (czlx == "shth" || czlx == "spth")
+                {
+                    _ChangeChart_DAL.DeleteTzsqjlb(sqjlbId);
+                    _ChangeChart_DAL.DeleteSqjlb(sqjlbId);
+                }
                 return new FunctionResult<string>()
                 {
                     Result = "sucess"
@@ -214,7 +215,7 @@ namespace SGTSC.BLL.ReviewBusiness
             catch (Exception e)
             {
                 // Any failure in the steps above becomes an error result with the exception
-                // message; deletions already done are not undone here.
+                // message; a rejection's deletions come last, so they have not happened.
                 return new FunctionResult<string>(FunctionResultStatus.Error, "更新图纸申请记录表信息失败：" + e.Message);
             }
         }
