@@ -132,6 +132,7 @@ namespace SGTSC.BLL.ReviewBusiness
             dt2.Rows.Add(dt2.NewRow());
             try
             {
+                _ggDAL.DB.BeginTransaction();
                 string xmid = _ggDAL.Getxmid();
                 string recid = _ggDAL.GetRecId();
                 dt.Rows[0]["xmid"] = xmid;
@@ -154,6 +155,7 @@ namespace SGTSC.BLL.ReviewBusiness
                 {
                     _ggDAL.SubmitSclc(dt2);
                 }
+                _ggDAL.DB.CommitTransaction();
                 return new FunctionResult<string>()
                 {
                     Result = xmid
@@ -161,8 +163,8 @@ namespace SGTSC.BLL.ReviewBusiness
             }
             catch (Exception ex)
             {
-                // The rollback runs on the operator's transaction, but this method never starts
-                // one itself.
+                // The rollback runs on the operator's transaction started at the top of the try
+                // block.
                 _ggDAL.DB.RollbackTransaction();
                 return new FunctionResult<string>(FunctionResultStatus.Error, "新增项目信息失败：" + ex.Message);
             }
