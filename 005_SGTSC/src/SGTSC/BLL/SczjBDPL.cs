@@ -2374,7 +2374,7 @@ LEFT JOIN SGTSC_Code  as d on a.gclb_com = d.Code and d.CodeType = '工程类别
 LEFT JOIN SGTSC_Code  as e on a.ssds_com = e.Code and e.CodeType = '所属地市'
 LEFT JOIN SGTSC_Code  as f on a.ssqx_com = f.Code and f.CodeType = '所属区县'
 LEFT JOIN SGTSC_Code  as g on a.sjdj_com = g.Code and g.CodeType = '设计等级'
-LEFT JOIN SGTSC_Code  as h on a.kcdj_com = h.Code and g.CodeType = '勘察等级' 
+LEFT JOIN SGTSC_Code  as h on a.kcdj_com = h.Code and h.CodeType = '勘察等级' 
 LEFT JOIN jggl_jgjbqkb as j on a.jgID = j.jgID
 WHERE xmid = @xmid";
             DataTable dt = DB.ExeSqlForDataTable(sql, parameters, "xmjbxx");
