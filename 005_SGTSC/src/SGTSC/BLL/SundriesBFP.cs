@@ -228,7 +228,7 @@ namespace SGTSC.BLL
             dt.Rows.Add(dt.NewRow());
             DataUtility.ToDataRow(list, dt.Rows[0]);
 
-            // Submit errors are caught here and do not reach the caller.
+            // Submit errors are caught here and rethrown to the caller.
             try
             {
                 hospiceDal.SubmitUser(dt);
@@ -236,12 +236,13 @@ namespace SGTSC.BLL
             catch (Exception e)
             {
                 result = e.Message.ToString();
+                throw;
             }
         }
 
         /// <summary>
-        /// ReadUser is inside the try, so an unknown id fails at Rows[0] and is caught like any
-        /// submit error.
+        /// ReadUser is inside the try, so an unknown id fails at Rows[0] and is caught and
+        /// rethrown like any submit error.
         /// </summary>
         public void UpdateUser(List<IDataItem> list, int UserID)
         {
@@ -260,6 +261,7 @@ namespace SGTSC.BLL
             catch (Exception e)
             {
                 result = e.Message;
+                throw;
             }
         }
 
