@@ -139,6 +139,7 @@ namespace SGTSC.BLL
                         // Dates are stored as local-time strings in the current culture's format,
                         // not as DateTime values.
                         dtScfssClc.Rows[0]["ccyjsffrq"] = DateTime.Now.ToString(); 
+                        _ysyjsffDal.submitChangeSclc(dtScfssClc);
                         _HospiceDAL.AppendLog(Operation.Add.ToString(), SystemName.YS.ToString(), xmid, 0, ModuleName.CcyjsffDel.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
                         break;
 
@@ -241,7 +242,7 @@ namespace SGTSC.BLL
                         if ((dtXmxx.Rows[0]["bjbh"].ToString().Contains("（FA）") || dtXmxx.Rows[0]["bjbh"].ToString().Contains("(FA)")) && dtXmxx.Rows[0]["jsfwsfzz"].ToString() != "1")
                         {
                             _jsfwxxzzDal.DB = new DatabaseOperator();
-                            DataTable dt = _jsfwxxzzDal.Readzzfwtjjlb(xmid, sclc, "YJSFF");//推荐给系统同步设计单位表
+                            DataTable dt = _jsfwxxzzDal.Readzzfwtjjlb(xmid, sclc, "CCYJSFF");//推荐给系统同步设计单位表
                             if (dt.Rows.Count == 0)
                             {
                                 DataTable sub = _jsfwxxzzDal.GetSchemazzfwtjjlb();
