@@ -469,11 +469,13 @@ namespace SGTSC.BLL
                         if (dataString.Rows[i]["scr_sf"].ToString() == Utilities.ToInt32(Scrsf.抽审人).ToString())
                         {
                             // DeleteScyj and UpdateScjlb return a FunctionResult instead of
-                            // throwing, so a failure inside the loop does not stop the remaining
-                            // rows.
-                            DeleteScyj(dataString.Rows[i]["scjlbID"].ToString());
+                            // throwing, so a failed result is turned into an exception here and
+                            // handled by the catch below.
+                            if (DeleteScyj(dataString.Rows[i]["scjlbID"].ToString()).Result != "删除成功！")
+                                throw new Exception("删除审查意见失败");
                         }
-                        UpdateScjlb(dataString.Rows[i]["scjlbID"].ToString());
+                        if (UpdateScjlb(dataString.Rows[i]["scjlbID"].ToString()).Result != "更新成功！")
+                            throw new Exception("更新审查记录失败");
                     }
                 }
                 else
@@ -482,7 +484,8 @@ namespace SGTSC.BLL
                     {
                         if (dataString.Rows[i]["scr_sf"].ToString() == Utilities.ToInt32(Scrsf.抽审人).ToString())
                         {
-                            UpdateScjlb(dataString.Rows[i]["scjlbID"].ToString());
+                            if (UpdateScjlb(dataString.Rows[i]["scjlbID"].ToString()).Result != "更新成功！")
+                                throw new Exception("更新审查记录失败");
                         }
                         
                     }
