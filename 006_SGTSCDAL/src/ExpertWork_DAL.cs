@@ -124,7 +124,7 @@ LEFT JOIN jggl_scry as HSR  on HSR.scrID = b.mjhsrID_1
 LEFT JOIN jggl_scry as SCR1 on scr1.scrID = c.scr_ID
 LEFT JOIN jggl_scry as SCR2 on SCR2.scrID = d.scr_ID
 LEFT JOIN jggl_scry as SCR3 on SCR3.scrID = f.scr_ID
-WHERE a.scr_sf <> 0 and k.yjscsrq between @startime and @endtime
+WHERE a.scr_sf = '1' and k.yjscsrq between @startime and @endtime
 ";
             return DB.ExeSqlForDataTable(strSql, ht, "dt");
         }
@@ -158,6 +158,7 @@ inner JOIN scgl_sclc as k on b.xmid=k.xmid and k.sclc=0
 inner JOIN jggl_scry as SCR on  scr.scrID=a.scr_ID
 right join scgl_scjlb as d on a.xmsczy_com=d.xmsczy_com and b.xmid=d.xmid and a.scr_sf=d.scr_sf and d.sclc=0
 WHERE a.scr_sf <> 0 and k.yjscsrq between @startime and @endtime
+ORDER BY k.sc_hzrq, a.xmid
 ";
             return DB.ExeSqlForDataTable(strSql, ht, "dt");
         }
@@ -187,7 +188,7 @@ inner JOIN jggl_scry as SCR on  scr.scrID=a.scr_ID
 right join scgl_scjlb as d on a.xmsczy_com=d.xmsczy_com and b.xmid=d.xmid and a.scr_sf=d.scr_sf and d.sclc=0
 WHERE a.scr_sf <> 0 and  k.yjscsrq between @startime and @endtime
 GROUP BY a.xmid
-order by a.xmid";
+order by MAX(k.sc_hzrq), a.xmid";
             return DB.ExeSqlForDataTable(strSql, ht, "dt");
         }
 
