@@ -91,7 +91,7 @@ SELECT * FROM
     LEFT JOIN g_User as d on c.yjsshrid=d.UserID
     LEFT JOIN g_User as e on c.yjssprid=e.UserID
     LEFT JOIN g_User as f on c.yjscsrid = f.UserID
-    WHERE c.DataState=100  AND (c.scjl=100 or c.scjl=70)  AND (a.gclb_com='LJ' or a.gclb_com='LSTZ') and c.sc_sjzt=100  and a.xmid=@xmid and a.sclc=@sclc
+    WHERE c.DataState=100  AND (c.scjl=100 or c.scjl=70)  AND (a.gclb_com='LJ' or a.gclb_com='LSTZ') and c.sc_sjzt=100  and a.xmid=@xmid and c.sclc=@sclc
 ) as t WHERE  1=1  ";
             p.Add("@xmid", xmid);
             p.Add("@sclc", sclc);
