@@ -202,7 +202,7 @@ select code as DWSJDJ,CodeInfo as DWSJDJ_TXT from  SGTSC_Code where  CodeType = 
     FROM scgl_xmxx AS a
     LEFT JOIN SGTSC_Code  AS b on a.gclb_com = b.Code AND b.CodeType = '工程类别'
     LEFT JOIN scgl_sclc AS c on a.xmid = c.xmid AND a.sclc = c.sclc
-    LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid AND d.sclc = case when d.sclc -1 < 0 then 0 ELSE d.sclc-1 END 
+    LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid AND d.sclc = case when a.sclc -1 < 0 then 0 ELSE a.sclc-1 END 
     LEFT JOIN scgl_sclc AS e on a.xmid = e.xmid AND e.sclc = '0'
     WHERE a.state = 0  AND a.Isexempt = 1 AND a.yh_sjzt = '100'  AND yh_jg IS NOT NULL " + where + @"
 ) AS t WHERE 1=1 ";
@@ -413,11 +413,10 @@ WHERE b.xmid = @xmid   and b.Sclx=@Sclx";
         /// </summary>
         public string GetBjbh(string gclb)
         {
-            // The suffix is taken from character 11 on, which fits a two-letter prefix plus "-", a
-            // four-digit year and "-" (for example "FK-2024-"). The longer "JBLS-" prefix leaves
-            // one extra character in front of the number, so the suffix comes out differently for
-            // that type.
-            string sql = "SELECT max(convert(char,right(bjbh,len(bjbh)-10)))+1 FROM scgl_xmxx WHERE bjbh like '";
+            // The suffix is taken after the last "-", so it fits every prefix, such as a two-letter
+            // prefix plus "-", a four-digit year and "-" (for example "FK-2024-") or the longer
+            // "JBLS-" prefix.
+            string sql = "SELECT max(convert(char,right(bjbh,charindex('-',reverse(bjbh))-1)))+1 FROM scgl_xmxx WHERE bjbh like '";
             string bjbh = string.Empty;
             // A gclb with no case here adds no prefix. The LIKE pattern then matches any bjbh that
             // starts with the year, and the result has no type prefix.
