@@ -192,7 +192,8 @@ left join g_User as b on a.LoginId = b.UserID and b.UserType='建设单位'
             string sqlstr = "select max(qyId) from jsdw_qyjbqkb";
             // The next id is the current maximum plus one; for example, a maximum qyId of 41 gives
             // 42.
-            int maxid = Convert.ToInt32(DB.ExeSqlForObject(sqlstr, null)) + 1;
+            object maxObj = DB.ExeSqlForObject(sqlstr, null);
+            int maxid = (maxObj == null || maxObj == DBNull.Value ? 0 : Convert.ToInt32(maxObj)) + 1;
             return maxid;
         }
         #endregion
