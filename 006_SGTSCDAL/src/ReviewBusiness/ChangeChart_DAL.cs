@@ -483,7 +483,7 @@ SELECT * FROM
     LEFT JOIN SGTSC_Code  AS b on a.gclb_com = b.Code AND b.CodeType = '工程类别'
     LEFT JOIN scgl_sclc AS c on a.xmid=c.xmid and a.sclc=c.sclc
     LEFT JOIN (select xmid,min(sjht_sjzt) as sjht_sjzt from scgl_sqjlb group by xmid) as d on a.xmid = d.xmid 
-    WHERE c.DataState=100  and (a.Isexempt <> 1 or (a.Isexempt = 1 and ISNULL(a.yh_jg,0) = '抽中')) AND a.state = 0 
+    WHERE c.DataState=100  and (a.Isexempt <> 1 or (a.Isexempt = 1 and ISNULL(a.yh_jg,0) = '抽中')) AND c.sc_sjzt=0 AND a.state = 0 AND a.rwfp_sjzt=100
 ) AS t WHERE 1=1 and isnull(sjht_sjzt,100) = 0 ";
                     break;
                 case "sjytj":
