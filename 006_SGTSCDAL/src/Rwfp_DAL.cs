@@ -523,8 +523,7 @@ WHERE a.CodeType = '审查专业' and Code <> '1300' and a.ParentCode = @gclb_co
             if (lslx == "施工图审查|消防审查|人防审查|")
             {
                 // Codes from the tagged drawings (isRF='1') are matched to 4-character codes on
-                // their last three characters. Because AND binds tighter than OR, code '2001' also
-                // passes this join on every joined row.
+                // their last three characters. Code '2001' is appended once by a separate query.
                 strsql = strsql + @" Union all
 SELECT a.CodeInfo as CodeName,a.Code as Code,a.OrderID
 FROM SGTSC_Code as a
@@ -534,8 +533,10 @@ INNER JOIN
 	from scgl_Tzxx as a 
 	LEFT JOIN scgl_xmdtgc as b on a.dtgcID = b.dtgcID
 	WHERE b.xmid = @xmid and (a.njmsczy is not null or a.Tzlb <> '原审查合格图纸')  and ISNULL(a.isRF,'0')='1'  and a.Datastate =10
-) as b on Right(a.Code,3) = b.Code and  Len(a.Code)=4 or a.Code='2001'
-WHERE  a.CodeType = '审查专业' and  ParentCode = @gclb_com   and a.CodeInfo <> 'BIM' and a.CodeDesc <> '技术审查文件' ";
+) as b on Right(a.Code,3) = b.Code and  Len(a.Code)=4
+WHERE  a.CodeType = '审查专业' and  ParentCode = @gclb_com   and a.CodeInfo <> 'BIM' and a.CodeDesc <> '技术审查文件'  Union all
+SELECT CodeInfo as CodeName,Code as Code,OrderID
+FROM SGTSC_Code where CodeType = '审查专业' and ParentCode=@gclb_com and Code ='2001' and CodeInfo <> 'BIM' and CodeDesc <> '技术审查文件' ";
             }
             else if (lslx == "施工图审查|人防审查|" && gclb_com == "JG")
             {
