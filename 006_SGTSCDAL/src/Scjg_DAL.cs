@@ -138,10 +138,10 @@ select 1 as cc,'总' as spxz,'总' as cskcsjlx,'总' as cszy,'总' as jszc,COUNT
   ) as temp1
   left join
   (
-   select spxz,cskcsjlx,cszy, COUNT(scrID) as rs  
+   select cskcsjlx,cszy, COUNT(scrID) as rs  
   from jggl_scry
   where  cskcsjlx is not null and cszy is not null and datastate<>-1   and jgID=@jgID                             
-  Group by cszy,cskcsjlx,spxz
+  Group by cszy,cskcsjlx
   ) temp2  on temp1.cskcsjlx = temp2.cskcsjlx and temp1.cszy =temp2.cszy
   union
    select 3 as cc,t1.spxz,t1.cskcsjlx,'总' as cszy,'总' as jszc,ISNULL(t2.rs,0) as rs from
@@ -169,11 +169,11 @@ select 1 as cc,'总' as spxz,'总' as cskcsjlx,'总' as cszy,'总' as jszc,COUNT
   ) as temp1
   left join
   (
-  select spxz,cskcsjlx,cszy,case jszc when '工程师' then '工程师' else '高工及以上' end as jszc,COUNT(scrID) as rs  
+  select cskcsjlx,cszy,case jszc when '工程师' then '工程师' else '高工及以上' end as jszc,COUNT(scrID) as rs  
   from jggl_scry
   where spxz<>'特聘' and cskcsjlx is not null and cszy is not null and jszc is not null                           
   and datastate<>-1  and jgID=@jgID                          
-  Group by jszc,cszy,cskcsjlx,spxz
+  Group by case jszc when '工程师' then '工程师' else '高工及以上' end,cszy,cskcsjlx
   ) temp2  on temp1.cskcsjlx = temp2.cskcsjlx  and temp1.jszc=temp2.jszc and temp1.cszy =temp2.cszy
   union
    select 5 as cc,temp1.spxz,temp1.cskcsjlx,temp1.cszy as cszy,'总' as jszc,
@@ -204,7 +204,7 @@ select 1 as cc,'总' as spxz,'总' as cskcsjlx,'总' as cszy,'总' as jszc,COUNT
         {
             SqlParameterCollection sqlParameterClt = DB.CreateSqlParameterCollection();
             sqlParameterClt.Add("@jgID", jgID);
-            string sql = $@" select xm,xb,csny,jszc,zyzg_com,cskcsjgznx,cszy  from jggl_scry where                              spxz='专职' and jgID=@jgID
+            string sql = $@" select xm,xb,csny,jszc,zyzg_com,cskcsjgznx,cszy  from jggl_scry where                              spxz='专职' and datastate<>-1 and jgID=@jgID
                            ";
             return DB.ExeSqlForDataTable(sql, sqlParameterClt, "dt");
         }
@@ -218,7 +218,7 @@ select 1 as cc,'总' as spxz,'总' as cskcsjlx,'总' as cszy,'总' as jszc,COUNT
             SqlParameterCollection sqlParameterClt = DB.CreateSqlParameterCollection();
             sqlParameterClt.Add("@jgID", jgID);
             string sql = $@" 
-                            select xm,xb,csny,jszc,zyzg_com,cskcsjgznx,cszy  from jggl_scry where                              spxz='兼职' and jgID=@jgID";
+                            select xm,xb,csny,jszc,zyzg_com,cskcsjgznx,cszy  from jggl_scry where                              spxz='兼职' and datastate<>-1 and jgID=@jgID";
             return DB.ExeSqlForDataTable(sql, sqlParameterClt, "dt");
         }
         public void submitChangeScjgxx(DataTable dtScjgxx)
