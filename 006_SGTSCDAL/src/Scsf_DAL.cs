@@ -426,7 +426,11 @@ SELECT COUNT(*) from
                     sql = sql + " and t.scsf_sjzt = 0 and clsc_sjzt in(0,100)";
                     break;
                 case "ydh":
+                    list.Remove(DataUtility.GetDataItem(list, "scsf_sjzt"));
                     sql = sql + " and t.clsc_sjzt = -1 ";
+                    break;
+                default:
+                    sql = sql + " and clsc_sjzt in(0,100)";
                     break;
             }
             if (workUser.jgID == Scjg.施工图审查机构)
