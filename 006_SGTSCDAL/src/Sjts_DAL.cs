@@ -1060,7 +1060,7 @@ WHERE b.xmid = @xmid  and b.sclc = 0 AND b.scr_sf='0' AND a.sfjryjs='1' and  b.x
         public int GetDataExRealationID()
         {
             // The new id is the current maximum RecID plus one.
-            string sqlText = @"select max(RecID) from SGTSC_DataExRealation";
+            string sqlText = @"select isnull(max(RecID),0) from SGTSC_DataExRealation";
             int count = Convert.ToInt32(DB.ExeSqlForObject(sqlText, null)) + 1;
             return count;
 
@@ -1392,7 +1392,7 @@ end) as YJSMC,
 end) as YJSURL,
 (case a.scjl when 80 then 1 when 70 then 3 when 100 then 3  else 0 end) as Xmscjl
 FROM scgl_sclc as a 
-left join scgl_xmxx as e on a.xmid = e.xmid and a.sclc = 0
+left join scgl_xmxx as e on a.xmid = e.xmid
 WHERE a.xmid = @xmid ";
 
             DataTable dt = DB.ExeSqlForDataTable(sqlText, params1, "B_XMSCLC");
