@@ -754,7 +754,7 @@ select userid ,username from g_user where usertype='住建机构用户' or  user
             {
                 sqlClause += @" union all
     SELECT 9 as xmbz,a.schg_hgsffrq as sjbjsj, '合格审批'as DataState,a.xmid,case a.sclc when 0 then '一审' else '复审第'+ cast(a.sclc as varchar)+'轮' end as sclc,a.sclc as sclc_com,a.xmmc,a.bjbh,a.gclb_com,a.jsdw_mc,a.kcdw_mc,a.sjdw_mc,case when ISNULL(a.Sfbgxm,'0')='1' then d.CodeInfo + '(变更)' ELSE d.CodeInfo End  AS gclb,ISNULL(a.Sfbgxm,'0') as Sfbgxm,a.xmssjg,
-    a.schg_csrq as tjsj,case when a.schg_sjzt= 100 then '通过' else '' end as blzt,10.5 as yworkhour,null as blqx,'' as gcczjl,a.Isexempt
+    case when  a.wsbsxx_wsrq is not null and wsbsxx_wsrq> a.schg_csrq then a.wsbsxx_wsrq  else a.schg_csrq end as tjsj,case when a.schg_sjzt= 100 then '通过' else '' end as blzt,10.5 as yworkhour,null as blqx,'' as gcczjl,a.Isexempt
     FROM 
     scgl_xmxx as a
     LEFT JOIN SGTSC_Code  as d on a.gclb_com = d.Code and d.CodeType = '工程类别'
