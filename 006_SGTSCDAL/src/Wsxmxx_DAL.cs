@@ -54,13 +54,13 @@ WHERE a.xmid = @xmid ";
 SELECT * FROM 
 (
     SELECT a.xmid,a.xmmc,a.bjbh,a.gclb_com,a.gczlb_com,case when ISNULL(a.Sfbgxm,'0')='1' then c.CodeInfo + '(变更)' ELSE c.CodeInfo End  AS gclb,a.jsdw_mc,a.sjdw_mc,a.kcdw_mc,a.wsbsxx_sjzt,
-           a.sclc AS sclc_com,CASE a.sclc WHEN 0 THEN '一审' ELSE '复审第'+ cast(b.sclc AS varchar)+'轮' END AS sclc,a.schg_hgspfrq,a.ssqx_com,a.ssds_com,d.sc_bsrq,a.xmssjg,a.zcxcl_shsjzt,zcxclsfqq
+           a.sclc AS sclc_com,CASE a.sclc WHEN 0 THEN '一审' ELSE '复审第'+ cast(a.sclc AS varchar)+'轮' END AS sclc,a.schg_hgspfrq,a.ssqx_com,a.ssds_com,d.sc_bsrq,a.xmssjg,a.zcxcl_shsjzt,zcxclsfqq
            ,ISNULL(a.Sfbgxm,'0') as Sfbgxm,isnull(a.DrawingType,'PDF') as DrawingType,ISNULL(a.jsfwsfzz,'0') as jsfwsfzz,a.gd_sjzt,a.Isexempt,a.wsbsxx_shrq
            ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
     FROM scgl_xmxx AS a
     LEFT JOIN scgl_sclc AS b on a.xmid = b.xmid
     LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid and d.sclc=0
-    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     WHERE b.sclc=0 AND a.state = 0 AND b.DataState=100 and ISNULL(a.sfBIM,'0')<>'1' 
 ) AS t WHERE 1=1 ";
 
@@ -117,13 +117,13 @@ SELECT * FROM
 SELECT COUNT(*) FROM
 (
     SELECT a.xmid,a.xmmc,a.bjbh,a.gclb_com,a.gczlb_com,case when ISNULL(a.Sfbgxm,'0')='1' then c.CodeInfo + '(变更)' ELSE c.CodeInfo End  AS gclb,a.jsdw_mc,a.sjdw_mc,a.kcdw_mc,a.wsbsxx_sjzt,
-           a.sclc AS sclc_com,CASE a.sclc WHEN 0 THEN '一审' ELSE '复审第'+ cast(b.sclc AS varchar)+'轮' END AS sclc,a.schg_hgspfrq,a.ssqx_com,a.ssds_com,d.sc_bsrq,a.xmssjg,a.zcxcl_shsjzt,zcxclsfqq
+           a.sclc AS sclc_com,CASE a.sclc WHEN 0 THEN '一审' ELSE '复审第'+ cast(a.sclc AS varchar)+'轮' END AS sclc,a.schg_hgspfrq,a.ssqx_com,a.ssds_com,d.sc_bsrq,a.xmssjg,a.zcxcl_shsjzt,zcxclsfqq
            ,ISNULL(a.Sfbgxm,'0') as Sfbgxm,isnull(a.DrawingType,'PDF') as DrawingType,ISNULL(a.jsfwsfzz,'0') as jsfwsfzz,a.gd_sjzt,a.Isexempt
            ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
     FROM scgl_xmxx AS a
     LEFT JOIN scgl_sclc AS b on a.xmid = b.xmid
     LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid and d.sclc=0
-    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     WHERE b.sclc=0 AND a.state = 0 AND b.DataState=100 and ISNULL(a.sfBIM,'0')<>'1'
 ) AS t WHERE 1=1 ";
 
