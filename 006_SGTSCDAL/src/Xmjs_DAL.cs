@@ -2162,7 +2162,7 @@ where a.state=0";
     LEFT JOIN SGTSC_Code  AS b2 on a.ssqx_com = b2.Code AND b2.CodeType = '所属区县'
     LEFT JOIN SGTSC_Code  AS b3 on a.ssjd_com = b3.Code AND b3.CodeType = '所属街道'
     LEFT JOIN scgl_sclc AS c on a.xmid = c.xmid AND a.sclc = c.sclc
-    LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid AND d.sclc = case when d.sclc -1 < 0 then 0 ELSE d.sclc-1 END 
+    LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid AND d.sclc = case when a.sclc -1 < 0 then 0 ELSE a.sclc-1 END 
     LEFT JOIN scgl_sclc AS e on a.xmid = e.xmid AND e.sclc = '0'
     WHERE a.state = 0 and e.DataState = 100
 ) AS t WHERE 1=1 ";
@@ -2230,7 +2230,7 @@ WHERE a.xmid = @xmid and a.sc_sjzt='100'";
     LEFT JOIN SGTSC_Code  AS b2 on a.ssqx_com = b2.Code AND b2.CodeType = '所属区县'
     LEFT JOIN SGTSC_Code  AS b3 on a.ssjd_com = b3.Code AND b3.CodeType = '所属街道'
     LEFT JOIN scgl_sclc AS c on a.xmid = c.xmid AND a.sclc = c.sclc
-    LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid AND d.sclc = case when d.sclc -1 < 0 then 0 ELSE d.sclc-1 END 
+    LEFT JOIN scgl_sclc AS d on a.xmid = d.xmid AND d.sclc = case when a.sclc -1 < 0 then 0 ELSE a.sclc-1 END 
     LEFT JOIN scgl_sclc AS e on a.xmid = e.xmid AND e.sclc = '0'
     WHERE a.state = 0 and e.DataState = 100
 ) AS t WHERE 1=1 ";
