@@ -357,7 +357,7 @@ WHERE a.xmid = @xmid ";
         /// </summary>
         public int GetJsxfhjlbID()
         {
-            string sql = "select max(jsxfhjlbID) from scgl_jsxfhjlb";
+            string sql = "select isnull(max(jsxfhjlbID),0) from scgl_jsxfhjlb";
             int jsxfhjlbID = Convert.ToInt32(DB.ExeSqlForObject(sql,null)) + 1;
             return jsxfhjlbID;
         }
