@@ -161,6 +161,7 @@ namespace SGTSC.BLL
             list.ToDataRow(sclcSchema.Rows[0]);
             try
             {
+                this._jsdwsbDal.DB.BeginTransaction();
                 Random rd = new Random();
                 string xmid = this._jsdwsbDal.Getxmid();
                 string recId = this._jsdwsbDal.GetRecId();
@@ -228,6 +229,7 @@ namespace SGTSC.BLL
                 {
                     this._jsdwsbDal.submitChangeSclc(sclcSchema);
                 }
+                this._jsdwsbDal.DB.CommitTransaction();
                 // The result packs the new xmid and review round 0 as "xmid|0", for example
                 // "123|0". Callers that split on '|' depend on this format.
                 return new FunctionResult<string>() { Result = xmid+ "|0" };
@@ -1292,6 +1294,7 @@ namespace SGTSC.BLL
             list.ToDataRow(sclcSchema.Rows[0]);
             try
             {
+                this._jsdwsbDal.DB.BeginTransaction();
                 Random rd = new Random();
                 string xmid = this._jsdwsbDal.Getxmid();
                 string recId = this._jsdwsbDal.GetRecId();
@@ -1335,6 +1338,7 @@ namespace SGTSC.BLL
                 _HospiceDAL.AppendLog(Operation.新增.ToString(), SystemName.勘察设计单位端.ToString(), xmid, 0, ModuleName.报建.ToString(), "", WorkUser.LoginID, WorkUser.UserName);
                 this._jsdwsbDal.submitChangeXmxx(xmxxSchema);
                 this._jsdwsbDal.submitChangeSclc(sclcSchema);
+                this._jsdwsbDal.DB.CommitTransaction();
                 // Unlike CreateXmxx, the result is the bare xmid with no "|0" suffix.
                 return new FunctionResult<string>() { Result = xmid};
             }
