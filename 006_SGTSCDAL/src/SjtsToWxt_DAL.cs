@@ -26,7 +26,7 @@ SELECT COUNT(*) FROM
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid and b.sclc=0
     LEFT JOIN scgl_sclc AS d on a.xmid=d.xmid and a.sclc=d.sclc 
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     WHERE  a.state=0 and (a.schg_sjzt=100 or (b.DataState = 100 and a.Isexempt=1 and a.yh_jg='未抽中' ) or ((d.scjl=100 or d.scjl=70) and d.yjsffsjzt=100 and a.Isexempt=1 and a.yh_jg='抽中' ))and a.gclb_com in ('fk','sk','fj','sz','zx') and (gczlb_com is null or gczlb_com!=29) and (b.sc_jsrq>'2022-1-1' or a.schg_hgsffrq>'2022-1-1') and a.ssds_com='320100' and ISNULL(a.Sfbgxm,'0')<>'1'
 ) AS t WHERE 1=1";
             // Only "wts" (sjzt 0) and "yts" (sjzt 100) narrow the count. Any other type, null
@@ -60,7 +60,7 @@ SELECT * FROM
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid and b.sclc=0
     LEFT JOIN scgl_sclc AS d on a.xmid=d.xmid and a.sclc=d.sclc 
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     WHERE  a.state=0 and (a.schg_sjzt=100 or (b.DataState = 100 and a.Isexempt=1 and a.yh_jg='未抽中' ) or ((d.scjl=100 or d.scjl=70) and d.yjsffsjzt=100 and a.Isexempt=1 and a.yh_jg='抽中' ))and a.gclb_com in ('fk','sk','fj','sz','zx') and (gczlb_com is null or gczlb_com!=29) and (b.sc_jsrq>'2022-1-1' or a.schg_hgsffrq>'2022-1-1') and a.ssds_com='320100' and ISNULL(a.Sfbgxm,'0')<>'1'
 ) AS t WHERE 1=1 ";
             DataUtility.GetSearchClause(list, sqlParams, ref sqlText);

@@ -45,7 +45,7 @@ SELECT COUNT(*) FROM
            ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and a.sclc=b.sclc
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation as d ON a.xmid = d.xmid 
     WHERE b.sclc=0 and b.scjl=90 and a.schg_spsjzt <> 0 and a.state = 0  and (Isjsfwxm=0 or ISNULL(a.jsfwsfzz,'0')='1') and isnull(a.sfBIM,0) =0
     UNION 
@@ -54,7 +54,7 @@ SELECT COUNT(*) FROM
           ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and a.sclc=b.sclc 
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation as d ON a.xmid = d.xmid 
     WHERE  (b.scjl = 70 or b.scjl = 100) AND a.gclb_com not in ('LJ','JC','JK','XFZX')  AND ISNULL(a.gczlb_com,'') <> '29' AND ISNULL(Sfbgxm,'0') <> '1' AND a.schg_spsjzt = 100 AND a.state = 0 AND kcsjryCheck_sjzt=100
             and (Isjsfwxm=0 or ISNULL(a.jsfwsfzz,'0')='1') and isnull(a.sfBIM,0) =0
@@ -108,7 +108,7 @@ SELECT * FROM
            ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
     FROM scgl_xmxx AS a
     LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid and a.sclc=b.sclc
-    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation AS d ON a.xmid = d.xmid 
     WHERE b.sclc=0 AND b.scjl=90 AND a.schg_spsjzt <> 0 AND a.state = 0 and (Isjsfwxm=0 or ISNULL(a.jsfwsfzz,'0')='1') and isnull(a.sfBIM,0) =0
     UNION 
@@ -118,7 +118,7 @@ SELECT * FROM
            ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
     FROM scgl_xmxx AS a
     LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid and a.sclc=b.sclc 
-    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation AS d ON a.xmid = d.xmid 
     WHERE  (b.scjl = 70 or b.scjl = 100) AND a.gclb_com not in ('LJ','JC','JK','XFZX')  AND ISNULL(a.gczlb_com,'') <> '29' AND ISNULL(Sfbgxm,'0') <> '1'  AND a.schg_spsjzt = 100 AND a.state = 0 AND  kcsjryCheck_sjzt=100
             and (Isjsfwxm=0 or ISNULL(a.jsfwsfzz,'0')='1') and isnull(a.sfBIM,0) =0
@@ -163,7 +163,7 @@ SELECT * FROM
     b.sclc as sclc_com,case b.sclc when 0 then '一审' else '复审第'+ cast(b.sclc as varchar)+'轮' end as sclc,d.jg_xmid,d.tsrq
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation as d ON a.xmid = d.xmid 
     WHERE b.sclc=0 and b.scjl=90 and a.schg_spsjzt <> 0 
     UNION 
@@ -171,7 +171,7 @@ SELECT * FROM
     b.sclc as sclc_com,case b.sclc when 0 then '一审' else '复审第'+ cast(b.sclc as varchar)+'轮' end as sclc,d.jg_xmid,d.tsrq
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and a.sclc=b.sclc
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation as d ON a.xmid = d.xmid 
     WHERE  (b.scjl = 70 or b.scjl = 100) and a.schg_spsjzt <> 0 
 ) as t WHERE 1=1 and xmid = @xmid ";

@@ -33,7 +33,7 @@ SELECT * FROM
            ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
 	FROM scgl_xmxx AS a
 	LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid AND a.sclc=b.sclc
-	LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code 
+	LEFT JOIN SGTSC_Code  AS c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
 	WHERE a.state = 0 
     and 
     (
@@ -129,7 +129,7 @@ SELECT COUNT(*) FROM
            ,isnull(a.BIMRelationProjectID,'') as BIMRelationProjectID
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and a.sclc=b.sclc
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     WHERE a.state = 0 
     and 
     (

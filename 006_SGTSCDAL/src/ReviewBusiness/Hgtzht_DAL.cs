@@ -31,7 +31,7 @@ SELECT * FROM
            case isnull(d.shsjzt,0) when 0 then '未审核' else '已审核' end as shsjztCN
 	FROM scgl_xmxx AS a
 	LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid AND a.sclc=b.sclc
-	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code 
+	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN scgl_hgtsqjlb AS d on a.xmid = d.xmid
 	WHERE a.state = 0 " + sqlWhere + @"
 ) AS t WHERE 1=1 ";
@@ -81,7 +81,7 @@ SELECT count(*) FROM
            case isnull(d.shsjzt,0) when 0 then '未审核' else '已审核' end as shsjztCN
 	FROM scgl_xmxx AS a
 	LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid AND a.sclc=b.sclc
-	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code 
+	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN scgl_hgtsqjlb AS d on a.xmid = d.xmid
 	WHERE a.state = 0  " + sqlWhere + @"
 ) AS t WHERE 1=1 ";
@@ -130,7 +130,7 @@ SELECT * FROM
            case isnull(d.shsjzt,0) when 0 then '未审核' else '已审核' end as shsjztCN
 	FROM scgl_xmxx AS a
 	LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid AND a.sclc=b.sclc
-	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code 
+	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN scgl_hgtsqjlb AS d on a.xmid = d.xmid
 	WHERE a.state = 0 and d.sqjlID is not null
 ) AS t WHERE 1=1 ";
@@ -165,7 +165,7 @@ SELECT count(*) FROM
            case isnull(d.shsjzt,0) when 0 then '未审核' else '已审核' end as shsjztCN
 	FROM scgl_xmxx AS a
 	LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid AND a.sclc=b.sclc
-	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code 
+	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN scgl_hgtsqjlb AS d on a.xmid = d.xmid
 	WHERE a.state = 0 and d.sqjlID is not null
 ) AS t WHERE 1=1 ";
@@ -317,7 +317,7 @@ SELECT a.xmid,a.xmmc,a.bjbh,a.gclb_com,case when ISNULL(a.Sfbgxm,'0')='1' then c
         case isnull(d.shsjzt,0) when 0 then '未审核' else '已审核' end as shsjztCN
 FROM scgl_xmxx AS a
 LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid AND a.sclc=b.sclc
-LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code 
+LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code and c.CodeType = '工程类别'
 LEFT JOIN scgl_hgtsqjlb AS d on a.xmid = d.xmid
 WHERE a.state = 0 and a.xmid = @xmid and d.sqjlID = @sqjlID
  ";

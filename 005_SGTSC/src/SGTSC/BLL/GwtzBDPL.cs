@@ -549,14 +549,14 @@ SELECT COUNT(*) as SxCount,sjts_sjzt as DataState FROM
     SELECT a.xmid,a.xmmc,a.bjbh,a.gclb_com,case when ISNULL(a.Sfbgxm,'0')='1' then c.CodeInfo + '(变更)' ELSE c.CodeInfo End  AS gclb,a.jsdw_mc,a.sjdw_mc,a.kcdw_mc,case ISNULL(d.xmid,0) when 0 then 0 else 100 end as sjts_sjzt,d.tsrq,a.kcsjryCheck_sjzt
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation as d ON a.xmid = d.xmid 
     WHERE b.sclc=0 and b.scjl=90 and a.schg_spsjzt <> 0 and a.state = 0
     UNION 
     SELECT a.xmid,a.xmmc,a.bjbh,a.gclb_com,case when ISNULL(a.Sfbgxm,'0')='1' then c.CodeInfo + '(变更)' ELSE c.CodeInfo End  AS gclb,a.jsdw_mc,a.sjdw_mc,a.kcdw_mc,case ISNULL(d.xmid,0) when 0 then 0 else 100 end as sjts_sjzt,d.tsrq,a.kcsjryCheck_sjzt
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid 
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN SGTSC_DataExRealation as d ON a.xmid = d.xmid 
     WHERE  (b.scjl = 70 or b.scjl = 100) AND a.gclb_com not in ('LJ','JC','JK','XFZX')  AND ISNULL(a.gczlb_com,'') <> '29' AND ISNULL(Sfbgxm,'0') <> '1' AND a.schg_spsjzt = 100 AND a.state = 0 AND kcsjryCheck_sjzt=100
 ) AS t WHERE 1=1 and t.sjts_sjzt in (0,100)
@@ -584,7 +584,7 @@ SELECT COUNT(*) as SxCount,gz_sjzt as DataState FROM
     b.sclc as sclc_com,case b.sclc when 0 then '一审' else '复审第'+ cast(b.sclc as varchar)+'轮' end as sclc
     FROM scgl_xmxx as a
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and a.sclc=b.sclc
-    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code 
+    LEFT JOIN SGTSC_Code  as c ON a.gclb_com = c.Code and c.CodeType = '工程类别'
     WHERE a.state = 0 
     and 
     (
@@ -798,7 +798,7 @@ SELECT COUNT(*) as SxCount,DataState FROM
            case isnull(d.shsjzt,0) when 0 then '未审核' else '已审核' end as shsjztCN
 	FROM scgl_xmxx AS a
 	LEFT JOIN scgl_sclc AS b on a.xmid=b.xmid AND a.sclc=b.sclc
-	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code 
+	LEFT JOIN SGTSC_Code  AS c on a.gclb_com = c.Code and c.CodeType = '工程类别'
     LEFT JOIN scgl_hgtsqjlb AS d on a.xmid = d.xmid
 	WHERE a.state = 0 and d.sqjlID is not null
 ) AS t WHERE 1=1 and t.DataState in (0,100) 
