@@ -92,7 +92,7 @@ namespace Minetro.Sczj
                                                 DevComponents.AdvTree.Node node_Son = new DevComponents.AdvTree.Node();
                                                 node_Son.DragDropEnabled = false;
                                                 node_Son.Name = item.elementId;
-                                                node_Son.Text = "【修改构件】" + ((modelElement.CurrentFrame != null) ? modelElement.CurrentFrame.Name.Replace("unknown-name", "未知图框") : "未知图框");
+                                                node_Son.Text = "【修改构件】" + ((modelElement.CurrentFrame != null) ? modelElement.CurrentFrame.Name.ToString2().Replace("unknown-name", "未知图框") : "未知图框");
                                                 node_Son.TagString = string.Empty;
                                                 node_Son.Tag = string.Empty;
                                                 node_Son.Image = DataUtility.GetYjImage(20);
@@ -412,6 +412,7 @@ namespace Minetro.Sczj
                 else
                 {
                     DataTable dtNew = WebDAL.Retrieve_Yjmx(_sczy_com, dt.Rows[0]["scyjfl_com"].ToString2(), Global.gstrUserType).ResultObject;
+                    ddl_yjfl.Enabled = true;
                     BindCombox(ddl_yjfl, dtNew, true); //绑定问题分类
                     // The value is selected after binding so that it is looked up in the freshly
                     // loaded list.
@@ -458,6 +459,7 @@ namespace Minetro.Sczj
                 // The new-comment categories are loaded with the fixed key "qzxtw" in place of a
                 // stored scyjfl_com.
                 DataTable dtNew = WebDAL.Retrieve_Yjmx(_sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, dtNew, true); //绑定问题分类
                 // This branch tests the first character of _sczy_com against the 人防 code. The
                 // branch above compares the code joined with the row's value.

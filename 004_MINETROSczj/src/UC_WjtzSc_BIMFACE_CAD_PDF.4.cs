@@ -328,7 +328,15 @@ namespace Minetro.Sczj
 
         private void btnDelYj_Click(object sender, EventArgs e)
         {
-            string scyjbID = ((DataGridView)dataGridViewX1).CurrentRow.Cells["scyjbID"].Value.ToString();
+            if (dataGridViewX1.CurrentRow == null)
+            {
+                return;
+            }
+            string scyjbID = ((DataGridView)dataGridViewX1).CurrentRow.Cells["scyjbID"].Value.ToString2();
+            if (string.IsNullOrEmpty(scyjbID))
+            {
+                return;
+            }
             // Only opinions with a non-empty UniqueName can be deleted here; the others are
             // removed from within the drawing.
             string UniqueName = WebDAL.ReadScyjbBYScyjbID(scyjbID).ResultObject.Rows[0]["UniqueName"].ToString2();
@@ -375,7 +383,7 @@ namespace Minetro.Sczj
             {
                 // A null selection or a node without enough ancestors throws here, and the catch
                 // turns that into the "select the open drawing" message.
-                if (selectNode.Tag.ToString2().Split('|')[1].ToString2() == "1")
+                if (((NodeTagObject)selectNode.Tag).NodeLevel == 1)
                 {
                     dataPath = dataPath + "\\" + selectNode.Parent.Parent.Parent.Text + "\\" + selectNode.Parent.Parent.Text + "\\" + selectNode.Parent.Name;
                 }
@@ -391,6 +399,10 @@ namespace Minetro.Sczj
             }           
             string docFileName = Path.GetFileNameWithoutExtension(selectNode.Text) + "(" + selectNode.Name.Split('|')[1].ToString2() + ")" + Path.GetExtension(selectNode.Text);
             string tzPath2 = dataPath + "\\" + docFileName;//图纸存放完整路径
+            if (tzPath2.Contains("\\勘察\\") && !string.IsNullOrEmpty(_kcxmid))
+            {
+                tzPath2 = tzPath2.Replace("\\" + _dtgcId + "\\" + selectNode.Parent.Parent.Parent.Text, "");
+            }
             SplitScreen_Azt frmSplit = new SplitScreen_Azt(tzPath2);
             frmSplit.Show();
         }
@@ -689,6 +701,7 @@ namespace Minetro.Sczj
                 chk_sfjryjs.Checked = true;//默认提交到建设单位
                 radioButton3.Checked = true;
                 DataTable dtFl = WebDAL.Retrieve_Yjmx(_sczy_com, "qtwt", Global.gstrUserType).ResultObject;//默认问题分类为”其它问题“
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, dtFl, true);
                 // The first character of the reviewer's code is compared with the 人防 value, which
                 // matches every civil-defence discipline code built as prefix plus base code.

@@ -388,10 +388,10 @@ namespace Minetro.Sczj
                         // own record.
                         if (!string.IsNullOrEmpty(uniqueName))//技术审查文件审查批注是否整改取并集；其他的在当前文件ID上进行设置
                         {
-                            // For a 技术审查文件, the edited annotation is appended to the stored XML
-                            // instead of replacing it, so annotations already saved on the server
-                            // are kept. Only when nothing is stored yet is the viewer's full XML
-                            // used.
+                            // For a 技术审查文件, stored entries for the edited annotation are removed
+                            // and it is appended to the stored XML instead of replacing it, so
+                            // annotations already saved on the server are kept. Only when nothing
+                            // is stored yet is the viewer's full XML used.
                             if (Utilities.HasData(dt) && Utilities.ToString2(dt.Rows[0]["CodeDesc"]) == "技术审查文件")
                             {
                                 string annotXML = string.Empty;
@@ -407,6 +407,13 @@ namespace Minetro.Sczj
                                     System.Xml.XmlDocument xmlDocumentSql = new System.Xml.XmlDocument();
                                     xmlDocumentSql.LoadXml(annotXML);
 
+                                    for (int i = xmlDocumentSql.DocumentElement.ChildNodes.Count - 1; i >= 0; i--)
+                                    {
+                                        if (xmlDocumentSql.DocumentElement.ChildNodes[i].OuterXml.Contains(uniqueName))
+                                        {
+                                            xmlDocumentSql.DocumentElement.RemoveChild(xmlDocumentSql.DocumentElement.ChildNodes[i]);
+                                        }
+                                    }
                                     //将当前图纸批注拷贝复制到数据库批注
                                     System.Xml.XmlNode nodeAnnotXML = xmlDocumentSql.ImportNode(xmlDocumentCur.DocumentElement.LastChild, true);
                                     xmlDocumentSql.DocumentElement.AppendChild(nodeAnnotXML);

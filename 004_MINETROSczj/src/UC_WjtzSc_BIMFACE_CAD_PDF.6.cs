@@ -377,8 +377,12 @@ namespace Minetro.Sczj
         /// <param name="bimFaceFileId">BIMFace 平台返回的文件ID（obj对象中的 fileId 属性值）</param>
         public void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId)
         {
+            LoadWebBrowser(webView2Control, bimFaceFileId, this.advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId, DevComponents.AdvTree.Node nodeSelected)
+        {
             // Needs a selected node whose Tag is a NodeTagObject, or the next two lines throw.
-            DevComponents.AdvTree.Node nodeSelected = this.advTree1.SelectedNode;
             NodeTagObject nodeTagObj = nodeSelected.Tag as NodeTagObject;
             string tz_sczy_code = nodeTagObj.TZ_SCZY_Code;
 
@@ -537,7 +541,7 @@ namespace Minetro.Sczj
             tabControl_BIMFACE.SelectedTab = tabItem;
 
             //在WebView2控件中加载图纸。
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
 
             //将图纸文件对应的浏览器控件对象加入“字典表”集合中。
@@ -607,6 +611,11 @@ namespace Minetro.Sczj
             var webView2Control = new WebView2();
             // 初始化CoreWebView2
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nameForTab))
+            {
+                webView2Control.Dispose();
+                return;
+            }
             webView2Control.Dock = DockStyle.Fill;
             //非常关键的代码。  
             DevComponents.DotNetBar.TabControlPanel tabPanel = new DevComponents.DotNetBar.TabControlPanel();

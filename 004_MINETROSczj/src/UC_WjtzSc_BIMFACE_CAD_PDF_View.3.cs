@@ -327,7 +327,8 @@ namespace Minetro.Sczj
         /// </summary>
         private void ToolCopy_Click(object sender, EventArgs e)
         {
-            string copyObj = dataGridViewX1.CurrentCell.Value == DBNull.Value ? " " : dataGridViewX1.CurrentCell.Value.ToString().Trim();
+            object cellValue = dataGridViewX1.CurrentCell.Value;
+            string copyObj = (cellValue == null || cellValue == DBNull.Value || string.IsNullOrWhiteSpace(cellValue.ToString())) ? " " : cellValue.ToString().Trim();
             Clipboard.SetText(copyObj);
         }
 
@@ -390,6 +391,7 @@ namespace Minetro.Sczj
                 else
                 {
                     DataTable dt_yjfl = WebDAL.Retrieve_Yjmx(_sczy_com, dt.Rows[0]["scyjfl_com"].ToString2(), Global.gstrUserType).ResultObject;
+                    ddl_yjfl.Enabled = true;
                     BindCombox(ddl_yjfl, dt_yjfl, true);
                     ddl_yjfl.SelectedValue = dt.Rows[0]["qtfl_com"].ToString2();
                 }
@@ -430,6 +432,7 @@ namespace Minetro.Sczj
                 chk_sfjryjs.Checked = true;
                 radioButton3.Checked = true;
                 DataTable dt_yjfl = WebDAL.Retrieve_Yjmx(_sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, dt_yjfl, true);
                 // The first character of _sczy_com is compared with the 人防 code, so _sczy_com must
                 // be non-empty here.

@@ -342,9 +342,8 @@ namespace Minetro.Sczj
             node = advTree1.SelectedNode;
             try
             {
-                // Tag part "1" selects the same folder depth as NodeLevel 1 in
-                // advTree1_DoubleClick.
-                if (Utilities.ToString2(Utilities.ToString2(node.Tag).Split('|')[1]) == "1")
+                // NodeLevel 1 selects the same folder depth as in advTree1_DoubleClick.
+                if (((NodeTagObject)node.Tag).NodeLevel == 1)
                 {
                     tzUid += @"\" + node.Parent.Parent.Parent.Text + @"\" + node.Parent.Parent.Text + @"\" + node.Parent.Name;
                 }
@@ -362,6 +361,10 @@ namespace Minetro.Sczj
             // split view opens that local file.
             string tempTzId = Path.GetFileNameWithoutExtension(node.Text) + "(" + Utilities.ToString2(node.Name.Split('|')[1]) + ")" + Path.GetExtension(node.Text);
             string tzPath = tzUid + @"\" + tempTzId;
+            if (tzPath.Contains(@"\勘察\") && !string.IsNullOrEmpty(_kcxmid))
+            {
+                tzPath = tzPath.Replace(@"\" + _dtgcId + @"\" + node.Parent.Parent.Parent.Text, "");
+            }
             SplitScreen_Azt split1 = new SplitScreen_Azt(tzPath);
             split1.Show();
         }
@@ -720,6 +723,7 @@ namespace Minetro.Sczj
                 radioButton3.Checked = true;
                 //根据专业代码及意见分类加载出问题类别下拉框
                 DataTable ddlData = WebDAL.Retrieve_Yjmx(_sczy_com, "qtwt", Global.gstrUserType).ResultObject;
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, ddlData, true);
                 // 人防 codes begin with the 人防 number, so the first character identifies them. An
                 // empty _sczy_com throws here.

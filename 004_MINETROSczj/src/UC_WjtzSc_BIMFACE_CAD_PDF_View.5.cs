@@ -345,6 +345,7 @@ namespace Minetro.Sczj
 
             try
             {
+                SimpleResult tzResult = null;
                 // Annotation XML is written only when the floating panel is tied to an annotation
                 // guid.
                 if (!string.IsNullOrEmpty(guid))
@@ -392,7 +393,7 @@ namespace Minetro.Sczj
                         list3.AddDataItem("AnnotXML_0", xmlStr2);
                         list3.AddDataItem("Sfcy_0", "1");
                         list3.AddDataItem("Sfzg_0", Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                        WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list3)));
+                        tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list3)));
                     }
                     else
                     {
@@ -408,7 +409,7 @@ namespace Minetro.Sczj
                             list2.AddDataItem("xfsc_AnnotXML_" + _scrsf, xmlStr2);
                             list2.AddDataItem("xfsc_sfcy_" + _scrsf, "1");
                             list2.AddDataItem("xfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                            WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
                         }
                         else if(_sczy_com.Substring(0,1) == Utilities.ToInt32(Xmsczy.人防).ToString())
                         {
@@ -419,7 +420,7 @@ namespace Minetro.Sczj
                             list2.AddDataItem("mfsc_AnnotXML_" + _scrsf, xmlStr2);
                             list2.AddDataItem("mfsc_sfcy_" + _scrsf, "1");
                             list2.AddDataItem("mfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                            WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
                         }
                         else
                         {
@@ -430,11 +431,15 @@ namespace Minetro.Sczj
                             list2.AddDataItem("AnnotXML_" + _scrsf, xmlStr2);
                             list2.AddDataItem("sfcy_" + _scrsf, "1");
                             list2.AddDataItem("Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                            WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
                         }
                     }
                 }
-                if (!string.IsNullOrEmpty(yjId))
+                if (tzResult != null && !tzResult.ResultCode)
+                {
+                    DevComponents.DotNetBar.MessageBoxEx.Show("意见填写失败！" + tzResult.ResultMessage);
+                }
+                else if (!string.IsNullOrEmpty(yjId))
                 {
                     SimpleResult result = WebDAL.UpdateScyjb(yjId, DataUtility.ToJson(DataUtility.ToDataTable(list)));
 

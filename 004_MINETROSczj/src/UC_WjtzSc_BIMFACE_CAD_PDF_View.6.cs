@@ -491,9 +491,13 @@ namespace Minetro.Sczj
         /// <param name="bimFaceFileId"></param>
         public void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId)
         {
+            LoadWebBrowser(webView2Control, bimFaceFileId, advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId, Node selectedNode)
+        {
             // Requires a selected node whose Tag is a NodeTagObject. Its Name must contain '|',
             // because both halves of the split are used.
-            Node selectedNode = advTree1.SelectedNode;
             NodeTagObject tagObject = selectedNode.Tag as NodeTagObject;
             string tz_sczy_code = tagObject.TZ_SCZY_Code;
             string[] tznmArray = selectedNode.Name.Split(new char[] { '|' });
@@ -623,6 +627,11 @@ namespace Minetro.Sczj
             // CoreWebView2 stays null until initialization completes. LoadWebBrowser calls
             // AddHostObjectToScript on it, so this await must come first.
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nodeSelected.Name))
+            {
+                webView2Control.Dispose();
+                return;
+            }
 
             TabControlPanel tabPanel = new TabControlPanel();
             webView2Control.Dock = DockStyle.Fill;
@@ -637,7 +646,7 @@ namespace Minetro.Sczj
             tabControl_BIMFACE.Controls.Add(tabPanel);
             tabControl_BIMFACE.SelectedTab = tabItem;
             // 调用自定义方法，创建WebBrowser对象
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
             // Dictionary.Add throws if the key already exists. The key must match the tab Name,
             // because ChangeTabAndLoadWebBrowser looks the view up by tab name.
@@ -713,6 +722,11 @@ namespace Minetro.Sczj
 
             WebView2 webView2Control = new WebView2();
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nameForTab))
+            {
+                webView2Control.Dispose();
+                return;
+            }
 
             // 创建一个新的 TabControlPanel 对象
             TabControlPanel tabPanel = new TabControlPanel();
