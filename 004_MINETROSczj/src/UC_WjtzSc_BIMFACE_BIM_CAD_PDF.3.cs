@@ -143,7 +143,7 @@ namespace Minetro.Sczj
 												node_tk.Name = item.elementId;
 												// A modified component is labelled with the frame it
 												// has after the change.
-												node_tk.Text = "【修改构件】" + (tk.CurrentFrame != null ? tk.CurrentFrame.Name.Replace("unknown-name", "未知图框") : "未知图框");
+												node_tk.Text = "【修改构件】" + (tk.CurrentFrame != null ? tk.CurrentFrame.Name.ToString2().Replace("unknown-name", "未知图框") : "未知图框");
 												node_tk.TagString = string.Empty;
 												node_tk.Tag = string.Empty;
 												node_tk.Image = DataUtility.GetYjImage(20);
@@ -331,8 +331,10 @@ namespace Minetro.Sczj
 		}
 		private void ToolCopy_Click(object sender, EventArgs e)
 		{
-			// DBNull is copied as a single space because Clipboard.SetText throws on empty text.
-			string cellText = (this.dataGridViewX1.CurrentCell.Value == DBNull.Value) ? " " : this.dataGridViewX1.CurrentCell.Value.ToString().Trim();
+			// A null, DBNull or blank cell is copied as a single space because Clipboard.SetText
+			// throws on empty text.
+			object cellValue = this.dataGridViewX1.CurrentCell.Value;
+			string cellText = (cellValue == null || cellValue == DBNull.Value || string.IsNullOrWhiteSpace(cellValue.ToString())) ? " " : cellValue.ToString().Trim();
 			Clipboard.SetText(cellText);
 		}
 		/// <summary>
@@ -393,6 +395,7 @@ namespace Minetro.Sczj
 				else
 				{
 					DataTable dt = this.WebDAL.Retrieve_Yjmx(this._sczy_com, Utilities.ToString2(dataTable.Rows[0]["scyjfl_com"]), Global.gstrUserType).ResultObject;
+					this.ddl_yjfl.Enabled = true;
 					BindCombox(this.ddl_yjfl, dt, true);
 					this.ddl_yjfl.SelectedValue = Utilities.ToString2(dataTable.Rows[0]["qtfl_com"]);
 				}
@@ -431,6 +434,7 @@ namespace Minetro.Sczj
 				this.chk_sfjryjs.Checked = true;
 				this.radioButton3.Checked = true;
 				DataTable dt = this.WebDAL.Retrieve_Yjmx(this._sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+				this.ddl_yjfl.Enabled = true;
 				BindCombox(this.ddl_yjfl, dt, true);
 				// Expects _sczy_com to be non-empty; its first character is compared with the
 				// civil-defence code.

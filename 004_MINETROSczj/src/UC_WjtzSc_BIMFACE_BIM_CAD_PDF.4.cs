@@ -719,6 +719,7 @@ namespace Minetro.Sczj
                 // A new opinion starts in the "qtwt" category with radioButton3 selected, so the
                 // standard fields start disabled.
                 DataTable dtyjfl = WebDAL.Retrieve_Yjmx(_sczy_com, "qtwt", Global.gstrUserType).ResultObject;
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, dtyjfl, true);
                 // Checks the first character of the reviewer code. This matches codes built from
                 // the 人防 prefix.

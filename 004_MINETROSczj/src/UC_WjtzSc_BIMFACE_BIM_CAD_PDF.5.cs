@@ -388,6 +388,7 @@ namespace Minetro.Sczj
 
             try
             {
+                SimpleResult tzResult = null;
                 //更新图纸的状态
                 if (!string.IsNullOrEmpty(currentUniqueName))
                 {
@@ -395,9 +396,10 @@ namespace Minetro.Sczj
                     {
                         string result_2 = string.Empty;
                         // For technical review files, the stored AnnotXML holds every reviewer's
-                        // annotations. The last child of the active annotation's XML is appended
-                        // to it, so the other reviewers' boxes are kept. The viewer's full
-                        // annotation set is used only when nothing is stored yet.
+                        // annotations. Stored entries for this annotation's guid are removed and the
+                        // last child of the active annotation's XML is appended to it, so the other
+                        // reviewers' boxes are kept. The viewer's full annotation set is used only
+                        // when nothing is stored yet.
                         result_2 = dtTzxx.Rows[0]["AnnotXML"].ToString();
                         if (!string.IsNullOrEmpty(result_2))
                         {
@@ -410,6 +412,13 @@ namespace Minetro.Sczj
                             XmlDocument xmlDoc2 = new XmlDocument();
                             xmlDoc2.XmlResolver = null;
                             xmlDoc2.LoadXml(result_2);
+                            for (int i = xmlDoc2.DocumentElement.ChildNodes.Count - 1; i >= 0; i--)
+                            {
+                                if (xmlDoc2.DocumentElement.ChildNodes[i].OuterXml.Contains(currentUniqueName))
+                                {
+                                    xmlDoc2.DocumentElement.RemoveChild(xmlDoc2.DocumentElement.ChildNodes[i]);
+                                }
+                            }
                             XmlNode importNode = xmlDoc2.ImportNode(xmlDoc1.DocumentElement.LastChild, true);
 
                             xmlDoc2.DocumentElement.AppendChild(importNode);
@@ -430,7 +439,7 @@ namespace Minetro.Sczj
                         DataUtility.AddDataItem(items1, "Sfzg_0", Utilities.ToInt32(Tzscjl.整改).ToString());
                         // Technical review files write both the shared columns and their "_0"
                         // copies, matching the delete handler.
-                        SimpleResult r2 = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
+                        tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
                     }
                     else
                     {
@@ -446,7 +455,7 @@ namespace Minetro.Sczj
                             DataUtility.AddDataItem(items1, "xfsc_AnnotXML_" + _scrsf, result_2);
                             DataUtility.AddDataItem(items1, "xfsc_sfcy_" + _scrsf, "1");
                             DataUtility.AddDataItem(items1, "xfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Tzscjl.整改).ToString());
-                            SimpleResult r2 = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
                         }
                         else if (_sczy_com.Substring(0, 1) == ((int)Xmsczy.人防).ToString())
                         {
@@ -457,7 +466,7 @@ namespace Minetro.Sczj
                             DataUtility.AddDataItem(items1, "mfsc_AnnotXML_" + _scrsf, result_2);
                             DataUtility.AddDataItem(items1, "mfsc_sfcy_" + _scrsf, "1");
                             DataUtility.AddDataItem(items1, "mfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Tzscjl.整改).ToString());
-                            SimpleResult r2 = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
                         }
                         else
                         {
@@ -468,14 +477,18 @@ namespace Minetro.Sczj
                             DataUtility.AddDataItem(items1, "AnnotXML_" + _scrsf, result_2);
                             DataUtility.AddDataItem(items1, "sfcy_" + _scrsf, "1");
                             DataUtility.AddDataItem(items1, "Sfzg_" + _scrsf, Utilities.ToInt32(Tzscjl.整改).ToString());
-                            SimpleResult r2 = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(items1)));
                         }
 
                     }
                 }
 
+                if (tzResult != null && !tzResult.ResultCode)
+                {
+                    MessageBox2.ShowWarning("意见填写失败！" + tzResult.ResultMessage);
+                }
                 //更新意见的状态
-                if (!string.IsNullOrEmpty(currentSCYJBID))
+                else if (!string.IsNullOrEmpty(currentSCYJBID))
                 {
                     // An existing ScyjbID updates in place. Otherwise a new record is created with
                     // the order number from GetScyjOrderID, and the service returns its new id in

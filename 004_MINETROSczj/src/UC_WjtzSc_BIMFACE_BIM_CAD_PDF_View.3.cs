@@ -178,9 +178,10 @@ namespace Minetro.Sczj
 
         private void ToolCopy_Click(object sender, EventArgs e)
         {
-            // Clipboard.SetText throws on a null or empty string, so a DBNull cell copies a single
-            // space instead of nothing.
-            string str = (this.dataGridViewX1.CurrentCell.Value == System.DBNull.Value) ? " " : this.dataGridViewX1.CurrentCell.Value.ToString().Trim();
+            // Clipboard.SetText throws on a null or empty string, so a null, DBNull or blank cell
+            // copies a single space instead of nothing.
+            object cellValue = this.dataGridViewX1.CurrentCell.Value;
+            string str = (cellValue == null || cellValue == System.DBNull.Value || string.IsNullOrWhiteSpace(cellValue.ToString())) ? " " : cellValue.ToString().Trim();
 
             Clipboard.SetText(str);
         }
@@ -251,6 +252,7 @@ namespace Minetro.Sczj
                 else
                 {
                     DataTable qtyjmb = WebDAL.Retrieve_Yjmx(_sczy_com, Utilities.ToString2(dt.Rows[0]["scyjfl_com"]), Global.gstrUserType).ResultObject;
+                    this.ddl_yjfl.Enabled = true;
                     BindCombox(this.ddl_yjfl, qtyjmb, true);
                     this.ddl_yjfl.SelectedValue = Utilities.ToString2(dt.Rows[0]["qtfl_com"]);
                 }
@@ -290,6 +292,7 @@ namespace Minetro.Sczj
 
                 // A new comment starts with the "qzxtw" category's template list.
                 DataTable qtyjmb = WebDAL.Retrieve_Yjmx(_sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+                this.ddl_yjfl.Enabled = true;
                 BindCombox(this.ddl_yjfl, qtyjmb, true);
 
                 // _sczy_com must be non-empty here, because Substring(0, 1) throws on an empty
@@ -567,7 +570,7 @@ namespace Minetro.Sczj
         {
             Node node = this.advTree1.SelectedNode;
             // Only nodes whose Tag text contains '|' count as drawings.
-            if (!Utilities.ToString2(node.Tag).Contains("|"))//非图纸节点
+            if (node == null || !Utilities.ToString2(node.Tag).Contains("|"))//非图纸节点
             {
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
                 return;
@@ -669,8 +672,16 @@ namespace Minetro.Sczj
 
         private void btnDelYj_Click(object sender, EventArgs e)
         {
+            if (this.dataGridViewX1.CurrentRow == null)
+            {
+                return;
+            }
             // The first grid column holds the scyjbID of the selected comment.
-            string pszScyjbID = this.dataGridViewX1.CurrentRow.Cells[0].Value.ToString();
+            string pszScyjbID = Utilities.ToString2(this.dataGridViewX1.CurrentRow.Cells[0].Value);
+            if (string.IsNullOrEmpty(pszScyjbID))
+            {
+                return;
+            }
 
             String tzUniqueName = Utilities.ToString2(WebDAL.ReadScyjbBYScyjbID(pszScyjbID).ResultObject.Rows[0]["UniqueName"]);
 
@@ -725,13 +736,12 @@ namespace Minetro.Sczj
             Node node = new Node();
             //审核图纸
             node = this.advTree1.SelectedNode;
-            // A node without the expected ancestors, or a Tag with no '|', throws here. That is
-            // reported as "no drawing selected".
+            // A node without the expected ancestors, or a Tag that is not a NodeTagObject, throws
+            // here. That is reported as "no drawing selected".
             try
             {
-                // The level is read from the second part of the Tag text. "1" uses the same
-                // ancestor layout as the double-click handler.
-                if (Utilities.ToString2((Utilities.ToString2(node.Tag)).Split('|')[1]) == "1")
+                // NodeLevel 1 uses the same ancestor layout as the double-click handler.
+                if (((NodeTagObject)node.Tag).NodeLevel == 1)
                 {
                     tzPathFolder = tzPathFolder + "\\" + node.Parent.Parent.Parent.Text + "\\" + node.Parent.Parent.Text + "\\" + node.Parent.Name;
                 }
@@ -750,6 +760,10 @@ namespace Minetro.Sczj
             // This uses the same "name(round).ext" rule as the double-click handler.
             string TzFileName = Path.GetFileNameWithoutExtension(node.Text) + "(" + Utilities.ToString2((node.Name.Split('|'))[1]) + ")" + Path.GetExtension(node.Text);
             string filePath = tzPathFolder + "\\" + TzFileName;
+            if (filePath.Contains(@"\勘察\") && !string.IsNullOrEmpty(_kcxmid))
+            {
+                filePath = filePath.Replace("\\" + _dtgcId + "\\" + node.Parent.Parent.Parent.Text, "");
+            }
 
             SplitScreen_Azt frmSplitScreen = new SplitScreen_Azt(filePath);
 
@@ -769,7 +783,7 @@ namespace Minetro.Sczj
         public void SetTzzg()
         {
             Node node = this.advTree1.SelectedNode;
-            if (!Utilities.ToString2(node.Tag).Contains("|"))//非图纸节点
+            if (node == null || !Utilities.ToString2(node.Tag).Contains("|"))//非图纸节点
             {
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
                 return;

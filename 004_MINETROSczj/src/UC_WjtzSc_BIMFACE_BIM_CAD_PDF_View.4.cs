@@ -284,6 +284,7 @@ namespace Minetro.Sczj
 
                 DataTable dtDic_Data_YJ = WebDAL.Retrieve_Yjmx(_sczy_com, "qtwt", Global.gstrUserType).ResultObject;
 
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, dtDic_Data_YJ, true);
 
                 // Here the civil-defence speciality is matched on the first character of

@@ -139,6 +139,7 @@ namespace Minetro.Sczj
             // single catch below and skips the opinion save.
             try
             {
+                SimpleResult tzResult = null;
                 //有标注时，先保存图纸批注
                 if (!string.IsNullOrEmpty(annotUniqueName))
                 {
@@ -156,8 +157,16 @@ namespace Minetro.Sczj
                             activeDoc.LoadXml(activeAnnotXml);
                             XmlDocument annotDoc = new XmlDocument();
                             annotDoc.LoadXml(annotXml);
+                            for (int i = annotDoc.DocumentElement.ChildNodes.Count - 1; i >= 0; i--)
+                            {
+                                if (annotDoc.DocumentElement.ChildNodes[i].OuterXml.Contains(annotUniqueName))
+                                {
+                                    annotDoc.DocumentElement.RemoveChild(annotDoc.DocumentElement.ChildNodes[i]);
+                                }
+                            }
                             // ImportNode is required because AppendChild rejects a node that
-                            // belongs to another XmlDocument. Only the last child of the active
+                            // belongs to another XmlDocument. Stored entries for this annotation's
+                            // guid are removed above, then only the last child of the active
                             // annotation's info is appended to the stored XML.
                             XmlNode importNode = annotDoc.ImportNode(activeDoc.DocumentElement.LastChild, true);
                             annotDoc.DocumentElement.AppendChild(importNode);
@@ -176,7 +185,7 @@ namespace Minetro.Sczj
                         DataUtility.AddDataItem(itemsAnnot, "AnnotXML_0", annotXml);
                         DataUtility.AddDataItem(itemsAnnot, "Sfcy_0", "1");
                         DataUtility.AddDataItem(itemsAnnot, "Sfzg_0", Utilities.ToInt32(Tzscjl.整改).ToString());
-                        WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(itemsAnnot)));
+                        tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(itemsAnnot)));
                     }
                     else
                     {
@@ -196,13 +205,17 @@ namespace Minetro.Sczj
                         DataUtility.AddDataItem(itemsAnnot, keyPrefix + "AnnotXML_" + _scrsf, allAnnotXml);
                         DataUtility.AddDataItem(itemsAnnot, keyPrefix + "sfcy_" + _scrsf, "1");
                         DataUtility.AddDataItem(itemsAnnot, keyPrefix + "Sfzg_" + _scrsf, Utilities.ToInt32(Tzscjl.整改).ToString());
-                        WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(itemsAnnot)));
+                        tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(itemsAnnot)));
                     }
                 }
 
+                if (tzResult != null && !tzResult.ResultCode)
+                {
+                    MessageBoxEx.Show("意见填写失败！" + tzResult.ResultMessage);
+                }
                 // A known guid updates the existing row. Otherwise a new row is created. Only the
                 // update path reports success; a create closes silently.
-                if (!string.IsNullOrEmpty(scyjGuid1))
+                else if (!string.IsNullOrEmpty(scyjGuid1))
                 {
                     var result = WebDAL.UpdateScyjb(scyjGuid1, DataUtility.ToJson(DataUtility.ToDataTable(itemsSCYJ)));
                     if (result.ResultCode)

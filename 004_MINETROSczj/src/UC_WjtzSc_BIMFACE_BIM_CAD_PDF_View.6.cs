@@ -119,7 +119,11 @@ namespace Minetro.Sczj
         /// </summary>
         public void LoadWebBrowser(Microsoft.Web.WebView2.WinForms.WebView2 webView2Control, string bimFaceFileId)
         {
-            Node nodeSelected = advTree1.SelectedNode;
+            LoadWebBrowser(webView2Control, bimFaceFileId, advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(Microsoft.Web.WebView2.WinForms.WebView2 webView2Control, string bimFaceFileId, Node nodeSelected)
+        {
             // The node Name must be "tzxxID|sclc"; tags[1] throws if there is no '|'.
             string[] tags = nodeSelected.Name.Split('|');
             string url = ConfigurationManager.AppSettings["BIMFaceReviewPath_View"];
@@ -128,7 +132,7 @@ namespace Minetro.Sczj
             // the node's round equals _sclc_com, for example "3" against 3 gives 0 and "2" against
             // 3 gives 1.
             url = url + "?fileId=" + bimFaceFileId
-                + "&tzName=" + HttpUtility.UrlEncode(this.tzName)
+                + "&tzName=" + HttpUtility.UrlEncode(nodeSelected.Text)
                 + "&xmid=" + this._xmid
                 + "&dtgcID=" + this._dtgcId
                 + "&tzxxID=" + tags[0]
@@ -138,7 +142,7 @@ namespace Minetro.Sczj
                 + "&scr_sf=" + this._scrsf
                 + "&scyjbh=" + this._sclc_com.ToString()
                 + "&gclb_com=" + this._gclb_com
-                + "&tz_sczy_code=" + ((NodeTagObject)this.advTree1.SelectedNode.Tag).TZ_SCZY_Code
+                + "&tz_sczy_code=" + ((NodeTagObject)nodeSelected.Tag).TZ_SCZY_Code
                 + "&drawingType=BIM"
                 + "&sclc_is_change=" + (Bigdesk8.Utilities.ToInt32(tags[1]) == this._sclc_com ? 0 : 1);
 
@@ -249,12 +253,20 @@ namespace Minetro.Sczj
             }
 
             // 1 新加的选项卡
+            if (!this._openingTabNames.Add(nodeSelected.Name)) return;
             Microsoft.Web.WebView2.WinForms.WebView2 webView2Control = new Microsoft.Web.WebView2.WinForms.WebView2();
 
             // CoreWebView2 stays null until this await finishes, so the host object and the Source
             // below can only be set after it. The tab is built after the await, so nothing appears
             // until the browser engine is ready.
-            await InitializeCoreWebView2Async(webView2Control);
+            try
+            {
+                await InitializeCoreWebView2Async(webView2Control);
+            }
+            finally
+            {
+                this._openingTabNames.Remove(nodeSelected.Name);
+            }
 
             webView2Control.Dock = DockStyle.Fill;
             TabControlPanel tabPanel = new TabControlPanel();
@@ -270,7 +282,7 @@ namespace Minetro.Sczj
             tabControl_BIMFACE.SelectedTab = tabItem;
 
             // 2 加载web控件
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
             // 3 为了更换校审记录的时候可以加载图纸和校审记录
             this.dicTzAndWebBrowsers.Add(nodeSelected.Name, webView2Control);
@@ -350,11 +362,19 @@ namespace Minetro.Sczj
             }
 
             // 新加的选项卡
+            if (!this._openingTabNames.Add(nameForTab)) return;
             Microsoft.Web.WebView2.WinForms.WebView2 webView2Control = new Microsoft.Web.WebView2.WinForms.WebView2();
 
             // The await must come before AddHostObjectToScript and before Source is set, because
             // CoreWebView2 is null until initialization completes.
-            await InitializeCoreWebView2Async(webView2Control);
+            try
+            {
+                await InitializeCoreWebView2Async(webView2Control);
+            }
+            finally
+            {
+                this._openingTabNames.Remove(nameForTab);
+            }
 
             webView2Control.Dock = DockStyle.Fill;
             TabControlPanel tabPanel = new TabControlPanel();
@@ -398,6 +418,8 @@ namespace Minetro.Sczj
             // 2、为了更换校审记录的时候可以加载图纸和校审记录
             this.dicTzAndWebBrowsers.Add(nameForTab, webView2Control);
         }
+
+        private readonly HashSet<string> _openingTabNames = new HashSet<string>();
 
         private async Task InitializeCoreWebView2Async(WebView2 webView2)
         {
