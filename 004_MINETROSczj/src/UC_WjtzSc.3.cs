@@ -487,6 +487,7 @@ namespace Minetro.Sczj
                 else
                 {
                     DataTable dt2 = WebDAL.Retrieve_Yjmx(_sczy_com, Utilities.ToString2(dt.Rows[0]["scyjfl_com"]), Global.gstrUserType).ResultObject;
+                    this.ddl_yjfl.Enabled = true;
                     this.BindCombox(this.ddl_yjfl, dt2, true);
                     this.ddl_yjfl.SelectedValue = Utilities.ToString2(dt.Rows[0]["qtfl_com"]);
                 }
@@ -500,6 +501,7 @@ namespace Minetro.Sczj
                 this.chk_sfjryjs.Checked = true;
                 radioButton3.Checked = true;
                 DataTable dt2 = WebDAL.Retrieve_Yjmx(_sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+                this.ddl_yjfl.Enabled = true;
                 this.BindCombox(this.ddl_yjfl, dt2, true);
                 if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Xmsczy.人防).ToString() || _sczy_com == Utilities.ToInt32(Xmsczy.消防).ToString() || _gclb_com == GclbType.LJ.ToString())
                 {
@@ -548,20 +550,19 @@ namespace Minetro.Sczj
             if (localPath.Contains(@"\勘察\") && !string.IsNullOrEmpty(this._kcxmid))
             {
                 string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedDownUrl = tzSignedUrl + _kcxmid + "/" + fileName;  //先下载签章文件
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                tzSignedDownUrl = signedUrl + _kcxmid + "/" + fileName;  //先下载签章文件
                 if (!JudgeFileExist(tzSignedDownUrl))
                 {
-                    tzSignedDownUrl = tzUploadUrl + _kcxmid + "/" + fileName;
+                    tzSignedDownUrl = uploadUrl + _kcxmid + "/" + fileName;
                 }
             }
             else
             {
                 string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                tzSignedDownUrl = tzUploadUrl + xmid + "/" + fileName;
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                tzSignedDownUrl = uploadUrl + xmid + "/" + fileName;
             }
             FrmDownLoadAsync frm = new FrmDownLoadAsync(tzSignedDownUrl, localPath, true);
             frm.ShowDialog();

@@ -487,7 +487,7 @@ namespace Minetro.Sczj
 			// The open drawing is closed before its annotations are cleared on the service.
 			axPDFDiffPlugin1.CloseWindow();
 			Node nodeSelected = this.advTree1.SelectedNode;
-			if (!Utilities.ToString2(nodeSelected.Tag).Contains("|"))
+			if (nodeSelected == null || !Utilities.ToString2(nodeSelected.Tag).Contains("|"))
 			{
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
                 return;
@@ -699,6 +699,7 @@ namespace Minetro.Sczj
 				this.radioButton3.Checked = true;
                 //取得批注下拉框数据（审查那边专业）
 				DataTable dt = WebDAL.Retrieve_Yjmx(this._sczy_com, "qtwt", Global.gstrUserType).ResultObject;
+                this.ddl_yjfl.Enabled = true;
                 BindCombox(this.ddl_yjfl, dt, true);
                 if (this._sczy_com.Substring(0, 1).ToString() == Utilities.ToInt32(Xmsczy.人防).ToString() || this._sczy_com == Utilities.ToInt32(Xmsczy.消防).ToString() || _gclb_com == GclbType.LJ.ToString())
                 {

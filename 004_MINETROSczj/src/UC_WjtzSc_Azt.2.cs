@@ -196,6 +196,7 @@ namespace Minetro.Sczj
                     // A new annotation defaults to radioButton3 with the "qtwt" category list, and
                     // "加入意见书" is checked.
                     DataTable table3 = this.WebDAL.Retrieve_Yjmx(this._sczy_com, "qtwt", Global.gstrUserType).ResultObject;
+                    this.ddl_yjfl.Enabled = true;
                     this.BindCombox(this.ddl_yjfl, table3, true);
                     // Substring(0, 1) requires _sczy_com to be non-empty. Only its first character
                     // is compared with 人防.
@@ -511,6 +512,7 @@ namespace Minetro.Sczj
                     }
                     try
                     {
+                        SimpleResult tzResult = null;
                         // The drawing's annotation XML and status are written only when the panel
                         // carries an annotation guid.
                         if (!string.IsNullOrEmpty(str7))
@@ -563,7 +565,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(list3, "AnnotXML_0", xmlDocument);
                                 DataUtility.AddDataItem(list3, "Sfcy_0", "1");
                                 DataUtility.AddDataItem(list3, "Sfzg_0", Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list3)));
+                                tzResult = this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list3)));
                             }
                             else if (this._sczy_com == Utilities.ToInt32(Common.Xmsczy.消防).ToString())
                             {
@@ -573,7 +575,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(list4, "xfsc_AnnotXML_" + this._scrsf, str11);
                                 DataUtility.AddDataItem(list4, "xfsc_sfcy_" + this._scrsf, "1");
                                 DataUtility.AddDataItem(list4, "xfsc_Sfzg_" + this._scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list4)));
+                                tzResult = this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list4)));
                             }
                             else if (this._sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString())
                             {
@@ -583,7 +585,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(list5, "mfsc_AnnotXML_" + this._scrsf, str12);
                                 DataUtility.AddDataItem(list5, "mfsc_sfcy_" + this._scrsf, "1");
                                 DataUtility.AddDataItem(list5, "mfsc_Sfzg_" + this._scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list5)));
+                                tzResult = this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list5)));
                             }
                             else
                             {
@@ -593,10 +595,14 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(list6, "AnnotXML_" + this._scrsf, str13);
                                 DataUtility.AddDataItem(list6, "sfcy_" + this._scrsf, "1");
                                 DataUtility.AddDataItem(list6, "Sfzg_" + this._scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list6)));
+                                tzResult = this.WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split(new char[] { '|' })[0]), Utilities.ToInt32(this.tzIdAndSclc.Split(new char[] { '|' })[1]), DataUtility.ToJson(DataUtility.ToDataTable(list6)));
                             }
                         }
-                        if (!string.IsNullOrEmpty(id2))
+                        if (tzResult != null && !tzResult.ResultCode)
+                        {
+                            MessageBoxEx.Show("意见填写失败！" + tzResult.ResultMessage);
+                        }
+                        else if (!string.IsNullOrEmpty(id2))
                         {
                             SimpleResult result = this.WebDAL.UpdateScyjb(id2, DataUtility.ToJson(DataUtility.ToDataTable(list2)));
                             if (result.ResultCode)

@@ -112,7 +112,15 @@ namespace Minetro.Sczj
 
         private void btnDelYj_Click(object sender, EventArgs e)
         {
-            string scyjbh = this.dataGridViewX1.CurrentRow.Cells[0].Value.ToString();
+            if (this.dataGridViewX1.CurrentRow == null)
+            {
+                return;
+            }
+            string scyjbh = Utilities.ToString2(this.dataGridViewX1.CurrentRow.Cells[0].Value);
+            if (string.IsNullOrEmpty(scyjbh))
+            {
+                return;
+            }
             // An opinion with a UniqueName belongs to an annotation on a drawing. Deleting it here
             // would leave the annotation without its opinion, so it must be deleted on the drawing
             // instead.
@@ -158,10 +166,10 @@ namespace Minetro.Sczj
             nd = advTree1.SelectedNode;
             try
             {
-                // The second part of the node's Tag tells how deep the drawing sits in the tree:
-                // "1" means the path comes from three ancestors, otherwise from four. A missing
-                // ancestor throws and lands in the catch below.
-                if (Utilities.ToString2(Utilities.ToString2(nd.Tag).Split('|')[1]) == "1")
+                // The node's level tells how deep the drawing sits in the tree: 1 means the path
+                // comes from three ancestors, otherwise from four. A missing ancestor throws and
+                // lands in the catch below.
+                if (((NodeTagObject)nd.Tag).NodeLevel == 1)
                 {
                     WjTzPath += @"\" + nd.Parent.Parent.Parent.Text + @"\" + nd.Parent.Parent.Text + @"\" + nd.Parent.Name;
                 }
@@ -261,7 +269,7 @@ namespace Minetro.Sczj
         public void CancelTzzg()
         {
             Node SelectNode = advTree1.SelectedNode;
-            if (!(SelectNode.Text.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) || SelectNode.Text.EndsWith(".dwg", StringComparison.OrdinalIgnoreCase)
+            if (SelectNode == null || !(SelectNode.Text.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) || SelectNode.Text.EndsWith(".dwg", StringComparison.OrdinalIgnoreCase)
              || SelectNode.Text.EndsWith(".rvt", StringComparison.OrdinalIgnoreCase)))
             {
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
@@ -470,6 +478,7 @@ namespace Minetro.Sczj
                     // selected, is added to the opinion book, and has the standard fields locked.
                     radioButton3.Checked = true;
                     DataTable dataQfwtfl = WebDAL.Retrieve_Yjmx(this._sczy_com, "qtwt", Global.gstrUserType).ResultObject;
+                    ddl_yjfl.Enabled = true;
                     BindCombox(ddl_yjfl, dataQfwtfl, true);
                     // A new opinion made by a 人防 reviewer is recognised here by the first
                     // character of the profession code, matching the prefix rule used in SetCheck.

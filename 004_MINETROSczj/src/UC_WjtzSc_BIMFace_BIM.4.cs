@@ -180,6 +180,7 @@ namespace Minetro.Sczj
                     // LoadYjxx still runs afterwards.
                     try
                     {
+                        SimpleResult tzResult = null;
                         //凡是新增意见改变图纸扫查情况
                         if (!string.IsNullOrEmpty(strUniqueName))
                         {
@@ -203,7 +204,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(List_Tzxx, "Sfzg_0", Utilities.ToInt32(Common.Tzscjl.整改).ToString());
                                 // This branch needs tzIdAndSclc to be set, and its round part is
                                 // parsed as an integer for the update.
-                                WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
+                                tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
                             }
                             else
                             {
@@ -218,7 +219,7 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(List_Tzxx, "xfsc_AnnotXML_" + this._scrsf, AnnotXML);
                                     DataUtility.AddDataItem(List_Tzxx, "xfsc_sfcy_" + this._scrsf, "1");
                                     DataUtility.AddDataItem(List_Tzxx, "xfsc_Sfzg_" + this._scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
 
                                 }
                                 else if (this._sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString())
@@ -232,7 +233,7 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(List_Tzxx, "mfsc_AnnotXML_" + this._scrsf, AnnotXML);
                                     DataUtility.AddDataItem(List_Tzxx, "mfsc_sfcy_" + this._scrsf, "1");
                                     DataUtility.AddDataItem(List_Tzxx, "mfsc_Sfzg_" + this._scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
                                 }
                                 else
                                 {
@@ -243,13 +244,17 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(List_Tzxx, "AnnotXML_" + this._scrsf, AnnotXML);
                                     DataUtility.AddDataItem(List_Tzxx, "sfcy_" + this._scrsf, "1");
                                     DataUtility.AddDataItem(List_Tzxx, "Sfzg_" + this._scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(this.tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(this.tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(List_Tzxx)));
                                 }
                             }
                         }
+                        if (tzResult != null && !tzResult.ResultCode)
+                        {
+                            MessageBoxEx.Show("意见填写失败！" + tzResult.ResultMessage);
+                        }
                         // A known opinion id means update, otherwise create. A successful update
                         // hides only the panel, while a successful create hides the whole form.
-                        if (!string.IsNullOrEmpty(_scyjbId))
+                        else if (!string.IsNullOrEmpty(_scyjbId))
                         {
                             var resultMsg = WebDAL.UpdateScyjb(_scyjbId, DataUtility.ToJson(DataUtility.ToDataTable(dataitem)));
                             if (resultMsg.ResultCode)

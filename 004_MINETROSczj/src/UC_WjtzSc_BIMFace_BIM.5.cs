@@ -33,7 +33,11 @@ namespace Minetro.Sczj
         /// <param name="bimFaceFileId"></param>
         public void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId)
         {
-            Node nodeSelected = advTree1.SelectedNode;
+            LoadWebBrowser(webView2Control, bimFaceFileId, advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId, Node nodeSelected)
+        {
             string[] name = nodeSelected.Name.Split('|');
 
             string strBIMFaceReviewURL = System.Configuration.ConfigurationManager.AppSettings["BIMFaceReviewPath"];
@@ -42,7 +46,7 @@ namespace Minetro.Sczj
             strBIMFaceReviewURL += "?fileId=" + bimFaceFileId + "&tzName=" + HttpUtility.UrlEncode(tzName) +
                 "&xmid=" + _xmid + "&dtgcID=" + _dtgcId + "&tzxxID=" + name[0] + "&sclc_com=" + name[1] + "&sczy_com=" + _sczy_com +
                 "&scyjbID=''" + "&scjlbID=" + _scjlbID + "&scr_sf=" + _scrsf + "&scyjbh=" + _sclc_com + "&gclb_com=" + _gclb_com +
-                "&tz_sczy_code=" + ((NodeTagObject)advTree1.SelectedNode.Tag).TZ_SCZY_Code +
+                "&tz_sczy_code=" + ((NodeTagObject)nodeSelected.Tag).TZ_SCZY_Code +
                 "&drawingType=BIM&drawingType2=BIM&sclc_is_change=" + (Utilities.ToInt32(name[1]) == _sclc_com ? 0 : 1);
 
             webView2Control.CoreWebView2.AddHostObjectToScript("customWebView2HostObject", new CustomWebView2HostObject());
@@ -101,6 +105,11 @@ namespace Minetro.Sczj
 
             //may throws exception
             await InitializeCoreWebView2Async(webView2Control);//构造 Task 并返回
+            if (dicTzAndWebBrowsers.ContainsKey(nameForTab))
+            {
+                webView2Control.Dispose();
+                return;
+            }
             webView2Control.Dock = DockStyle.Fill;
 #region Go!
             //1 首先创建TabControlPanel
@@ -246,6 +255,11 @@ namespace Minetro.Sczj
 
             //may throws exception
             await InitializeCoreWebView2Async(webView2Control);//构造 Task 并返回
+            if (dicTzAndWebBrowsers.ContainsKey(nodeSelected.Name))
+            {
+                webView2Control.Dispose();
+                return;
+            }
             webView2Control.Dock = DockStyle.Fill;
 
 #region Go!
@@ -271,7 +285,7 @@ namespace Minetro.Sczj
             tabControl_BIMFACE.SelectedTab = tabItem;
 
             //6 加载内置浏览器
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
             //7 加入到Dictionary
             dicTzAndWebBrowsers.Add(nodeSelected.Name, webView2Control);

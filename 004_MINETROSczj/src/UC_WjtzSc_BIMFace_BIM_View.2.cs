@@ -502,6 +502,7 @@ namespace Minetro.Sczj
                 else
                 {
                     DataTable dt_yj = WebDAL.Retrieve_Yjmx(_sczy_com, dt.Rows[0]["scyjfl_com"].ToString2(), Global.gstrUserType).ResultObject;
+                    ddl_yjfl.Enabled = true;
                     BindCombox(ddl_yjfl, dt_yj, true);
                     ddl_yjfl.SelectedValue = dt.Rows[0]["qtfl_com"].ToString2();
                 }
@@ -538,6 +539,7 @@ namespace Minetro.Sczj
                 chk_sfjryjs.Checked = true;
                 radioButton3.Checked = true;
                 DataTable dt_yj = WebDAL.Retrieve_Yjmx(_sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, dt_yj, true);
                 // Here 人防 is detected by the first character of _sczy_com, while the branch above
                 // compares against the comment's discipline.

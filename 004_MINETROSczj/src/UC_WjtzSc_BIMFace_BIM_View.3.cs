@@ -153,6 +153,7 @@ namespace Minetro.Sczj
                 }
                 try
                 {
+                    SimpleResult tzResult = null;
                     // The drawing record is only written when a UniqueName is present. Its columns
                     // depend on the drawing and the reviewer's discipline.
                     if (!String.IsNullOrEmpty(uniqueName))
@@ -169,7 +170,7 @@ namespace Minetro.Sczj
                             DataUtility.AddDataItem(data1, "AnnotXML_0", xmlstring);
                             DataUtility.AddDataItem(data1, "Sfcy_0", "1");
                             DataUtility.AddDataItem(data1, "Sfzg_0", Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                            WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));                          
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));                          
                         }
                         else
                         {
@@ -181,7 +182,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(data1, "xfsc_AnnotXML_" + _scrsf, xmlstring);
                                 DataUtility.AddDataItem(data1, "xfsc_sfcy_" + _scrsf, "1");
                                 DataUtility.AddDataItem(data1, "xfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));
+                                tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));
                             }
                             else if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString())
                             {
@@ -189,7 +190,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(data1, "mfsc_AnnotXML_" + _scrsf, xmlstring);
                                 DataUtility.AddDataItem(data1, "mfsc_sfcy_" + _scrsf, "1");
                                 DataUtility.AddDataItem(data1, "mfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));
+                                tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));
                             }
                             else
                             {
@@ -199,12 +200,16 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(data1, "AnnotXML_" + _scrsf, xmlstring);
                                 DataUtility.AddDataItem(data1, "sfcy_" + _scrsf, "1");
                                 DataUtility.AddDataItem(data1, "Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));
+                                tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(data1)));
                             }
                         }
                     }
+                    if (tzResult != null && !tzResult.ResultCode)
+                    {
+                        MessageBoxEx.Show("意见填写失败！" + tzResult.ResultMessage);
+                    }
                     //更新审查人意见
-                    if (!String.IsNullOrEmpty(scyjID))
+                    else if (!String.IsNullOrEmpty(scyjID))
                     {
                         SimpleResult result = WebDAL.UpdateScyjb(scyjID, DataUtility.ToJson(DataUtility.ToDataTable(data)));
                         if (result.ResultCode)
@@ -664,21 +669,20 @@ namespace Minetro.Sczj
             if (localPath.Contains("\\勘察\\")&& !string.IsNullOrEmpty(_kcxmid))
             {
                 string storTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
-                pdfurl = tzSignedUrl + _kcxmid + "/" + fileName;
+                uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
+                pdfurl = signedUrl + _kcxmid + "/" + fileName;
                 if (!JudgeFileExist(pdfurl))
                 {
-                    pdfurl = tzUploadUrl + _kcxmid + "/" + fileName;
+                    pdfurl = uploadUrl + _kcxmid + "/" + fileName;
                 }
             }
             else
             {
                 string storTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
+                uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
                 // Other drawings go straight to the upload location under the given project id.
-                pdfurl = tzUploadUrl + xmid + "/" + fileName;
+                pdfurl = uploadUrl + xmid + "/" + fileName;
             }
             FrmDownLoadAsync frm = new FrmDownLoadAsync(pdfurl, localPath, true);
             DialogResult tag = frm.ShowDialog();

@@ -136,7 +136,15 @@ namespace Minetro.Sczj
         /// <param name="e"></param>
         private void btnDelYj_Click(object sender, EventArgs e)
         {
-            string scyjbID = dataGridViewX1.CurrentRow.Cells[0].Value.ToString();
+            if (dataGridViewX1.CurrentRow == null)
+            {
+                return;
+            }
+            string scyjbID = ToString2(dataGridViewX1.CurrentRow.Cells[0].Value);
+            if (string.IsNullOrEmpty(scyjbID))
+            {
+                return;
+            }
             // Opinions with a UniqueName were created from drawing annotations. They must be
             // deleted on the drawing so the annotation and the record stay in step.
             string unionName = ToString2(WebDAL.ReadScyjbBYScyjbID(scyjbID).ResultObject.Rows[0]["UniqueName"]); //判断是否是图纸批注过来的
@@ -197,10 +205,10 @@ namespace Minetro.Sczj
             node = advTree1.SelectedNode;
             try
             {
-                // When the second field of node.Tag is "1", the drawing sits one tree level
-                // higher. The path is built from three ancestors instead of four. Missing parents
-                // or a Tag without '|' raise an exception that is caught below.
-                if (ToString2(ToString2(node.Tag).Split('|')[1]) == "1")
+                // When the node's level is 1, the drawing sits one tree level higher. The path is
+                // built from three ancestors instead of four. Missing parents raise an exception
+                // that is caught below.
+                if (((NodeTagObject)node.Tag).NodeLevel == 1)
                 {
                     fileName = fileName + "\\" + node.Parent.Parent.Parent.Text + "\\" + node.Parent.Parent.Text +
                                "\\" + node.Parent.Name;
@@ -317,7 +325,7 @@ namespace Minetro.Sczj
         public void CancelTzzg()
         {
             Node node = advTree1.SelectedNode;
-            if (!node.Text.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) && !node.Text.EndsWith(".dwg", StringComparison.OrdinalIgnoreCase) && !node.Text.EndsWith(".rvt", StringComparison.OrdinalIgnoreCase))
+            if (node == null || !node.Text.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase) && !node.Text.EndsWith(".dwg", StringComparison.OrdinalIgnoreCase) && !node.Text.EndsWith(".rvt", StringComparison.OrdinalIgnoreCase))
             {
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
                 return;
@@ -560,6 +568,7 @@ namespace Minetro.Sczj
                 this.chk_sfjryjs.Checked = true;
                 this.radioButton3.Checked = true;
                 DataTable yjflOne = this.WebDAL.Retrieve_Yjmx(this._sczy_com, "qtwt", Global.gstrUserType).ResultObject;
+                this.ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, yjflOne, true);
                 // A civil-defence reviewer code is recognised by its first character matching the
                 // civil-defence value, the same prefix form checked elsewhere.

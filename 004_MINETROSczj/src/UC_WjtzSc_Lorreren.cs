@@ -474,7 +474,15 @@ namespace Minetro.Sczj
 
         private void btnDelYj_Click(object sender, EventArgs e)
         {
-            string scyjbID = dataGridViewX1.CurrentRow.Cells[0].Value.ToString();
+            if (dataGridViewX1.CurrentRow == null)
+            {
+                return;
+            }
+            string scyjbID = Utilities.ToString2(dataGridViewX1.CurrentRow.Cells[0].Value);
+            if (string.IsNullOrEmpty(scyjbID))
+            {
+                return;
+            }
             string uniqueName = Utilities.ToString2(WebDAL.ReadScyjbBYScyjbID(scyjbID).ResultObject.Rows[0]["UniqueName"]);
             //图纸批注意见需在图纸上删除
             if (!string.IsNullOrEmpty(uniqueName))
@@ -534,6 +542,10 @@ namespace Minetro.Sczj
             }
             string fileName = Path.GetFileNameWithoutExtension(currentNode.Text) + "(" + currentNode.Name.Split('|')[1].ToString2() + ")" + Path.GetExtension(currentNode.Text);
             string splitPath = tzurl + "\\" + fileName;
+            if (splitPath.Contains("\\勘察\\") && !string.IsNullOrEmpty(_kcxmid))
+            {
+                splitPath = splitPath.Replace("\\" + _dtgcId + "\\" + currentNode.Parent.Parent.Parent.Text, "");
+            }
             SplitScreen_Azt splitScreen = new SplitScreen_Azt(splitPath);
             splitScreen.Show();
         }
@@ -616,7 +628,7 @@ namespace Minetro.Sczj
             axAnyPDFActiveX1.CloseFile(-1);
             Node currentNode = advTree1.SelectedNode;
             //校验
-            if (!currentNode.Tag.ToString2().Contains("|"))
+            if (currentNode == null || !currentNode.Tag.ToString2().Contains("|"))
             {
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
             }
