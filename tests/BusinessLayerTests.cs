@@ -112,6 +112,7 @@ namespace SGTSC.Tests
 
             Assert.Equal("13900000000", Scalar("select UserMobile from g_User where UserID=@id", "id", userId));
             Assert.Equal("new", Scalar("select LoginPassword from g_User where UserID=@id", "id", userId));
+            Assert.ThrowsAny<Exception>(() => new SundriesBFP().UpdateUser(Items("UserMobile", "13900000000"), NewId()));
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace SGTSC.Tests
 
         public void Dispose()
         {
-            foreach (string t in new[] { "scgl_xmxx", "scgl_sclc", "scgl_postback", "scgl_zzfwtjjlb", "scgl_scjlb", "scgl_rwfp", "scgl_jsxfhjlb", "scgl_hgtsqjlb", "scgl_sqjlb" })
+            foreach (string t in new[] { "scgl_xmxx", "scgl_sclc", "scgl_postback", "scgl_zzfwtjjlb", "scgl_scjlb", "scgl_rwfp", "scgl_jsxfhjlb", "scgl_hgtsqjlb", "scgl_sqjlb", "scgl_glxgjlb" })
                 Scalar("delete from " + t + " where xmid like 'T92%'");
             Scalar("delete from g_BusinessLog where KeyString1 like 'T92%'");
             Scalar("delete from g_User where UserID between 920000 and 929999");
@@ -140,6 +140,24 @@ namespace SGTSC.Tests
             Assert.Equal(0, Convert.ToInt32(gq.GetXmState(Xmid).Rows[0]["state"]));
             Assert.Equal(2, ht.GetDataHgtzhtShCount(Items("xmid", Xmid), "ysh").Result + bg.GetChangeCharApprovalCount(Items("xmid", Xmid), "ysp").Result);
             Assert.Equal("测试经办", bg.ReadXmxx_SqjlbId("920001").Rows[0]["spr"]);
+
+            // A rejection that fails (here: no reason given) leaves the request in place.
+            Insert("scgl_sqjlb", "sqjlID", 920002, "xmid", Xmid);
+            Assert.NotEqual("sucess", bg.UpdateSqjlb("920002", Items(), "shth").Result);
+            Assert.Equal("1", Scalar("select count(*) from scgl_sqjlb where sqjlID=920002"));
+        }
+
+        // 关联修改审批: agreeing for several disciplines keeps the saved chain of one that follows a discipline without.
+        [Fact]
+        public void LinkedChangeIsAgreedAndKeepsSavedChains()
+        {
+            Insert("scgl_glxgjlb", "glxgjlid", 920001, "xmid", Xmid, "sclc", 2, "sjzt", 0);
+            Insert("scgl_scjlb", "scjlbID", 920001, "xmid", Xmid, "xmsczy_com", "402", "sclc", 1, "scr_sf", "1", "scjl", 70);
+
+            Assert.Equal("sucess", new Glxgsp_BLL(User).UpdateGlxgxx("920001", "401,402", "agree").Result);
+
+            Assert.Equal("1", Scalar("select sjzt from scgl_glxgjlb where glxgjlid=920001"));
+            Assert.Equal("70", Scalar("select scjl from scgl_scjlb where scjlbID=920001"));
         }
 
         // A notice published to reviewers is listed for them (not for survey units) and reads back; a message to a

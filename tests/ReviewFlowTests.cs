@@ -149,6 +149,8 @@ namespace SGTSC.Tests
             Assert.Equal(new[] { "100", "100" }, new[] { Sclc("yjsshsjzt", xmid), Sclc("yjsffsjzt", xmid) });
             Assert.Equal("1", Scalar("select sclc from scgl_xmxx where xmid=@x", "x", xmid));
             Assert.Equal("10", Sclc("DataState", xmid, 1));
+            issue.UpdateXmxx(xmid, Items(), "ccsave");
+            Assert.Equal("910006", Sclc("ccyjsffjbr", xmid, 1));
             Clean(xmid, 910006);
         }
 

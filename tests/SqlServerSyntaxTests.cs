@@ -108,7 +108,7 @@ namespace SGTSC.Tests
             Assert.Equal("1", new SjtsToWxt_DAL { DB = Db }.ReadSgtprojectInfo(Xmid).Rows[0]["isms"]);
         }
 
-        // max(convert(int, right(bjbh, 3))) + 1
+        // max(convert(int, right(bjbh, 3))) + 1; the 豁免 numbers: max(convert(char, the part after the last '-')) + 1
         [Fact]
         public void ConvertToInt()
         {
@@ -116,6 +116,7 @@ namespace SGTSC.Tests
             Project("bjbh", "FJ-" + year + "-996");
 
             Assert.Equal("FJ-" + year + "-997", new Xmjs_DAL { DB = Db }.GetBjbh("FJ"));
+            Assert.Equal("FJ-" + year + "-997", new Hmxmsl_DAL { DB = Db }.GetBjbh("FJ"));
         }
 
         // PIVOT (MAX(scjl) FOR sclc IN ([0])) and c.[0]: the first review's verdict per specialty.
