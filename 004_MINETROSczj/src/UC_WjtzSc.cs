@@ -321,7 +321,15 @@ namespace Minetro.Sczj
 		//删除问题
 		private void btnDelYj_Click(object sender, EventArgs e)
 		{
-			string scyjbId = dataGridViewX1.CurrentRow.Cells[0].Value.ToString();
+			if (dataGridViewX1.CurrentRow == null)
+			{
+				return;
+			}
+			string scyjbId = Utilities.ToString2(dataGridViewX1.CurrentRow.Cells[0].Value);
+			if (string.IsNullOrEmpty(scyjbId))
+			{
+				return;
+			}
 			string uniqueName = Utilities.ToString2(WebDAL.ReadScyjbBYScyjbID(scyjbId).ResultObject.Rows[0]["UniqueName"]);
 			// Comments with a UniqueName belong to an annotation on the drawing. They are removed
 			// from the drawing, not from this grid.
@@ -389,6 +397,10 @@ namespace Minetro.Sczj
 			fileName = Path.GetFileNameWithoutExtension(nodeSelected.Text) + "(" + Utilities.ToString2(nodeSelected.Name.Split('|')[1]) + ")" + Path.GetExtension(nodeSelected.Text);
 
 			string _tzPath = urlPath + "\\" + fileName;
+			if (_tzPath.Contains("\\勘察\\") && !string.IsNullOrEmpty(_kcxmid))
+			{
+				_tzPath = _tzPath.Replace("\\" + _dtgcId + "\\" + nodeSelected.Parent.Parent.Parent.Text, "");
+			}
 			SplitScreen s = new SplitScreen(_tzPath);
 			s.Show();
 		}
@@ -475,7 +487,7 @@ namespace Minetro.Sczj
 			// The open drawing is closed before its annotations are cleared on the service.
 			axPDFDiffPlugin1.CloseWindow();
 			Node nodeSelected = this.advTree1.SelectedNode;
-			if (!Utilities.ToString2(nodeSelected.Tag).Contains("|"))
+			if (nodeSelected == null || !Utilities.ToString2(nodeSelected.Tag).Contains("|"))
 			{
                 MessageBoxEx.Show("请选中图纸节点进行操作！");
                 return;
@@ -687,6 +699,7 @@ namespace Minetro.Sczj
 				this.radioButton3.Checked = true;
                 //取得批注下拉框数据（审查那边专业）
 				DataTable dt = WebDAL.Retrieve_Yjmx(this._sczy_com, "qtwt", Global.gstrUserType).ResultObject;
+                this.ddl_yjfl.Enabled = true;
                 BindCombox(this.ddl_yjfl, dt, true);
                 if (this._sczy_com.Substring(0, 1).ToString() == Utilities.ToInt32(Xmsczy.人防).ToString() || this._sczy_com == Utilities.ToInt32(Xmsczy.消防).ToString() || _gclb_com == GclbType.LJ.ToString())
                 {

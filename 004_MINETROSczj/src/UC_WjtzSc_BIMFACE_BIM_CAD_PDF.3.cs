@@ -36,9 +36,13 @@ namespace Minetro.Sczj
 		{
 			this.dataGridViewX1.AutoGenerateColumns = false;
 			DataTable value = this.WebDAL.Retrieve_ZjscYj2(this._dtgcId, this._sclc_com, this._sczy_com, this._scrsf, "施工图审查", "本专业", "CAD").ResultObject;
-			// The own-discipline grid is rebound only when rows come back, so an empty result
-			// leaves its earlier rows in place; the other-discipline grid below is always rebound.
+			// The own-discipline grid is rebound even when no rows come back, so an empty result
+			// clears its earlier rows; the other-discipline grid below is always rebound.
 			if (Utilities.HasData(value))
+			{
+				this.dataGridViewX1.DataSource = value;
+			}
+			else
 			{
 				this.dataGridViewX1.DataSource = value;
 			}
@@ -139,7 +143,7 @@ namespace Minetro.Sczj
 												node_tk.Name = item.elementId;
 												// A modified component is labelled with the frame it
 												// has after the change.
-												node_tk.Text = "【修改构件】" + (tk.CurrentFrame != null ? tk.CurrentFrame.Name.Replace("unknown-name", "未知图框") : "未知图框");
+												node_tk.Text = "【修改构件】" + (tk.CurrentFrame != null ? tk.CurrentFrame.Name.ToString2().Replace("unknown-name", "未知图框") : "未知图框");
 												node_tk.TagString = string.Empty;
 												node_tk.Tag = string.Empty;
 												node_tk.Image = DataUtility.GetYjImage(20);
@@ -327,8 +331,10 @@ namespace Minetro.Sczj
 		}
 		private void ToolCopy_Click(object sender, EventArgs e)
 		{
-			// DBNull is copied as a single space because Clipboard.SetText throws on empty text.
-			string cellText = (this.dataGridViewX1.CurrentCell.Value == DBNull.Value) ? " " : this.dataGridViewX1.CurrentCell.Value.ToString().Trim();
+			// A null, DBNull or blank cell is copied as a single space because Clipboard.SetText
+			// throws on empty text.
+			object cellValue = this.dataGridViewX1.CurrentCell.Value;
+			string cellText = (cellValue == null || cellValue == DBNull.Value || string.IsNullOrWhiteSpace(cellValue.ToString())) ? " " : cellValue.ToString().Trim();
 			Clipboard.SetText(cellText);
 		}
 		/// <summary>
@@ -389,6 +395,7 @@ namespace Minetro.Sczj
 				else
 				{
 					DataTable dt = this.WebDAL.Retrieve_Yjmx(this._sczy_com, Utilities.ToString2(dataTable.Rows[0]["scyjfl_com"]), Global.gstrUserType).ResultObject;
+					this.ddl_yjfl.Enabled = true;
 					BindCombox(this.ddl_yjfl, dt, true);
 					this.ddl_yjfl.SelectedValue = Utilities.ToString2(dataTable.Rows[0]["qtfl_com"]);
 				}
@@ -427,6 +434,7 @@ namespace Minetro.Sczj
 				this.chk_sfjryjs.Checked = true;
 				this.radioButton3.Checked = true;
 				DataTable dt = this.WebDAL.Retrieve_Yjmx(this._sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+				this.ddl_yjfl.Enabled = true;
 				BindCombox(this.ddl_yjfl, dt, true);
 				// Expects _sczy_com to be non-empty; its first character is compared with the
 				// civil-defence code.

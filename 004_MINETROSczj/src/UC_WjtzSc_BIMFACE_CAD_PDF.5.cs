@@ -382,15 +382,16 @@ namespace Minetro.Sczj
                     }
                     try
                     {
+                        SimpleResult tzResult = null;
                         // The drawing's annotation columns are rewritten only when the comment is
                         // tied to an annotation. Comments without a UniqueName update just their
                         // own record.
                         if (!string.IsNullOrEmpty(uniqueName))//技术审查文件审查批注是否整改取并集；其他的在当前文件ID上进行设置
                         {
-                            // For a 技术审查文件, the edited annotation is appended to the stored XML
-                            // instead of replacing it, so annotations already saved on the server
-                            // are kept. Only when nothing is stored yet is the viewer's full XML
-                            // used.
+                            // For a 技术审查文件, stored entries for the edited annotation are removed
+                            // and it is appended to the stored XML instead of replacing it, so
+                            // annotations already saved on the server are kept. Only when nothing
+                            // is stored yet is the viewer's full XML used.
                             if (Utilities.HasData(dt) && Utilities.ToString2(dt.Rows[0]["CodeDesc"]) == "技术审查文件")
                             {
                                 string annotXML = string.Empty;
@@ -406,6 +407,13 @@ namespace Minetro.Sczj
                                     System.Xml.XmlDocument xmlDocumentSql = new System.Xml.XmlDocument();
                                     xmlDocumentSql.LoadXml(annotXML);
 
+                                    for (int i = xmlDocumentSql.DocumentElement.ChildNodes.Count - 1; i >= 0; i--)
+                                    {
+                                        if (xmlDocumentSql.DocumentElement.ChildNodes[i].OuterXml.Contains(uniqueName))
+                                        {
+                                            xmlDocumentSql.DocumentElement.RemoveChild(xmlDocumentSql.DocumentElement.ChildNodes[i]);
+                                        }
+                                    }
                                     //将当前图纸批注拷贝复制到数据库批注
                                     System.Xml.XmlNode nodeAnnotXML = xmlDocumentSql.ImportNode(xmlDocumentCur.DocumentElement.LastChild, true);
                                     xmlDocumentSql.DocumentElement.AppendChild(nodeAnnotXML);
@@ -426,7 +434,7 @@ namespace Minetro.Sczj
                                 DataUtility.AddDataItem(whereTz, "AnnotXML_0", annotXML);
                                 DataUtility.AddDataItem(whereTz, "Sfcy_0", "1");
                                 DataUtility.AddDataItem(whereTz, "Sfzg_0", Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                             }
                             else
                             {
@@ -441,7 +449,7 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(whereTz, "xfsc_AnnotXML_" + _scrsf, annotXML);
                                     DataUtility.AddDataItem(whereTz, "xfsc_sfcy_" + _scrsf, "1");
                                     DataUtility.AddDataItem(whereTz, "xfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                                 }
                                 else if (this._sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString())
                                 {
@@ -451,7 +459,7 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(whereTz, "mfsc_AnnotXML_" + _scrsf, annotXML);
                                     DataUtility.AddDataItem(whereTz, "mfsc_sfcy_" + _scrsf, "1");
                                     DataUtility.AddDataItem(whereTz, "mfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                                 }
                                 else
                                 {
@@ -461,15 +469,19 @@ namespace Minetro.Sczj
                                     DataUtility.AddDataItem(whereTz, "AnnotXML_" + _scrsf, annotXML);
                                     DataUtility.AddDataItem(whereTz, "sfcy_" + _scrsf, "1");
                                     DataUtility.AddDataItem(whereTz, "Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                                    WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
+                                    tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(whereTz)));
                                 }
                             }
                         }
 
+                        if (tzResult != null && !tzResult.ResultCode)
+                        {
+                            MessageBox2.ShowWarning("意见填写失败！" + tzResult.ResultMessage);
+                        }
                         // An existing record ID means update. Otherwise a new record is created,
                         // with an order number fetched for this project, round, discipline and
                         // reviewer.
-                        if (!string.IsNullOrEmpty(id_com))
+                        else if (!string.IsNullOrEmpty(id_com))
                         {
                             SimpleResult result = WebDAL.UpdateScyjb(id_com, DataUtility.ToJson(DataUtility.ToDataTable(where)));
                             if (result.ResultCode)

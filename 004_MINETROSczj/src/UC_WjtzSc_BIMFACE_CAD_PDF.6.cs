@@ -159,23 +159,22 @@ namespace Minetro.Sczj
                     // Survey drawings are looked up under _kcxmid instead of xmid when the local
                     // path contains a "\勘察\" folder and _kcxmid is set.
                     string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
-                    tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                    tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                    string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                    string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
                     // The signed location is tried first. If it does not answer, the upload
                     // location for the same survey project is used.
-                    sUrl = tzSignedUrl + _kcxmid + "/" + fileName;
+                    sUrl = signedUrl + _kcxmid + "/" + fileName;
                     bool blFile = JudgeFileExist(sUrl);
                     if (!blFile)
                     {
-                        sUrl = tzUploadUrl + _kcxmid + "/" + fileName;
+                        sUrl = uploadUrl + _kcxmid + "/" + fileName;
                     }
                 }
                 else
                 {
                     string StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                    tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                    tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                    sUrl = tzUploadUrl + xmid + "/" + fileName;
+                    string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
+                    sUrl = uploadUrl + xmid + "/" + fileName;
                 }
 
                 FrmDownLoadAsync frmDownLoadAsync = new FrmDownLoadAsync(sUrl, localPath, true);
@@ -378,8 +377,12 @@ namespace Minetro.Sczj
         /// <param name="bimFaceFileId">BIMFace 平台返回的文件ID（obj对象中的 fileId 属性值）</param>
         public void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId)
         {
+            LoadWebBrowser(webView2Control, bimFaceFileId, this.advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId, DevComponents.AdvTree.Node nodeSelected)
+        {
             // Needs a selected node whose Tag is a NodeTagObject, or the next two lines throw.
-            DevComponents.AdvTree.Node nodeSelected = this.advTree1.SelectedNode;
             NodeTagObject nodeTagObj = nodeSelected.Tag as NodeTagObject;
             string tz_sczy_code = nodeTagObj.TZ_SCZY_Code;
 
@@ -513,11 +516,16 @@ namespace Minetro.Sczj
                 return;
             }
 
-            // The duplicate-tab check above runs before this await. The dictionary Add at the end
-            // throws if the same key was added while initialization was pending.
+            // The duplicate-tab check above runs before this await, so the dictionary is checked
+            // again once initialization has completed.
             var webView2Control = new WebView2();
             // 初始化CoreWebView2
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nodeSelected.Name))
+            {
+                webView2Control.Dispose();
+                return;
+            }
             webView2Control.Dock = DockStyle.Fill;
             //非常关键的代码。  
             DevComponents.DotNetBar.TabControlPanel tabPanel = new DevComponents.DotNetBar.TabControlPanel();
@@ -533,7 +541,7 @@ namespace Minetro.Sczj
             tabControl_BIMFACE.SelectedTab = tabItem;
 
             //在WebView2控件中加载图纸。
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
 
             //将图纸文件对应的浏览器控件对象加入“字典表”集合中。
@@ -603,6 +611,11 @@ namespace Minetro.Sczj
             var webView2Control = new WebView2();
             // 初始化CoreWebView2
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nameForTab))
+            {
+                webView2Control.Dispose();
+                return;
+            }
             webView2Control.Dock = DockStyle.Fill;
             //非常关键的代码。  
             DevComponents.DotNetBar.TabControlPanel tabPanel = new DevComponents.DotNetBar.TabControlPanel();

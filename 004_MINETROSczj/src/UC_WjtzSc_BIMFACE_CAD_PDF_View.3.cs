@@ -103,7 +103,7 @@ namespace Minetro.Sczj
                                                 Node node_Child_2 = new Node();
                                                 node_Child_2.DragDropEnabled = false;
                                                 node_Child_2.Name = item.elementId;
-                                                node_Child_2.Text = "【修改构件】" + (rows.CurrentFrame != null ? rows.CurrentFrame.Name.Replace("unknown-name", "未知图框") : "未知图框");
+                                                node_Child_2.Text = "【修改构件】" + (rows.CurrentFrame != null ? rows.CurrentFrame.Name.ToString2().Replace("unknown-name", "未知图框") : "未知图框");
                                                 node_Child_2.TagString = String.Empty;
                                                 node_Child_2.Tag = String.Empty;
                                                 node_Child_2.Image = DataUtility.GetYjImage(20);
@@ -327,7 +327,8 @@ namespace Minetro.Sczj
         /// </summary>
         private void ToolCopy_Click(object sender, EventArgs e)
         {
-            string copyObj = dataGridViewX1.CurrentCell.Value == DBNull.Value ? " " : dataGridViewX1.CurrentCell.Value.ToString().Trim();
+            object cellValue = dataGridViewX1.CurrentCell.Value;
+            string copyObj = (cellValue == null || cellValue == DBNull.Value || string.IsNullOrWhiteSpace(cellValue.ToString())) ? " " : cellValue.ToString().Trim();
             Clipboard.SetText(copyObj);
         }
 
@@ -390,6 +391,7 @@ namespace Minetro.Sczj
                 else
                 {
                     DataTable dt_yjfl = WebDAL.Retrieve_Yjmx(_sczy_com, dt.Rows[0]["scyjfl_com"].ToString2(), Global.gstrUserType).ResultObject;
+                    ddl_yjfl.Enabled = true;
                     BindCombox(ddl_yjfl, dt_yjfl, true);
                     ddl_yjfl.SelectedValue = dt.Rows[0]["qtfl_com"].ToString2();
                 }
@@ -430,6 +432,7 @@ namespace Minetro.Sczj
                 chk_sfjryjs.Checked = true;
                 radioButton3.Checked = true;
                 DataTable dt_yjfl = WebDAL.Retrieve_Yjmx(_sczy_com, "qzxtw", Global.gstrUserType).ResultObject;
+                ddl_yjfl.Enabled = true;
                 BindCombox(ddl_yjfl, dt_yjfl, true);
                 // The first character of _sczy_com is compared with the 人防 code, so _sczy_com must
                 // be non-empty here.

@@ -345,6 +345,7 @@ namespace Minetro.Sczj
 
             try
             {
+                SimpleResult tzResult = null;
                 // Annotation XML is written only when the floating panel is tied to an annotation
                 // guid.
                 if (!string.IsNullOrEmpty(guid))
@@ -352,9 +353,9 @@ namespace Minetro.Sczj
                     if (Utilities.HasData(dt) && Utilities.ToString2(dt.Rows[0]["CodeDesc"]) == "技术审查文件")
                     {
                         string xmlStr2 = string.Empty;
-                        // A 技术审查文件 keeps its accumulated XML. The last child element of the active
-                        // annotation's info is appended to the stored XML, so annotations from
-                        // other reviewers already stored are kept.
+                        // A 技术审查文件 keeps its accumulated XML. Stored entries for this annotation
+                        // guid are removed and the last child element of the active annotation's
+                        // info is appended, so annotations from other reviewers already stored are kept.
                         xmlStr2 = dt.Rows[0]["AnnotXML"].ToString();
                         if (!string.IsNullOrEmpty(xmlStr2))
                         {
@@ -365,6 +366,13 @@ namespace Minetro.Sczj
                             doc4.LoadXml(xmlStr2);
                             // ImportNode is needed because the node belongs to doc3. The deep copy
                             // brings its children.
+                            for (int i = doc4.DocumentElement.ChildNodes.Count - 1; i >= 0; i--)
+                            {
+                                if (doc4.DocumentElement.ChildNodes[i].OuterXml.Contains(guid))
+                                {
+                                    doc4.DocumentElement.RemoveChild(doc4.DocumentElement.ChildNodes[i]);
+                                }
+                            }
                             XmlNode node1 = doc4.ImportNode(doc3.DocumentElement.LastChild, true);
                             doc4.DocumentElement.AppendChild(node1);
                             xmlStr2 = doc4.InnerXml;
@@ -385,7 +393,7 @@ namespace Minetro.Sczj
                         list3.AddDataItem("AnnotXML_0", xmlStr2);
                         list3.AddDataItem("Sfcy_0", "1");
                         list3.AddDataItem("Sfzg_0", Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                        WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list3)));
+                        tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list3)));
                     }
                     else
                     {
@@ -401,7 +409,7 @@ namespace Minetro.Sczj
                             list2.AddDataItem("xfsc_AnnotXML_" + _scrsf, xmlStr2);
                             list2.AddDataItem("xfsc_sfcy_" + _scrsf, "1");
                             list2.AddDataItem("xfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                            WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
                         }
                         else if(_sczy_com.Substring(0,1) == Utilities.ToInt32(Xmsczy.人防).ToString())
                         {
@@ -412,7 +420,7 @@ namespace Minetro.Sczj
                             list2.AddDataItem("mfsc_AnnotXML_" + _scrsf, xmlStr2);
                             list2.AddDataItem("mfsc_sfcy_" + _scrsf, "1");
                             list2.AddDataItem("mfsc_Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                            WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
                         }
                         else
                         {
@@ -423,11 +431,15 @@ namespace Minetro.Sczj
                             list2.AddDataItem("AnnotXML_" + _scrsf, xmlStr2);
                             list2.AddDataItem("sfcy_" + _scrsf, "1");
                             list2.AddDataItem("Sfzg_" + _scrsf, Utilities.ToInt32(Common.Tzscjl.整改).ToString());
-                            WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
+                            tzResult = WebDAL.UpdateTzxx(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToInt32(tzIdAndSclc.Split('|')[1]), DataUtility.ToJson(DataUtility.ToDataTable(list2)));
                         }
                     }
                 }
-                if (!string.IsNullOrEmpty(yjId))
+                if (tzResult != null && !tzResult.ResultCode)
+                {
+                    DevComponents.DotNetBar.MessageBoxEx.Show("意见填写失败！" + tzResult.ResultMessage);
+                }
+                else if (!string.IsNullOrEmpty(yjId))
                 {
                     SimpleResult result = WebDAL.UpdateScyjb(yjId, DataUtility.ToJson(DataUtility.ToDataTable(list)));
 

@@ -282,23 +282,23 @@ namespace Minetro.Sczj
                 string kcXmPath = WebDAL.GetStorTzFileVirtualPath(_kcxmid);
                 // Both templates carry the {StorTzFileVirtualPath} placeholder, and the project's
                 // virtual path is substituted into it.
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", kcXmPath);
                 // 优先下载已签名的pdf文件用来查看
-                newUrl = $"{tzSignedUrl}{_kcxmid}/{fileName}";
+                newUrl = $"{signedUrl}{_kcxmid}/{fileName}";
                 // A missing signed file falls back to the uploaded original. Only this branch
                 // tries the signed copy first.
                 if (!JudgeFileExist(newUrl))
                 {
-                    newUrl = $"{tzUploadUrl}{_kcxmid}/{fileName}";
+                    newUrl = $"{uploadUrl}{_kcxmid}/{fileName}";
                 }
             }
             else
             {
                 string xmPath = WebDAL.GetStorTzFileVirtualPath(xmid);
-                tzUploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", xmPath);
-                tzSignedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", xmPath);
-                newUrl = $"{tzUploadUrl}{xmid}/{fileName}";
+                string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", xmPath);
+                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", xmPath);
+                newUrl = $"{uploadUrl}{xmid}/{fileName}";
             }
             FrmDownLoadAsync frmDownLoad = new FrmDownLoadAsync(newUrl, localPath, true);
             frmDownLoad.ShowDialog();
@@ -491,9 +491,13 @@ namespace Minetro.Sczj
         /// <param name="bimFaceFileId"></param>
         public void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId)
         {
+            LoadWebBrowser(webView2Control, bimFaceFileId, advTree1.SelectedNode);
+        }
+
+        private void LoadWebBrowser(WebView2 webView2Control, string bimFaceFileId, Node selectedNode)
+        {
             // Requires a selected node whose Tag is a NodeTagObject. Its Name must contain '|',
             // because both halves of the split are used.
-            Node selectedNode = advTree1.SelectedNode;
             NodeTagObject tagObject = selectedNode.Tag as NodeTagObject;
             string tz_sczy_code = tagObject.TZ_SCZY_Code;
             string[] tznmArray = selectedNode.Name.Split(new char[] { '|' });
@@ -623,6 +627,11 @@ namespace Minetro.Sczj
             // CoreWebView2 stays null until initialization completes. LoadWebBrowser calls
             // AddHostObjectToScript on it, so this await must come first.
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nodeSelected.Name))
+            {
+                webView2Control.Dispose();
+                return;
+            }
 
             TabControlPanel tabPanel = new TabControlPanel();
             webView2Control.Dock = DockStyle.Fill;
@@ -637,7 +646,7 @@ namespace Minetro.Sczj
             tabControl_BIMFACE.Controls.Add(tabPanel);
             tabControl_BIMFACE.SelectedTab = tabItem;
             // 调用自定义方法，创建WebBrowser对象
-            LoadWebBrowser(webView2Control, bimFaceFileId);
+            LoadWebBrowser(webView2Control, bimFaceFileId, nodeSelected);
 
             // Dictionary.Add throws if the key already exists. The key must match the tab Name,
             // because ChangeTabAndLoadWebBrowser looks the view up by tab name.
@@ -713,6 +722,11 @@ namespace Minetro.Sczj
 
             WebView2 webView2Control = new WebView2();
             await InitializeCoreWebView2Async(webView2Control);
+            if (dicTzAndWebBrowsers.ContainsKey(nameForTab))
+            {
+                webView2Control.Dispose();
+                return;
+            }
 
             // 创建一个新的 TabControlPanel 对象
             TabControlPanel tabPanel = new TabControlPanel();
@@ -733,7 +747,7 @@ namespace Minetro.Sczj
             url = url + "?fileId=" + bimFaceFileId + "&tzName=" + System.Web.HttpUtility.UrlEncode(tzFileName) +
                 "&xmid=" + xmId + "&dtgcID=" + dtgcID + "&tzxxID=" + tzxxID + "&sclc_com=" +
                 _sclc_com + "&sczy_com=" + sczy_code + "&scyjbID=" + scyjbID + "&bimAnnotationId=" + bimAnnotationId + "&scjlbID=" + scjlbID + "&scr_sf=" +
-                _scrsf + "&scyjbh=" + scjlbID + "&gclb_com=" + _gclb_com + "&tz_sczy_code=" + tz_sczy_code + "&drawingType=" + drawingType + "&drawingType2=CAD&callerSource=SCZJ&zy_lx=" + zy_lx;
+                _scrsf + "&scyjbh=" + scjlbID + "&gclb_com=" + _gclb_com + "&tz_sczy_code=" + tz_sczy_code + "&drawingType=" + drawingType + "&drawingType2=CAD&callerSource=SCZJ&zy_lx=" + zy_lx + "&sclc_is_change=" + sclc_is_change;
 
             webView2Control.CoreWebView2.AddHostObjectToScript("customWebView2HostObject", new CustomWebView2HostObject());
             webView2Control.Source = new Uri(url); // 设置 WebBrowser 控件的 URL
