@@ -2,8 +2,8 @@
 # PostgreSQL in place of SQL Server, for the tests, CI and the server start (run as root):
 #   scripts/db.sh start   starts it on 127.0.0.1:54330 (data in .run/pgdata) and, when the database is new or
 #                         one of the SQL files below has changed, (re)creates database sgtsc (login sgtsc,
-#                         password sgtsc) from stubs/sqlserver-functions.sql, 006_SGTSCDAL/sql/schema.sql
-#                         and 006_SGTSCDAL/sql/data.sql
+#                         password sgtsc) from stubs/sqlserver-functions.sql, SGTSC.DAL/sql/schema.sql
+#                         and SGTSC.DAL/sql/data.sql
 #   scripts/db.sh stop
 set -e
 cd "$(dirname "$0")/.."
@@ -16,7 +16,7 @@ if ! runuser -u postgres -- test -x "$base"; then base="/tmp/sgtsc-pg-$(echo "$r
 data="$base/pgdata"
 sock="$base/pgsock"
 port=54330
-files="stubs/sqlserver-functions.sql 006_SGTSCDAL/sql/schema.sql 006_SGTSCDAL/sql/data.sql"
+files="stubs/sqlserver-functions.sql SGTSC.DAL/sql/schema.sql SGTSC.DAL/sql/data.sql"
 as_postgres() { runuser -u postgres -- "$@"; }
 psql_as() { as_postgres env PGOPTIONS="-c client_min_messages=warning" "$bin/psql" -X -q -v ON_ERROR_STOP=1 -h "$sock" -p "$port" "$@"; }
 

@@ -1,6 +1,6 @@
 #!/bin/bash
 # The server side the client calls, on 127.0.0.1 (run as root, after the build):
-#   scripts/server.sh start   PostgreSQL (scripts/db.sh), the demo drawings (006_SGTSCDAL/sql/files) into the file store
+#   scripts/server.sh start   PostgreSQL (scripts/db.sh), the demo drawings (SGTSC.DAL/sql/files) into the file store
 #                             .run/TzFiles, fastcgi-mono-server4 on 127.0.0.1:9001 serving SgtscWebService/,
 #                             nginx (SgtscWebService/nginx.conf) on 127.0.0.1:8088; waits until SgtscWebService.asmx?wsdl answers
 #   scripts/server.sh stop
@@ -15,7 +15,7 @@ case "$1" in
 start)
     scripts/db.sh start
     mkdir -p "$run/nginx" "$run/TzFiles" "$run/home"
-    cp -rn 006_SGTSCDAL/sql/files/. "$run/TzFiles/"
+    cp -rn SGTSC.DAL/sql/files/. "$run/TzFiles/"
     if ! running "$run/fastcgi.pid"; then
         HOME="$run/home" MONO_IOMAP=all setsid fastcgi-mono-server4 /applications=/:"$root/SgtscWebService" \
             /socket=tcp:127.0.0.1:9001 > "$run/fastcgi.log" 2>&1 < /dev/null &

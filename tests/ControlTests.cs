@@ -21,7 +21,7 @@ namespace SGTSC.Tests
     /// <summary>
     /// The review and view controls as the web work table opens them through frmMain, on rows of their own
     /// (project T7600001, building 976101, drawings 976201-976203 of rounds 0 and 1, discipline 976, opened in round 1)
-    /// read through the running SgtscWebService; the file-store download takes a demo drawing (006_SGTSCDAL/sql/data.sql).
+    /// read through the running SgtscWebService; the file-store download takes a demo drawing (SGTSC.DAL/sql/data.sql).
     /// </summary>
     [Collection("Client service")]
     public class ControlTests : IDisposable
@@ -129,7 +129,7 @@ namespace SGTSC.Tests
 
             OnUiThread(() =>
             {
-                // the demo expert (006_SGTSCDAL/sql/data.sql) on the demo building
+                // the demo expert (SGTSC.DAL/sql/data.sql) on the demo building
                 Global.gstrUserID = "1";
                 Global.gstrLoginName = "demo_zj";
                 Global.gstrPwd = "Demo#2024";
@@ -137,7 +137,7 @@ namespace SGTSC.Tests
                 control.GetType().GetMethod("DownFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { "00000001", "JS-01_1.pdf", local });
             });
 
-            Assert.Equal(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../006_SGTSCDAL/sql/files/00000001/JS-01_1.pdf")), File.ReadAllBytes(local));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../SGTSC.DAL/sql/files/00000001/JS-01_1.pdf")), File.ReadAllBytes(local));
             File.Delete(local);
         }
 

@@ -11,7 +11,7 @@ namespace ExpertTasks
 {
     /// <summary>
     /// 平台网页一方的示例：审查专家登录（同 SgtscWebService.ReadUser：密码的 SHA256），专家首页按审查记录列出其待办任务，
-    /// 参数为 006_SGTSCDAL/sql/data.sql 中的演示数据。用法：ExpertTasks.exe [登录名 密码]（默认 demo_zj Demo#2024）。
+    /// 参数为 SGTSC.DAL/sql/data.sql 中的演示数据。用法：ExpertTasks.exe [登录名 密码]（默认 demo_zj Demo#2024）。
     /// </summary>
     static class Program
     {

@@ -12,7 +12,7 @@ namespace OpenReview
     /// <summary>
     /// 网页一方的示例：frmMain 所载的网页（ObjectForScripting = frmMain）调用 frmMain 的公开方法打开审查页签，
     /// 这里的浏览器不运行网页，故由本程序代为调用。登录与启动同 Minetro.Sczj.Program.Main，
-    /// 参数为 006_SGTSCDAL/sql/data.sql 中的演示数据（每种图纸类型一个单体工程）。
+    /// 参数为 SGTSC.DAL/sql/data.sql 中的演示数据（每种图纸类型一个单体工程）。
     /// 用法：OpenReview.exe [review|view [PDF|CAD|BIM-CAD]] | model [view] | bim-info [view] | checkbim | download | upload
     /// （默认 review PDF）。review PDF 随后如用户的鼠标一样双击第一张图纸，并在图纸上拖出一个批注。
     /// </summary>

@@ -1,6 +1,6 @@
 -- The rows a start needs (loaded by scripts/db.sh after schema.sql): one expert account, one project with a
 -- building per drawing type, a review round with the expert's review record, the buildings' drawings (their files
--- in 006_SGTSCDAL/sql/files) and the codes the client's drawing tree reads. Login demo_zj, password Demo#2024,
+-- in SGTSC.DAL/sql/files) and the codes the client's drawing tree reads. Login demo_zj, password Demo#2024,
 -- stored as Bigdesk8's SecurityUtility.SHA256 gives it (upper-case hex of SHA-256). Tests use ids of their own
 -- (9xxxxx, xmid T...).
 set search_path = dbo, public;
@@ -31,7 +31,7 @@ insert into scgl_Tzxx (TzxxID, sclc, dtgcID, TzFl, Sczy_code, Sczy, Tzlb_code, T
 
 -- 每种图纸类型一个单体工程（审查时的 drawingType：2#楼 CAD，3#楼 BIM-CAD，4#楼 BIM 模型），图纸已在 BIMFACE 转换成功；
 -- 演示项目为安置房项目（Isazt 1：PDF 图纸在一签通 AnyPDF 中审查、批注），图纸文件在文件服务器虚拟目录
--- SgtscFiles2024 下（SgtscWebService/web.config、nginx.conf），随 006_SGTSCDAL/sql/files 由 scripts/server.sh start 放入文件存储
+-- SgtscFiles2024 下（SgtscWebService/web.config、nginx.conf），随 SGTSC.DAL/sql/files 由 scripts/server.sh start 放入文件存储
 update scgl_xmxx set Isazt = 1, StorTzFileVirtualPath = 'SgtscFiles2024' where xmid = '00000001';
 insert into scgl_xmdtgc (dtgcID, xmid, dtgcmc) values (2, '00000001', '2#楼'), (3, '00000001', '3#楼'), (4, '00000001', '4#楼');
 insert into scgl_Tzxx (TzxxID, sclc, dtgcID, TzFl, Sczy_code, Sczy, Tzlb_code, Tzlb, TzFileName, TzNewFileName, Datastate, BIMFaceFileId, BIMFaceFileTranslateStatus) values

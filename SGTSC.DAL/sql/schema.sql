@@ -1,4 +1,4 @@
--- PostgreSQL schema of the tables and columns that the SQL of 005_SGTSC and 006_SGTSCDAL names, with the
+-- PostgreSQL schema of the tables and columns that the SQL of SGTSC.BLL and SGTSC.DAL names, with the
 -- scalar functions it calls as dbo.Xxx. Loaded by scripts/db.sh after stubs/sqlserver-functions.sql; the
 -- login's search_path is dbo, public, so the tables live in schema dbo as on SQL Server and the SQL's bare
 -- and dbo.-qualified names both find them. Unquoted names fold to lower case, so scgl_Tzxx and scgl_tzxx are
