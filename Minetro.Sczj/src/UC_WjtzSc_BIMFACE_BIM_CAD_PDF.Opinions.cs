@@ -38,14 +38,7 @@ namespace Minetro.Sczj
 			DataTable value = this.WebDAL.Retrieve_ZjscYj2(this._dtgcId, this._sclc_com, this._sczy_com, this._scrsf, "施工图审查", "本专业", "CAD").ResultObject;
 			// The own-discipline grid is rebound even when no rows come back, so an empty result
 			// clears its earlier rows; the other-discipline grid below is always rebound.
-			if (Utilities.HasData(value))
-			{
-				this.dataGridViewX1.DataSource = value;
-			}
-			else
-			{
-				this.dataGridViewX1.DataSource = value;
-			}
+			this.dataGridViewX1.DataSource = value;
 			this.dataGridViewX2.AutoGenerateColumns = false;
 			DataTable dataSource = this.WebDAL.Retrieve_ZjscYj2(this._dtgcId, this._sclc_com, this._sczy_com, this._scrsf, "施工图审查", "其他专业", "CAD").ResultObject;
 			this.dataGridViewX2.DataSource = dataSource;

@@ -290,7 +290,6 @@ namespace Minetro.Sczj
                 String virtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
 
                 String uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
-                String signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", virtualPath);
 
                 downUrl = uploadUrl + xmid + "/" + fileName;
             }

@@ -675,7 +675,6 @@ namespace Minetro.Sczj
             {
                 var StorTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
                 var uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
-                var signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", StorTzFileVirtualPath);
                 releativeUrl = uploadUrl + xmid + "/" + fileName;
             }
             FrmDownLoadAsync frm = new FrmDownLoadAsync(releativeUrl, localPath, true);

@@ -297,7 +297,6 @@ namespace Minetro.Sczj
             {
                 string xmPath = WebDAL.GetStorTzFileVirtualPath(xmid);
                 string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", xmPath);
-                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", xmPath);
                 newUrl = $"{uploadUrl}{xmid}/{fileName}";
             }
             FrmDownLoadAsync frmDownLoad = new FrmDownLoadAsync(newUrl, localPath, true);

@@ -742,8 +742,6 @@ namespace Minetro.Sczj
                 var storTzFileVirtualPath = WebDAL.GetStorTzFileVirtualPath(xmid);
                 //图纸上传url
                 string uploadUrl = tzUploadUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
-                //图纸预览url
-                string signedUrl = tzSignedUrl.Replace("{StorTzFileVirtualPath}", storTzFileVirtualPath);
                 url = uploadUrl + xmid + @"/" + fileName;
             }
             //调用异步服务端下载
