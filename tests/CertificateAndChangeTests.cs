@@ -71,6 +71,9 @@ namespace SGTSC.Tests
                 Assert.Equal("sucess", ff.UpdateXmxx(Xmid, "0", Items("schgsbh", "HG-T92"), step).Result);
             Assert.Equal(1, sp.GetHgzspCount(Items("xmid", Xmid), "wsp").Result);
             Assert.Equal(1, sp.RetrieveHgzsp_List(Items("xmid", Xmid, "schg_spsjzt", "0"), 10, 0, out n).Result.Rows.Count);
+            // A save whose project row fails (an opinion longer than its column) keeps no log entry either.
+            Assert.NotEqual("sucess", sp.UpdateXmxx(Xmid, "0", Items("schg_spyj", new string('意', 2001)), "save").Result);
+            Assert.Equal("0", Scalar("select count(*) from g_BusinessLog where KeyString1=@x and ModuleName='工程项目硬关闭竣工验收'", "x", Xmid));
             Assert.Equal("sucess", sp.UpdateXmxx(Xmid, "0", Items("schg_spyj", "同意"), "submit").Result);
             // The approval archive and its per-kind row counts, filtered as the archive page filters them.
             Assert.Equal("基础", sp.Readhgzspjl(Items("ssds_com", "T92")).Rows[0]["项目类型"]);
@@ -145,6 +148,10 @@ namespace SGTSC.Tests
             Insert("scgl_sqjlb", "sqjlID", 920002, "xmid", Xmid);
             Assert.NotEqual("sucess", bg.UpdateSqjlb("920002", Items(), "shth").Result);
             Assert.Equal("1", Scalar("select count(*) from scgl_sqjlb where sqjlID=920002"));
+
+            // Requests made at the same time each get an ID of their own.
+            string[] ids = Enumerable.Range(0, 16).AsParallel().WithDegreeOfParallelism(8).Select(i => new Hgtzht_BLL(User).CreateSqjl(Xmid, "同时申请").Result).ToArray();
+            Assert.Equal(16, ids.Where(id => id != "").Distinct().Count());
         }
 
         // 关联修改审批: agreeing for several disciplines keeps the saved chain of one that follows a discipline without.

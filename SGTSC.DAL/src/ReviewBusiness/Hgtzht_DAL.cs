@@ -192,8 +192,9 @@ SELECT count(*) FROM
         public string GetSqjlbId()
         {
             // The next ID is the current maximum plus one. For example, a maximum of 41 gives
-            // "42", and an empty table gives "1". The value comes back as a string.
-            string cmdText = @" SELECT ISNULL(MAX(sqjlID), 0) + 1 FROM scgl_hgtsqjlb ";
+            // "42", and an empty table gives "1". The value comes back as a string. The table stays
+            // locked until the caller's transaction ends, so two applications never get the same ID.
+            string cmdText = @" SELECT ISNULL(MAX(sqjlID), 0) + 1 FROM scgl_hgtsqjlb WITH (TABLOCKX, HOLDLOCK) ";
             SqlParameterCollection dbParams = DB.CreateSqlParameterCollection();
             return DB.ExeSqlForString(cmdText, dbParams);
         }

@@ -77,6 +77,9 @@ namespace Bigdesk8.Data
         // ... DELETE/INSERT/UPDATE at the top level after a complete statement -> ...; DELETE/INSERT/UPDATE (T-SQL needs no ";")
         private static readonly Regex NextStatement = new Regex(@"\G(?:delete|insert|update)\b", Ci);
 
+        // ... FROM t WITH (TABLOCKX[, HOLDLOCK]) -> LOCK TABLE t IN EXCLUSIVE MODE; ... FROM t (in a transaction, held to its end)
+        private static readonly Regex TableLock = new Regex(@"\bfrom\s+(\w+)\s+with\s*\(\s*tablockx\b[^()]*\)", Ci);
+
         /// <summary>The statement in PostgreSQL's words; its '' and NULL whose type comes from other branches go into blanks.</summary>
         public static string Translate(string sql, Blanks blanks)
         {
@@ -121,6 +124,8 @@ namespace Bigdesk8.Data
             for (int i = 0; i < blanks.Unions.Count; i++)
                 for (int j = 0; j < blanks.Unions[i].Count; j++)
                     blanks.Unions[i][j] = Regex.Replace(blanks.Unions[i][j], Kept, m => kept[int.Parse(m.Groups[1].Value)]);
+            Match tableLock = TableLock.Match(text);
+            if (tableLock.Success) text = "lock table " + tableLock.Groups[1].Value + " in exclusive mode; " + TableLock.Replace(text, "from $1");
             return Regex.Replace(text, Kept, m => kept[int.Parse(m.Groups[1].Value)]);
         }
 

@@ -28,21 +28,21 @@ namespace OBDADEX.BLL
         #endregion
 
         /// <summary>
-        /// Each DAL gets its own DatabaseOperator. The log, project and contract-record writes
-        /// below go through separate DAL objects.
+        /// The DALs share one DatabaseOperator, so that the log, project and contract-record writes
+        /// of an action run in one transaction.
         /// </summary>
         public Hgzsp_BLL(AppUser workUser)
         {
             WorkUser = workUser;
             _hgzspDal.DB = new DatabaseOperator();
-            _HospiceDAL.DB = new DatabaseOperator();
-            _jsfwxxzzDal.DB = new DatabaseOperator();
+            _HospiceDAL.DB = _hgzspDal.DB;
+            _jsfwxxzzDal.DB = _hgzspDal.DB;
         }
         public Hgzsp_BLL()
         {
             _hgzspDal.DB = new DatabaseOperator();
-            _HospiceDAL.DB = new DatabaseOperator();
-            _jsfwxxzzDal.DB = new DatabaseOperator();
+            _HospiceDAL.DB = _hgzspDal.DB;
+            _jsfwxxzzDal.DB = _hgzspDal.DB;
         }
         #region 检索硬关闭审批列列表
         public FunctionResult<DataTable> RetrieveHgzsp_List(List<IDataItem> condition, int pageSize, int pageIndex, out int allRecordCount)
@@ -74,10 +74,11 @@ namespace OBDADEX.BLL
         {
             try
             {
-
+                _hgzspDal.DB.BeginTransaction();
 
                 DataTable xmxxData = _hgzspDal.ReadOnlyXmxx(xmid);
                 Xmjs_BLL jsdal = new Xmjs_BLL(WorkUser);
+                jsdal._xmjsDal.DB = _hgzspDal.DB;
                 // The return table is read for every action and always saved after the switch.
                 // Only the hgsspth case adds a row to it.
                 DataTable postBack = jsdal.ReadScglPostBack();
@@ -165,10 +166,12 @@ namespace OBDADEX.BLL
                 }
                 _hgzspDal.submitChangeXmxx(xmxxData);
                 jsdal._xmjsDal.submitChangePostBack(postBack);
+                _hgzspDal.DB.CommitTransaction();
                 return new FunctionResult<string>() { Result = "sucess" }; ;
             }
             catch (Exception ex)
             {
+                _hgzspDal.DB.RollbackTransaction();
                 return new FunctionResult<string>(FunctionResultStatus.Exception, "更新项目数据状态失败：" + ex.Message);
             }
         }

@@ -76,6 +76,7 @@ namespace SGTSC.BLL.ReviewBusiness
         {
             string n = "";
             try {
+                _hgtzhtDal.DB.BeginTransaction();
                 string sqjlbId = _hgtzhtDal.GetSqjlbId();
                 DataTable sqjlb = _hgtzhtDal.GetSqjlb();
                 // The table from GetSqjlb is assumed empty, so the added row is row 0.
@@ -88,9 +89,11 @@ namespace SGTSC.BLL.ReviewBusiness
                 // New requests always start with status 50.
                 sqjlb.Rows[0]["sqsjzt"] = 50;
                 _hgtzhtDal.SubmitSqjlb(sqjlb);
+                _hgtzhtDal.DB.CommitTransaction();
                 n = sqjlbId;
 
             } catch (Exception) {
+                _hgtzhtDal.DB.RollbackTransaction();
                 n = "";
             }
             return new FunctionResult<string>() {
