@@ -104,7 +104,7 @@ namespace SGTSC.Tests
         public void FeeIsRecordedAgainstTheSignedNotice()
         {
             const string xmid = "T910003";
-            Clean(xmid, 910005);
+            Clean(xmid, 910005, 910006);
             Project(xmid, 100, "sftzd_sjzt", 10, "sftzd_Sign_sjzt", 0, "clsc_sjzt", 0, "scsf_sjzt", 0, "scsf_ysscfy", 1200);
             var scsf = new Scsf_BLL(User(910005, "System"));
             int paid;
@@ -120,7 +120,13 @@ namespace SGTSC.Tests
             Assert.Equal(1200m, Convert.ToDecimal(list.Rows[0]["scsf_ssscfy"]));
             Assert.Equal(100, Convert.ToInt32(list.Rows[0]["scsf_sjzt"]));
             Assert.Equal(5000m, Convert.ToDecimal(Scalar("select jzmj from scgl_xmxx where xmid=@x", "x", xmid)));
-            Clean(xmid, 910005);
+
+            // The unit's paid list leaves out its withdrawn project, as its count does.
+            Insert("jsdw_qyjbqkb", "qyId", 910006, "LoginId", 910006, "qymc", "建设单位910006");
+            Scalar("update scgl_xmxx set jsdw_ID=910006, state=1 where xmid=@x", "x", xmid);
+            var unit = new Jsdwsb_BLL(User(910006, "JS"));
+            Assert.Equal(unit.GetScsfCount(Items("xmid", xmid), "yjf").Result, unit.RetrieveScsf_List(Items("xmid", xmid), 10, 0, out paid, "100").Result.Rows.Count);
+            Clean(xmid, 910005, 910006);
         }
 
         // Opinions: the letter of a reviewed round is checked, first-approved and approved (Ysyjsp), then

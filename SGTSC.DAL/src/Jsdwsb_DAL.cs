@@ -1853,7 +1853,7 @@ select * from
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and b.sclc=0
     left join jsdw_qyjbqkb as d on a.jsdw_ID = d.qyId
     left join g_User as e on e.UserID = d.LoginId
-    WHERE b.DataState=100 and a.sftzd_sjzt = 100 and a.sftzd_Sign_sjzt = 100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and a.scsf_sjzt <>100 and a.clsc_sjzt = 0
+    WHERE b.DataState=100 and a.state=0 and a.sftzd_sjzt = 100 and a.sftzd_Sign_sjzt = 100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and a.scsf_sjzt <>100 and a.clsc_sjzt = 0
     and e.UserID = @UserID
 ) as t where 1=1 ";
             }
@@ -1870,7 +1870,7 @@ select * from
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and b.sclc=0
     left join jsdw_qyjbqkb as d on a.jsdw_ID = d.qyId
     left join g_User as e on e.UserID = d.LoginId
-    WHERE b.DataState=100 and a.sftzd_sjzt = 100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and a.scsf_sjzt <>100 and a.clsc_sjzt = 100
+    WHERE b.DataState=100 and a.state=0 and a.sftzd_sjzt = 100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and a.scsf_sjzt <>100 and a.clsc_sjzt = 100
     and e.UserID = @UserID
 ) as t where 1=1 ";
             }
@@ -1887,7 +1887,7 @@ select * from
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and b.sclc=0
     LEFT JOIN jsdw_qyjbqkb as d on a.jsdw_ID = d.qyId
     LEFT JOIN g_User as e on e.UserID = d.LoginId
-    WHERE b.DataState=100  and a.scsf_sjzt =100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and e.UserID = @UserID
+    WHERE b.DataState=100 and a.state=0  and a.scsf_sjzt =100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and e.UserID = @UserID
 ) as t where 1=1 ";
             }
              else
@@ -1903,7 +1903,7 @@ select * from
     LEFT JOIN scgl_sclc as b on a.xmid=b.xmid and b.sclc=0
     left join jsdw_qyjbqkb as d on a.jsdw_ID = d.qyId
     left join g_User as e on e.UserID = d.LoginId
-    WHERE b.DataState=100 and a.sftzd_sjzt = 100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and a.scsf_sjzt <>100 and a.clsc_sjzt = -1
+    WHERE b.DataState=100 and a.state=0 and a.sftzd_sjzt = 100 and gclb_com not in ('FK','SK','JC','LJ','LSTZ','XFZX') and a.scsf_sjzt <>100 and a.clsc_sjzt = -1
     and e.UserID = @UserID
 ) as t where 1=1 ";
              }
