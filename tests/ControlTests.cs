@@ -96,6 +96,16 @@ namespace SGTSC.Tests
             });
         }
 
+        // 查看智能审查结果 asks for the AI review of the opened project, which this one has sent and still waits for.
+        [Fact]
+        public void ModelReview_QueriesTheAIReviewOfItsOwnProject()
+        {
+            AddProject(0, "BIM");
+            Sql("update scgl_xmxx set AIState = 1 where xmid = @p0", Xmid);
+
+            OnUiThread(() => Handler(Open("FigureReview_Tz_BIM_Model", "BIM"), "btnQueryAIReviewResult_Click"), "警告: AI审图正在处理中，请稍后查询。");
+        }
+
         [Fact]
         public void OpinionWrittenInTheReviewControl_IsSavedAndListedInItsOpinionGrid()
         {

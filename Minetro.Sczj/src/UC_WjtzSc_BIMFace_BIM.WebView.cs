@@ -339,7 +339,7 @@ namespace Minetro.Sczj
             // Result 1 means the report is ready and the out value is its file path. Result 2
             // means it is still processing, and any other value is an error; in both of those
             // cases the out value is the text shown to the user.
-            int result = WebDAL.GetModelCheckProgress("T-20210727-30", out pdfOutPutFileFullPath);
+            int result = WebDAL.GetModelCheckProgress(_xmid, out pdfOutPutFileFullPath);
             if (result == 1)
             {//成功
                 // Process.Start with a file path opens the file in the application associated with

@@ -393,7 +393,7 @@ namespace Minetro.Sczj
             string reportPath;
             // Result 1 means reportPath holds a report location. For 2 and any other value,
             // reportPath holds the message to show.
-            int res = WebDAL.GetModelCheckProgress("T-20210727-30",out reportPath);
+            int res = WebDAL.GetModelCheckProgress(_xmid,out reportPath);
             if (res == 1)
             {
                 // The path is handed to the shell, which opens it with the default handler for its
