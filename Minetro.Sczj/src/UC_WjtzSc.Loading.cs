@@ -43,6 +43,8 @@ namespace Minetro.Sczj
         private WebServiceDAL WebDAL = new WebServiceDAL();
         private BackgroundWorker backgroundWorker;
         private FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        private System.Threading.SynchronizationContext uiContext;
         private Node nodeSelected;
         private DataTable dt_tzlb;
         private DataTable dt_tzxx_kc;
@@ -68,6 +70,7 @@ namespace Minetro.Sczj
             backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackgroundWorker_RunWorkerCompleted_UC_WjtzSc);
             if (!backgroundWorker.IsBusy)
             {
+                uiContext = System.Threading.SynchronizationContext.Current;
                 backgroundWorker.RunWorkerAsync(parameters);
                 frmProcess = new FrmProcess(backgroundWorker, true);
                 frmProcess.ShowDialog();
@@ -101,8 +104,11 @@ namespace Minetro.Sczj
                 _scrsf = "0";
             }
 
-            LoadTree();
-            LoadPanelXmxx();
+            uiContext.Send(delegate
+            {
+                LoadTree();
+                LoadPanelXmxx();
+            }, null);
         }
 
         /// <summary>
@@ -137,9 +143,12 @@ namespace Minetro.Sczj
         /// </summary>
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            axPDFDiffPlugin1.LoadOnePDF(tzPath);
-            if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
-                FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+            uiContext.Send(delegate
+            {
+                axPDFDiffPlugin1.LoadOnePDF(tzPath);
+                if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
+                    FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+            }, null);
         }
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

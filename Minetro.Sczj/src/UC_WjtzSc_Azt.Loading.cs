@@ -40,6 +40,8 @@ namespace Minetro.Sczj
         private WebServiceDAL WebDAL = new WebServiceDAL();
         private BackgroundWorker backgroundWorker;
         private FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        private System.Threading.SynchronizationContext uiContext;
         private Node nodeSelected;
         private DataTable dt_tzlb;
         private DataTable dt_tzxx_kc;
@@ -73,6 +75,7 @@ namespace Minetro.Sczj
             backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BackgroundWorker_RunWorkerCompleted_UC_WjtzSc);
             if (!backgroundWorker.IsBusy)
             {
+                uiContext = System.Threading.SynchronizationContext.Current;
                 backgroundWorker.RunWorkerAsync(parameters);
                 frmProcess = new FrmProcess(backgroundWorker, true);
                 frmProcess.ShowDialog();
@@ -106,69 +109,72 @@ namespace Minetro.Sczj
                 _scrsf = "0";
             }
 
-            axAnyPDFActiveX1.SetAnnotPermission(5);//显示批注
-            axAnyPDFActiveX1.SetAnnotContinuousMode(0);//关闭连续批注模式
-            axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");//关闭辅助线
-            string curVersion = axAnyPDFActiveX1.GetOCXVersion();
-            if (DataUtility.CompareVersion(curVersion) == 1)
+            uiContext.Send(delegate
             {
-                axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
-            }
-            axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);//显示右键菜单
-            axAnyPDFActiveX1.SetTabIconShow(0);//隐藏文档标签
-            axAnyPDFActiveX1.SetSidebarShow(0);//隐藏文档右侧工具条
+                axAnyPDFActiveX1.SetAnnotPermission(5);//显示批注
+                axAnyPDFActiveX1.SetAnnotContinuousMode(0);//关闭连续批注模式
+                axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");//关闭辅助线
+                string curVersion = axAnyPDFActiveX1.GetOCXVersion();
+                if (DataUtility.CompareVersion(curVersion) == 1)
+                {
+                    axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
+                }
+                axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);//显示右键菜单
+                axAnyPDFActiveX1.SetTabIconShow(0);//隐藏文档标签
+                axAnyPDFActiveX1.SetSidebarShow(0);//隐藏文档右侧工具条
 
-            axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");//隐藏工具栏-文档
-            axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");//隐藏工具栏-查看
-            axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");//隐藏工具栏-批注
-            axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");//隐藏工具栏-帮助
-            axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");//隐藏工具栏-关于
-            axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");
+                axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");//隐藏工具栏-文档
+                axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");//隐藏工具栏-查看
+                axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");//隐藏工具栏-批注
+                axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");//隐藏工具栏-帮助
+                axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");//隐藏工具栏-关于
+                axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");
 
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");//关闭文档上方工具条-文档显示
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");//关闭文档上方工具条-查看显示
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");//关闭文档上方工具条-专业显示
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");//关闭文档上方工具条-审查显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");//关闭文档上方工具条-文档显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");//关闭文档上方工具条-查看显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");//关闭文档上方工具条-专业显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");//关闭文档上方工具条-审查显示
 
-            LoadTree();
+                LoadTree();
 
-            if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Utilities.ToInt32(Common.Xmsczy.消防).ToString())
-            {
-                tabItem3.Visible = false;
-            }
+                if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Utilities.ToInt32(Common.Xmsczy.消防).ToString())
+                {
+                    tabItem3.Visible = false;
+                }
 
-            if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
-            {
-                //人防和水库没有控制数因素、基础形式等属性
-                lblJzmj.Visible = false;
-                txtJzmj.Visible = false;
-                panelSjdj.Visible = false;
-                panelJnmb.Visible = false;
-                panelLsjzdj.Visible = false;
-                panelKzsnyly.Visible = false;
-                panelJcxs.Visible = false;
-                panelKzdj.Visible = false;
-                panelKzsfld.Visible = false;
-                panelJgtx.Visible = false;
+                if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
+                {
+                    //人防和水库没有控制数因素、基础形式等属性
+                    lblJzmj.Visible = false;
+                    txtJzmj.Visible = false;
+                    panelSjdj.Visible = false;
+                    panelJnmb.Visible = false;
+                    panelLsjzdj.Visible = false;
+                    panelKzsnyly.Visible = false;
+                    panelJcxs.Visible = false;
+                    panelKzdj.Visible = false;
+                    panelKzsfld.Visible = false;
+                    panelJgtx.Visible = false;
 
-                DataTable dt = WebDAL.ReadKcdj(_gclb_com).ResultObject;
-                BindCombox(this.cmbKcdj, dt, true);
-            }
-            else
-            {
-                panelKcdj.Visible = false;
+                    DataTable dt = WebDAL.ReadKcdj(_gclb_com).ResultObject;
+                    BindCombox(this.cmbKcdj, dt, true);
+                }
+                else
+                {
+                    panelKcdj.Visible = false;
 
-                DataTable dt2 = WebDAL.ReadSjdj(_gclb_com).ResultObject;
-                BindCombox(this.cmbSjdj, dt2, true);
+                    DataTable dt2 = WebDAL.ReadSjdj(_gclb_com).ResultObject;
+                    BindCombox(this.cmbSjdj, dt2, true);
 
-                DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
-                BindCombox(cmbJgtx, dtJgtx, true);
+                    DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
+                    BindCombox(cmbJgtx, dtJgtx, true);
 
-                DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
-                BindCombox(cmbJcxs, dtJcxs, true);
-            }
+                    DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
+                    BindCombox(cmbJcxs, dtJcxs, true);
+                }
 
-            SetPanelValue(dtDtgcxx);
+                SetPanelValue(dtDtgcxx);
+            }, null);
         }
 
         /// <summary>
@@ -203,12 +209,15 @@ namespace Minetro.Sczj
         /// </summary>
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            this.axAnyPDFActiveX1.Refresh();
-            axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
-            axAnyPDFActiveX1.SetReadZoom(0);
+            uiContext.Send(delegate
+            {
+                this.axAnyPDFActiveX1.Refresh();
+                axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
+                axAnyPDFActiveX1.SetReadZoom(0);
 
-            if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
-                FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+                if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
+                    FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+            }, null);
         }
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

@@ -47,6 +47,8 @@ namespace Minetro.Sczj
 
         private BackgroundWorker backgroundWorker;
         private FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        private System.Threading.SynchronizationContext uiContext;
 
         DataTable dt_tzlb;
         DataTable dt_tzxx_kc;
@@ -308,6 +310,7 @@ namespace Minetro.Sczj
             {
                 // Started before ShowDialog because ShowDialog blocks. Starting it afterwards
                 // would run the load only once the progress window had already closed.
+                uiContext = System.Threading.SynchronizationContext.Current;
                 backgroundWorker.RunWorkerAsync(param);
 
                 frmProcess = new FrmProcess(backgroundWorker, true);
@@ -336,9 +339,9 @@ namespace Minetro.Sczj
         }
 
         /// <summary>
-        /// Runs on the worker thread. The fields it sets are read by the UI once the progress
-        /// window has closed. Any exception here ends the work and reaches the completion handler
-        /// as e.Error.
+        /// Runs on the worker thread, and sets up the controls on the UI thread through uiContext.
+        /// The fields it sets are read by the UI once the progress window has closed. Any exception
+        /// here ends the work and reaches the completion handler as e.Error.
         /// </summary>
         private void BackgroundWorker_DoWork_UC_WjtzSc(object sender, DoWorkEventArgs e)
         {
@@ -376,79 +379,82 @@ namespace Minetro.Sczj
                 sfhzr = false;
             }
 
-            axAnyPDFActiveX1.SetAnnotPermission(5);
-            axAnyPDFActiveX1.SetAnnotContinuousMode(0);
-            axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");
-            string ocxVersion = axAnyPDFActiveX1.GetOCXVersion();
-            if (DataUtility.CompareVersion(ocxVersion) == 1)
+            uiContext.Send(delegate
             {
-                //说明新版本控件的tab菜单中有“打开包含目录”菜单项，将其隐藏
+                axAnyPDFActiveX1.SetAnnotPermission(5);
+                axAnyPDFActiveX1.SetAnnotContinuousMode(0);
+                axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");
+                string ocxVersion = axAnyPDFActiveX1.GetOCXVersion();
+                if (DataUtility.CompareVersion(ocxVersion) == 1)
+                {
+                    //说明新版本控件的tab菜单中有“打开包含目录”菜单项，将其隐藏
+                    axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
+                }
                 axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
-            }
-            axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
-            axAnyPDFActiveX1.SetTabIconShow(0);
+                axAnyPDFActiveX1.SetTabIconShow(0);
 
-            axAnyPDFActiveX1.SetSidebarShow(0);
+                axAnyPDFActiveX1.SetSidebarShow(0);
 
-            axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");
-            axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");
-            //隐藏附加选项
-            axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");
-            //隐藏快捷工具
-            axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");
-            axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");
-            //默认折叠批注列表
-            axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");
+                axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");
+                axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");
+                //隐藏附加选项
+                axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");
+                //隐藏快捷工具
+                axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");
+                axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");
+                //默认折叠批注列表
+                axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");
 
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");
 
-            LoadTree();
+                LoadTree();
 
-            // 人防 is matched on the first character only, so any code starting with its number
-            // hides the tab. 消防 must equal the whole code. An empty _sczy_com throws at Substring.
-            if (_sczy_com.Substring(0, 1) == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.消防).ToString())
-            {
-                tabItem3.Visible = false;
-            }
-            // _gclb_com is compared with the enum member names, not their numbers. For FK and SK
-            // the area box and the design-side panels are hidden, and only the survey grade list
-            // is filled.
-            if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
-            {
-                lblJzmj.Visible = false;
-                txtJzmj.Visible = false;
+                // 人防 is matched on the first character only, so any code starting with its number
+                // hides the tab. 消防 must equal the whole code. An empty _sczy_com throws at Substring.
+                if (_sczy_com.Substring(0, 1) == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.消防).ToString())
+                {
+                    tabItem3.Visible = false;
+                }
+                // _gclb_com is compared with the enum member names, not their numbers. For FK and SK
+                // the area box and the design-side panels are hidden, and only the survey grade list
+                // is filled.
+                if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
+                {
+                    lblJzmj.Visible = false;
+                    txtJzmj.Visible = false;
 
-                panelSjdj.Visible = false;
-                panelJnmb.Visible = false;
-                panelLsjzdj.Visible = false;
-                panelKzsnyly.Visible = false;
-                panelJcxs.Visible = false;
-                panelKzdj.Visible = false;
-                panelKzsfld.Visible = false;
-                panelJgtx.Visible = false;
+                    panelSjdj.Visible = false;
+                    panelJnmb.Visible = false;
+                    panelLsjzdj.Visible = false;
+                    panelKzsnyly.Visible = false;
+                    panelJcxs.Visible = false;
+                    panelKzdj.Visible = false;
+                    panelKzsfld.Visible = false;
+                    panelJgtx.Visible = false;
 
-                DataTable dtkcd = WebDAL.ReadKcdj(_gclb_com).ResultObject;
-                BindCombox(cmbKcdj, dtkcd, true);
-            }
-            else
-            {
-                // Other project types hide the survey grade panel and fill the design grade,
-                // structure system and foundation type lists instead.
-                panelKcdj.Visible = false;
+                    DataTable dtkcd = WebDAL.ReadKcdj(_gclb_com).ResultObject;
+                    BindCombox(cmbKcdj, dtkcd, true);
+                }
+                else
+                {
+                    // Other project types hide the survey grade panel and fill the design grade,
+                    // structure system and foundation type lists instead.
+                    panelKcdj.Visible = false;
 
-                DataTable dtsjdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
-                BindCombox(cmbSjdj, dtsjdj, true);
-                DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
-                BindCombox(cmbJgtx, dtJgtx, true);//结构体系
-                DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
-                BindCombox(cmbJcxs, dtJcxs, true);//基础形式
-            }
+                    DataTable dtsjdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
+                    BindCombox(cmbSjdj, dtsjdj, true);
+                    DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
+                    BindCombox(cmbJgtx, dtJgtx, true);//结构体系
+                    DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
+                    BindCombox(cmbJcxs, dtJcxs, true);//基础形式
+                }
 
-            // Runs last, after either branch has bound its combo boxes.
-            SetPanelValue(dtDtgcxx);
+                // Runs last, after either branch has bound its combo boxes.
+                SetPanelValue(dtDtgcxx);
+            }, null);
         }
 
         /// <summary>
@@ -488,21 +494,24 @@ namespace Minetro.Sczj
         /// </summary>
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            axAnyPDFActiveX1.Refresh();
-            axAnyPDFActiveX1.OpenFile(1,
-                                            tzPath,
-                                            "",
-                                            "");
-
-            axAnyPDFActiveX1.SetReadZoom(0);
-
-            // Saved annotations are loaded only when the selected node's image Tag is "1".
-            // tzIdAndSclc must hold two parts joined by '|', for example "abc|2" gives id "abc"
-            // and stage "2". Without a '|' the second index throws.
-            if (Bigdesk8.Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
+            uiContext.Send(delegate
             {
-                FillAnnot(Bigdesk8.Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Bigdesk8.Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
-            }
+                axAnyPDFActiveX1.Refresh();
+                axAnyPDFActiveX1.OpenFile(1,
+                                                tzPath,
+                                                "",
+                                                "");
+
+                axAnyPDFActiveX1.SetReadZoom(0);
+
+                // Saved annotations are loaded only when the selected node's image Tag is "1".
+                // tzIdAndSclc must hold two parts joined by '|', for example "abc|2" gives id "abc"
+                // and stage "2". Without a '|' the second index throws.
+                if (Bigdesk8.Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
+                {
+                    FillAnnot(Bigdesk8.Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Bigdesk8.Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+                }
+            }, null);
         }
 
         /// <summary>

@@ -45,6 +45,8 @@ namespace Minetro.Sczj
         private string activeAnnotGuid;
         private BackgroundWorker backgroundWorker;
         private FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        private System.Threading.SynchronizationContext uiContext;
         private WebServiceDAL WebDAL = new WebServiceDAL();
         private DataTable dt_tzlb;
         private DataTable dt_tzxx_kc;
@@ -292,6 +294,7 @@ namespace Minetro.Sczj
                 new RunWorkerCompletedEventHandler(BackgroundWorker_RunWorkerCompleted_UC_WjtzSc);
             if (!backgroundWorker.IsBusy)
             {
+                uiContext = System.Threading.SynchronizationContext.Current;
                 backgroundWorker.RunWorkerAsync(paras);
                 // frmProcess is assigned after RunWorkerAsync but before the completion handler
                 // can use it, because RunWorkerCompleted is posted back to the UI thread and only
@@ -355,78 +358,81 @@ namespace Minetro.Sczj
                 this.sfhzr = false;
             }
 
-            this.axAnyPDFActiveX1.SetAnnotPermission(5);
-            this.axAnyPDFActiveX1.SetAnnotContinuousMode(0);
-            this.axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");
-            string version = this.axAnyPDFActiveX1.GetOCXVersion();
-            if (DataUtility.CompareVersion(version) == 1)
+            uiContext.Send(delegate
             {
-                //针对单独打开图纸文件，以tab视图方式打开
+                this.axAnyPDFActiveX1.SetAnnotPermission(5);
+                this.axAnyPDFActiveX1.SetAnnotContinuousMode(0);
+                this.axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");
+                string version = this.axAnyPDFActiveX1.GetOCXVersion();
+                if (DataUtility.CompareVersion(version) == 1)
+                {
+                    //针对单独打开图纸文件，以tab视图方式打开
+                    this.axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
+                }
                 this.axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
-            }
-            this.axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
-            this.axAnyPDFActiveX1.SetTabIconShow(0);
-            this.axAnyPDFActiveX1.SetSidebarShow(0);
+                this.axAnyPDFActiveX1.SetTabIconShow(0);
+                this.axAnyPDFActiveX1.SetSidebarShow(0);
 
-            this.axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");//关闭工具箱
-            this.axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");//关闭工具箱
-            this.axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");//关闭工具箱
-            this.axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");
-            this.axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");
-            this.axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");//在工具箱隐藏备注工具
+                this.axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");//关闭工具箱
+                this.axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");//关闭工具箱
+                this.axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");//关闭工具箱
+                this.axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");
+                this.axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");
+                this.axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");//在工具箱隐藏备注工具
 
-            //关闭工具栏
-            this.axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");
-            this.axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");
-            this.axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");
-            this.axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");
-            LoadTree();
-            // Only the first character is compared with the 人防 code, so every discipline code
-            // starting with that digit hides the project-info tab; this only matches if that code
-            // is a single digit. The 消防 code must match the whole string. A null code throws
-            // NullReferenceException and an empty one throws ArgumentOutOfRangeException.
-            if (this._sczy_com.Substring(0, 1) == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.人防).ToString() || this._sczy_com == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.消防).ToString())
-            {
-                this.tabItem3.Visible = false;
-            }
+                //关闭工具栏
+                this.axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");
+                this.axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");
+                this.axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");
+                this.axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");
+                LoadTree();
+                // Only the first character is compared with the 人防 code, so every discipline code
+                // starting with that digit hides the project-info tab; this only matches if that code
+                // is a single digit. The 消防 code must match the whole string. A null code throws
+                // NullReferenceException and an empty one throws ArgumentOutOfRangeException.
+                if (this._sczy_com.Substring(0, 1) == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.人防).ToString() || this._sczy_com == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.消防).ToString())
+                {
+                    this.tabItem3.Visible = false;
+                }
 
-            // Enum ToString gives the member name, so _gclb_com must hold "FK" or "SK" as text.
-            // These project types hide the building-area and design-related panels and fill only
-            // the 勘察等级 list.
-            if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
-            {
-                this.lblJzmj.Visible = false;
-                this.txtJzmj.Visible = false;
+                // Enum ToString gives the member name, so _gclb_com must hold "FK" or "SK" as text.
+                // These project types hide the building-area and design-related panels and fill only
+                // the 勘察等级 list.
+                if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
+                {
+                    this.lblJzmj.Visible = false;
+                    this.txtJzmj.Visible = false;
 
-                this.panelSjdj.Visible = false;
-                panelJnmb.Visible = false;
-                panelLsjzdj.Visible = false;
-                panelKzsnyly.Visible = false;
-                panelJcxs.Visible = false;
-                panelKzdj.Visible = false;
-                panelKzsfld.Visible = false;
-                panelJgtx.Visible = false;
+                    this.panelSjdj.Visible = false;
+                    panelJnmb.Visible = false;
+                    panelLsjzdj.Visible = false;
+                    panelKzsnyly.Visible = false;
+                    panelJcxs.Visible = false;
+                    panelKzdj.Visible = false;
+                    panelKzsfld.Visible = false;
+                    panelJgtx.Visible = false;
 
-                DataTable dt = this.WebDAL.ReadKcdj(_gclb_com).ResultObject;
-                BindCombox(cmbKcdj, dt, true);
-            }
-            else
-            {
-                // All other project types hide the 勘察等级 panel and fill the design grade, structure
-                // system and foundation form lists instead.
-                this.panelKcdj.Visible = false;
+                    DataTable dt = this.WebDAL.ReadKcdj(_gclb_com).ResultObject;
+                    BindCombox(cmbKcdj, dt, true);
+                }
+                else
+                {
+                    // All other project types hide the 勘察等级 panel and fill the design grade, structure
+                    // system and foundation form lists instead.
+                    this.panelKcdj.Visible = false;
 
-                DataTable dt = this.WebDAL.ReadSjdj(_gclb_com).ResultObject;
-                BindCombox(cmbSjdj, dt, true);
+                    DataTable dt = this.WebDAL.ReadSjdj(_gclb_com).ResultObject;
+                    BindCombox(cmbSjdj, dt, true);
 
-                DataTable dt1 = this.WebDAL.ReadCodeInfo("结构体系").ResultObject;
-                BindCombox(cmbJgtx, dt1, true);
-                DataTable dt2 = this.WebDAL.ReadCodeInfo("基础形式").ResultObject;
-                BindCombox(cmbJcxs, dt2, true);
-            }
+                    DataTable dt1 = this.WebDAL.ReadCodeInfo("结构体系").ResultObject;
+                    BindCombox(cmbJgtx, dt1, true);
+                    DataTable dt2 = this.WebDAL.ReadCodeInfo("基础形式").ResultObject;
+                    BindCombox(cmbJcxs, dt2, true);
+                }
 
-            // Comes last, after the combo boxes for this project type have been bound.
-            SetPanelValue(dtDtgcxx);
+                // Comes last, after the combo boxes for this project type have been bound.
+                SetPanelValue(dtDtgcxx);
+            }, null);
         }
 
         /// <summary>
@@ -465,20 +471,23 @@ namespace Minetro.Sczj
         /// </summary>
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            axAnyPDFActiveX1.Refresh();
-            axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
-            axAnyPDFActiveX1.SetReadZoom(0);
-
-            // Needs a selected tree node that has an image; otherwise reading Tag throws and the
-            // error goes to the completion handler.
-            string tzflag = Bigdesk8.Utilities.ToString2(this.advTree1.SelectedNode.Image.Tag);
-            if (tzflag == "1")
+            uiContext.Send(delegate
             {
-                // tzIdAndSclc is expected as "id|round". For example "abc|2" passes "abc" and "2";
-                // a value without '|' throws IndexOutOfRangeException.
-                string[] arrsclc = tzIdAndSclc.Split('|');
-                FillAnnot(Bigdesk8.Utilities.ToString2(arrsclc[0]), Bigdesk8.Utilities.ToString2(arrsclc[1]));
-            }
+                axAnyPDFActiveX1.Refresh();
+                axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
+                axAnyPDFActiveX1.SetReadZoom(0);
+
+                // Needs a selected tree node that has an image; otherwise reading Tag throws and the
+                // error goes to the completion handler.
+                string tzflag = Bigdesk8.Utilities.ToString2(this.advTree1.SelectedNode.Image.Tag);
+                if (tzflag == "1")
+                {
+                    // tzIdAndSclc is expected as "id|round". For example "abc|2" passes "abc" and "2";
+                    // a value without '|' throws IndexOutOfRangeException.
+                    string[] arrsclc = tzIdAndSclc.Split('|');
+                    FillAnnot(Bigdesk8.Utilities.ToString2(arrsclc[0]), Bigdesk8.Utilities.ToString2(arrsclc[1]));
+                }
+            }, null);
         }
 
         /// <summary>

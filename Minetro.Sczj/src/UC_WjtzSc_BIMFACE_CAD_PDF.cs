@@ -46,6 +46,8 @@ namespace Minetro.Sczj
         private System.ComponentModel.BackgroundWorker backgroundWorker;
         private Minetro.Sczj.SgtscWebService.SgtscWebService service = new Minetro.Sczj.SgtscWebService.SgtscWebService();
         private FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        private System.Threading.SynchronizationContext uiContext;
         private DataTable dt_tzlb;
         private DataTable dt_tzxx_kc;
         private DataTable dt_tzxx_sj;
@@ -107,6 +109,7 @@ namespace Minetro.Sczj
             backgroundWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.BackgroundWorker_RunWorkerCompleted_UC_WjtzSc);
             if (!backgroundWorker.IsBusy)
             {
+                uiContext = System.Threading.SynchronizationContext.Current;
                 backgroundWorker.RunWorkerAsync(parameters);
                 // frmProcess is assigned after the worker starts, yet before the completed handler
                 // can use it. That handler is posted to this UI thread and only runs once
@@ -175,79 +178,82 @@ namespace Minetro.Sczj
                 sfhzr = false;
             }
 
-            axAnyPDFActiveX1.SetAnnotPermission(5);//显示批注
-            axAnyPDFActiveX1.SetAnnotContinuousMode(0);//关闭连续批注模式
-            axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");//关闭辅助线
-            string curVersion = axAnyPDFActiveX1.GetOCXVersion();
-            if (DataUtility.CompareVersion(curVersion) == 1)
+            uiContext.Send(delegate
             {
-                axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
-            }
+                axAnyPDFActiveX1.SetAnnotPermission(5);//显示批注
+                axAnyPDFActiveX1.SetAnnotContinuousMode(0);//关闭连续批注模式
+                axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");//关闭辅助线
+                string curVersion = axAnyPDFActiveX1.GetOCXVersion();
+                if (DataUtility.CompareVersion(curVersion) == 1)
+                {
+                    axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);
+                }
 
-            axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);//显示右键菜单
-            axAnyPDFActiveX1.SetTabIconShow(0);//隐藏文档标签
-            axAnyPDFActiveX1.SetSidebarShow(0);//隐藏文档右侧工具条
+                axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);//显示右键菜单
+                axAnyPDFActiveX1.SetTabIconShow(0);//隐藏文档标签
+                axAnyPDFActiveX1.SetSidebarShow(0);//隐藏文档右侧工具条
 
-            axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");//隐藏工具栏-文档
-            axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");//隐藏工具栏-查看
-            axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");//隐藏工具栏-批注
-            axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");//隐藏工具栏-帮助 
-            axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");//隐藏工具栏-关于
+                axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");//隐藏工具栏-文档
+                axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");//隐藏工具栏-查看
+                axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");//隐藏工具栏-批注
+                axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");//隐藏工具栏-帮助 
+                axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");//隐藏工具栏-关于
 
-            axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");
+                axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");
 
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");//关闭文档上方工具条-文档显示
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");//关闭文档上方工具条-查看显示
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");//关闭文档上方工具条-专业显示
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");//关闭文档上方工具条-审查显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");//关闭文档上方工具条-文档显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");//关闭文档上方工具条-查看显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");//关闭文档上方工具条-专业显示
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");//关闭文档上方工具条-审查显示
 
-            LoadTree();
+                LoadTree();
 
-            // Only the first character is matched against the 人防 code, so any discipline code
-            // starting with it qualifies, while 消防 needs an exact match. An empty _sczy_com throws
-            // here.
-            if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Utilities.ToInt32(Common.Xmsczy.消防).ToString())
-            {
-                tabItem3.Visible = false;
-            }
+                // Only the first character is matched against the 人防 code, so any discipline code
+                // starting with it qualifies, while 消防 needs an exact match. An empty _sczy_com throws
+                // here.
+                if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Utilities.ToInt32(Common.Xmsczy.消防).ToString())
+                {
+                    tabItem3.Visible = false;
+                }
 
-            // Compares against the enum names, so gclb_com must hold the name text, not its
-            // number.
-            if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
-            {
-                //人防和水库没有控制数因素、基础形式等属性
-                lblJzmj.Visible = false;
-                txtJzmj.Visible = false;
-                panelSjdj.Visible = false;
-                panelJnmb.Visible = false;
-                panelLsjzdj.Visible = false;
-                panelKzsnyly.Visible = false;
-                panelJcxs.Visible = false;
-                panelKzdj.Visible = false;
-                panelKzsfld.Visible = false;
-                panelJgtx.Visible = false;
+                // Compares against the enum names, so gclb_com must hold the name text, not its
+                // number.
+                if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
+                {
+                    //人防和水库没有控制数因素、基础形式等属性
+                    lblJzmj.Visible = false;
+                    txtJzmj.Visible = false;
+                    panelSjdj.Visible = false;
+                    panelJnmb.Visible = false;
+                    panelLsjzdj.Visible = false;
+                    panelKzsnyly.Visible = false;
+                    panelJcxs.Visible = false;
+                    panelKzdj.Visible = false;
+                    panelKzsfld.Visible = false;
+                    panelJgtx.Visible = false;
 
-                // The FK/SK branch binds only cmbKcdj. The other branch hides panelKcdj and binds
-                // cmbSjdj, cmbJgtx and cmbJcxs instead.
-                DataTable dt = WebDAL.ReadKcdj(_gclb_com).ResultObject;
-                BindCombox(this.cmbKcdj, dt, true);
-            }
-            else
-            {
-                panelKcdj.Visible = false;
+                    // The FK/SK branch binds only cmbKcdj. The other branch hides panelKcdj and binds
+                    // cmbSjdj, cmbJgtx and cmbJcxs instead.
+                    DataTable dt = WebDAL.ReadKcdj(_gclb_com).ResultObject;
+                    BindCombox(this.cmbKcdj, dt, true);
+                }
+                else
+                {
+                    panelKcdj.Visible = false;
 
-                DataTable dt2 = WebDAL.ReadSjdj(_gclb_com).ResultObject;
-                BindCombox(this.cmbSjdj, dt2, true);
+                    DataTable dt2 = WebDAL.ReadSjdj(_gclb_com).ResultObject;
+                    BindCombox(this.cmbSjdj, dt2, true);
 
-                DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
-                BindCombox(cmbJgtx, dtJgtx, true);
+                    DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
+                    BindCombox(cmbJgtx, dtJgtx, true);
 
-                DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
-                BindCombox(cmbJcxs, dtJcxs, true);
-            }
+                    DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
+                    BindCombox(cmbJcxs, dtJcxs, true);
+                }
 
-            // Runs after the lists for this category have been bound.
-            SetPanelValue(dtDtgcxx);
+                // Runs after the lists for this category have been bound.
+                SetPanelValue(dtDtgcxx);
+            }, null);
         }
 
         /// <summary>
@@ -294,15 +300,18 @@ namespace Minetro.Sczj
         /// <param name="e"></param>
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            this.axAnyPDFActiveX1.Refresh();
+            uiContext.Send(delegate
+            {
+                this.axAnyPDFActiveX1.Refresh();
 
-            axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
-            axAnyPDFActiveX1.SetReadZoom(0);
+                axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
+                axAnyPDFActiveX1.SetReadZoom(0);
 
-            // Annotations load only when the selected node's image Tag is "1". tzIdAndSclc must be
-            // "id|sclc"; without a '|' the [1] index throws.
-            if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
-                FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+                // Annotations load only when the selected node's image Tag is "1". tzIdAndSclc must be
+                // "id|sclc"; without a '|' the [1] index throws.
+                if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
+                    FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+            }, null);
         }
 
         #region 右侧意见类型结束事件

@@ -99,6 +99,8 @@ namespace Minetro.Sczj
         /// 控制进度条的控件
         /// </summary>
         private FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        private System.Threading.SynchronizationContext uiContext;
         //存储每个图纸和该图纸对应的控件，key是图纸ID，value是控件WebView2
         Dictionary<string, WebView2> dicTzAndWebBrowsers;
 
@@ -163,6 +165,7 @@ namespace Minetro.Sczj
             // returned to its caller only after loading has finished or failed.
             if (!worker.IsBusy)
             {
+                uiContext = System.Threading.SynchronizationContext.Current;
                 worker.RunWorkerAsync(strPar);
 
                 //创建Form进度条
@@ -230,81 +233,84 @@ namespace Minetro.Sczj
                 sfhzr = false;
             }
 
-            //****************PDF图纸控件相关参数***************//
-            //是否允许批注
-            axAnyPDFActiveX1.SetAnnotPermission(5); //设置批注权限
-            axAnyPDFActiveX1.SetAnnotContinuousMode(0);   //设置(取消)连续创建批注
-            axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");   //设置(关闭)批注提示窗口显示
-
-            string SoVerision = axAnyPDFActiveX1.GetOCXVersion();
-            // The directory menu item is also set unconditionally below, so the outcome of this
-            // version check does not change the result.
-            if (DataUtility.CompareVersion(SoVerision) == 1)
+            uiContext.Send(delegate
             {
+                //****************PDF图纸控件相关参数***************//
+                //是否允许批注
+                axAnyPDFActiveX1.SetAnnotPermission(5); //设置批注权限
+                axAnyPDFActiveX1.SetAnnotContinuousMode(0);   //设置(取消)连续创建批注
+                axAnyPDFActiveX1.SetAnnotTipWndShow(0, "");   //设置(关闭)批注提示窗口显示
+
+                string SoVerision = axAnyPDFActiveX1.GetOCXVersion();
+                // The directory menu item is also set unconditionally below, so the outcome of this
+                // version check does not change the result.
+                if (DataUtility.CompareVersion(SoVerision) == 1)
+                {
+                    axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);  //设置包含打开文件目录
+                }
                 axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);  //设置包含打开文件目录
-            }
-            axAnyPDFActiveX1.SetTabMenuOpenDirShow(1);  //设置包含打开文件目录
-            axAnyPDFActiveX1.SetTabIconShow(0);    //设置不显示标签前图标
-            axAnyPDFActiveX1.SetSidebarShow(0);   //设置不显示侧边书签
-            axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");   //关闭旋转工具按钮
-            axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");   //关闭批注工具按钮
-            axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");   //关闭选择工具按钮在阅览模式
-            axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");   //关闭搜索工具按钮
-            axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");   //关闭版本对比工具按钮   
-            axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");   //批注工具按钮模式折叠
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");    //关闭逐页完整双页工具按钮
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");    //关闭合并页显示按钮
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");    //关闭向左向右旋转页面
-            axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");    //关闭旋转文档
-            //****************PDF图纸控件相关参数***************//
+                axAnyPDFActiveX1.SetTabIconShow(0);    //设置不显示标签前图标
+                axAnyPDFActiveX1.SetSidebarShow(0);   //设置不显示侧边书签
+                axAnyPDFActiveX1.SetToolboxButtonShow(1, 0, 0, "");   //关闭旋转工具按钮
+                axAnyPDFActiveX1.SetToolboxButtonShow(2, 0, 0, "");   //关闭批注工具按钮
+                axAnyPDFActiveX1.SetToolboxButtonShow(4, 0, 0, "");   //关闭选择工具按钮在阅览模式
+                axAnyPDFActiveX1.SetToolboxButtonShow(6, 0, 0, "");   //关闭搜索工具按钮
+                axAnyPDFActiveX1.SetToolboxButtonShow(7, 0, 0, "");   //关闭版本对比工具按钮   
+                axAnyPDFActiveX1.SetToolboxItemCollapsed(2, "3", "");   //批注工具按钮模式折叠
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(1, 0, "");    //关闭逐页完整双页工具按钮
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(2, 0, "");    //关闭合并页显示按钮
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(3, 0, "");    //关闭向左向右旋转页面
+                axAnyPDFActiveX1.SetDocToolbarButtonShow(4, 0, "");    //关闭旋转文档
+                //****************PDF图纸控件相关参数***************//
 
-            LoadTree();
+                LoadTree();
 
-            //人防、消防专业不显示此页签
-            if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Utilities.ToInt32(Common.Xmsczy.消防).ToString())
-            {
-                tabItem3.Visible = false;
-            }
+                //人防、消防专业不显示此页签
+                if (_sczy_com.Substring(0, 1) == Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Utilities.ToInt32(Common.Xmsczy.消防).ToString())
+                {
+                    tabItem3.Visible = false;
+                }
 
-            //工程类别设置
-            if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
-            {
-                //异型结构 - 建筑面积输入框不显示
-                //页面调整
-                lblJzmj.Visible = false;
-                txtJzmj.Visible = false;
-                panelSjdj.Visible = false;
-                panelJnmb.Visible = false;
-                panelLsjzdj.Visible = false;
-                panelKzsnyly.Visible = false;
-                panelJcxs.Visible = false;
-                panelKzdj.Visible = false;
-                panelKzsfld.Visible = false;
-                panelJgtx.Visible = false;
+                //工程类别设置
+                if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
+                {
+                    //异型结构 - 建筑面积输入框不显示
+                    //页面调整
+                    lblJzmj.Visible = false;
+                    txtJzmj.Visible = false;
+                    panelSjdj.Visible = false;
+                    panelJnmb.Visible = false;
+                    panelLsjzdj.Visible = false;
+                    panelKzsnyly.Visible = false;
+                    panelJcxs.Visible = false;
+                    panelKzdj.Visible = false;
+                    panelKzsfld.Visible = false;
+                    panelJgtx.Visible = false;
 
-                // The 勘察等级 list is read per category, so FK and SK each get their own list.
-                DataTable dtKcdj = WebDAL.ReadKcdj(_gclb_com).ResultObject;
-                BindCombox(cmbKcdj, dtKcdj, true);
-            }
-            else
-            {
-                panelKcdj.Visible = false;
+                    // The 勘察等级 list is read per category, so FK and SK each get their own list.
+                    DataTable dtKcdj = WebDAL.ReadKcdj(_gclb_com).ResultObject;
+                    BindCombox(cmbKcdj, dtKcdj, true);
+                }
+                else
+                {
+                    panelKcdj.Visible = false;
 
-                // The 设计等级 list is likewise filtered by the current category.
-                DataTable dtSgdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
-                BindCombox(cmbSjdj, dtSgdj, true);
+                    // The 设计等级 list is likewise filtered by the current category.
+                    DataTable dtSgdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
+                    BindCombox(cmbSjdj, dtSgdj, true);
 
-                DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
-                BindCombox(cmbJgtx, dtJgtx, true);
+                    DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
+                    BindCombox(cmbJgtx, dtJgtx, true);
 
-                DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
-                BindCombox(cmbJcxs, dtJcxs, true);
-            }
+                    DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
+                    BindCombox(cmbJcxs, dtJcxs, true);
+                }
 
-            #region 绑定单体工程信息
-            //绑定单体工程信息
-            SetPanelValue(dtDtgcxx);
-            #endregion
+                #region 绑定单体工程信息
+                //绑定单体工程信息
+                SetPanelValue(dtDtgcxx);
+                #endregion
+            }, null);
         }
 
         /// <summary>
@@ -344,20 +350,23 @@ namespace Minetro.Sczj
         /// </summary>
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            //加载PDF控件
-            axAnyPDFActiveX1.Refresh();
-            // The PDF drawing must be opened before zoom and annotation calls, which act on the
-            // open document.
-            axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
-            // Zoom mode 0 fits the page to the viewer, as the trailing note says.
-            axAnyPDFActiveX1.SetReadZoom(0);//按页面大小缩放页面
-
-            //选中的是PDF图纸时，显示批注
-            if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
+            uiContext.Send(delegate
             {
-                //PDF版本图纸
-                FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
-            }
+                //加载PDF控件
+                axAnyPDFActiveX1.Refresh();
+                // The PDF drawing must be opened before zoom and annotation calls, which act on the
+                // open document.
+                axAnyPDFActiveX1.OpenFile(1, tzPath, "", "");
+                // Zoom mode 0 fits the page to the viewer, as the trailing note says.
+                axAnyPDFActiveX1.SetReadZoom(0);//按页面大小缩放页面
+
+                //选中的是PDF图纸时，显示批注
+                if (Utilities.ToString2(advTree1.SelectedNode.Image.Tag) == "1")
+                {
+                    //PDF版本图纸
+                    FillAnnot(Utilities.ToString2(tzIdAndSclc.Split('|')[0]), Utilities.ToString2(tzIdAndSclc.Split('|')[1]));
+                }
+            }, null);
         }
 
         /// <summary>

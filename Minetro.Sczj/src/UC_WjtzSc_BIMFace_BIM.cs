@@ -44,6 +44,8 @@ namespace Minetro.Sczj
         private WebServiceDAL WebDAL = new WebServiceDAL();
         private BackgroundWorker backgroundWorker;
         FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        System.Threading.SynchronizationContext uiContext;
 
         private DataTable dt_tzlb;
         private DataTable dt_tzxx_kc;
@@ -310,6 +312,7 @@ namespace Minetro.Sczj
             backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorker_RunWorkerCompleted_UC_WjtzSc);
             if (!backgroundWorker1.IsBusy)
             {
+                uiContext = System.Threading.SynchronizationContext.Current;
                 backgroundWorker1.RunWorkerAsync(arrValues);
                 this.frmProcess = new FrmProcess(backgroundWorker1, true);
                 // RunWorkerCompleted is raised through the UI message loop, which only runs once
@@ -375,49 +378,52 @@ namespace Minetro.Sczj
                 sfhzr = false;
             }
 
-            LoadTree();
-            // The first character of _sczy_com is compared with the 人防 code, so every 人防
-            // sub-discipline matches. An empty _sczy_com throws here.
-            if (_sczy_com.Substring(0, 1) == ((int)Common.Xmsczy.人防).ToString() || _sczy_com == ((int)Common.Xmsczy.消防).ToString())
+            uiContext.Send(delegate
             {
-                this.tabItem3.Visible = false;
-            }
-            // FK and SK projects are survey types. They hide the building-specific panels and load
-            // only the survey grade list. All other types hide the survey grade panel and load the
-            // design grade, structure system and foundation type lists.
-            if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
-            {
-                lblJzmj.Visible = false;
-                txtJzmj.Visible = false;
+                LoadTree();
+                // The first character of _sczy_com is compared with the 人防 code, so every 人防
+                // sub-discipline matches. An empty _sczy_com throws here.
+                if (_sczy_com.Substring(0, 1) == ((int)Common.Xmsczy.人防).ToString() || _sczy_com == ((int)Common.Xmsczy.消防).ToString())
+                {
+                    this.tabItem3.Visible = false;
+                }
+                // FK and SK projects are survey types. They hide the building-specific panels and load
+                // only the survey grade list. All other types hide the survey grade panel and load the
+                // design grade, structure system and foundation type lists.
+                if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
+                {
+                    lblJzmj.Visible = false;
+                    txtJzmj.Visible = false;
 
-                panelSjdj.Visible = false;
+                    panelSjdj.Visible = false;
 
-                panelJnmb.Visible = false;
-                panelLsjzdj.Visible = false;
-                panelKzsnyly.Visible = false;
-                panelJcxs.Visible = false;
-                panelKzdj.Visible = false;
-                panelKzsfld.Visible = false;
-                panelJgtx.Visible = false;
+                    panelJnmb.Visible = false;
+                    panelLsjzdj.Visible = false;
+                    panelKzsnyly.Visible = false;
+                    panelJcxs.Visible = false;
+                    panelKzdj.Visible = false;
+                    panelKzsfld.Visible = false;
+                    panelJgtx.Visible = false;
 
-                DataTable dt_Kcdj = WebDAL.ReadKcdj(_gclb_com).ResultObject;
-                this.BindCombox(cmbKcdj, dt_Kcdj, true);
-            }
-            else
-            {
-                panelKcdj.Visible = false;
+                    DataTable dt_Kcdj = WebDAL.ReadKcdj(_gclb_com).ResultObject;
+                    this.BindCombox(cmbKcdj, dt_Kcdj, true);
+                }
+                else
+                {
+                    panelKcdj.Visible = false;
 
-                DataTable dt_Sjdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
-                this.BindCombox(cmbSjdj, dt_Sjdj, true);
+                    DataTable dt_Sjdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
+                    this.BindCombox(cmbSjdj, dt_Sjdj, true);
 
-                DataTable dt_Jgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
-                this.BindCombox(cmbJgtx, dt_Jgtx, true);
+                    DataTable dt_Jgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
+                    this.BindCombox(cmbJgtx, dt_Jgtx, true);
 
-                DataTable dt_jcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
-                this.BindCombox(cmbJcxs, dt_jcxs, true);
-            }
+                    DataTable dt_jcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
+                    this.BindCombox(cmbJcxs, dt_jcxs, true);
+                }
 
-            SetPanelValue(dtDtgcxx);
+                SetPanelValue(dtDtgcxx);
+            }, null);
         }
         /// <summary>
         /// e.Error covers any exception thrown in DoWork, including an empty project table or a

@@ -43,6 +43,8 @@ namespace Minetro.Sczj
         WebServiceDAL WebDAL = new WebServiceDAL();
         BackgroundWorker backgroundWorker;
         private FrmProcess frmProcess;
+        // 界面线程：后台加载中操作控件的部分经它回到界面线程执行
+        private System.Threading.SynchronizationContext uiContext;
         DataTable dt_tzlb;
         DataTable dt_tzxx_kc;
         DataTable dt_tzxx_sj;
@@ -298,6 +300,7 @@ namespace Minetro.Sczj
                 // The worker is started before ShowDialog because ShowDialog blocks this thread.
                 // The completion handler closes frmProcess, and that closing is what lets
                 // ShowDialog return.
+                uiContext = System.Threading.SynchronizationContext.Current;
                 worker.RunWorkerAsync(s);
                 this.frmProcess = new FrmProcess(worker, true);
                 DialogResult dg = frmProcess.ShowDialog();
@@ -350,48 +353,50 @@ namespace Minetro.Sczj
                 sfhzr = false;
             }
 
-            // LoadTree reads _scrsf, _xmid and _gclb_com. It must run after they are assigned
-            // above, including the "0" override.
-            LoadTree();
-            // Civil-defence discipline codes are the 人防 code with a base code appended (see the
-            // matching in LoadTree), so only the leading character is tested. The 消防 code must
-            // match in full. An empty _sczy_com throws at Substring.
-            if (_sczy_com.Substring(0, 1) == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.消防).ToString())
+            uiContext.Send(delegate
             {
-                tabItem3.Visible = false;
-            }
+                // LoadTree reads _scrsf, _xmid and _gclb_com. It must run after they are assigned
+                // above, including the "0" override.
+                LoadTree();
+                // Civil-defence discipline codes are the 人防 code with a base code appended (see the
+                // matching in LoadTree), so only the leading character is tested. The 消防 code must
+                // match in full. An empty _sczy_com throws at Substring.
+                if (_sczy_com.Substring(0, 1) == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.人防).ToString() || _sczy_com == Bigdesk8.Utilities.ToInt32(Common.Xmsczy.消防).ToString())
+                {
+                    tabItem3.Visible = false;
+                }
 
-            // FK and SK projects show only the survey-grade dropdown. Every other category hides
-            // it and instead binds the design grade, structure system and foundation form lists.
-            if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
-            {
-                this.lblJzmj.Visible = false;
-                this.txtJzmj.Visible = false;
-                panelSjdj.Visible = false;
-                this.panelJnmb.Visible = false;
-                this.panelLsjzdj.Visible = false;
-                this.panelKzsnyly.Visible = false;
-                this.panelJcxs.Visible = false;
-                this.panelKzdj.Visible = false;
-                this.panelKzsfld.Visible = false;
-                this.panelJgtx.Visible = false;
+                // FK and SK projects show only the survey-grade dropdown. Every other category hides
+                // it and instead binds the design grade, structure system and foundation form lists.
+                if (_gclb_com == Common.GclbType.FK.ToString() || _gclb_com == Common.GclbType.SK.ToString())
+                {
+                    this.lblJzmj.Visible = false;
+                    this.txtJzmj.Visible = false;
+                    panelSjdj.Visible = false;
+                    this.panelJnmb.Visible = false;
+                    this.panelLsjzdj.Visible = false;
+                    this.panelKzsnyly.Visible = false;
+                    this.panelJcxs.Visible = false;
+                    this.panelKzdj.Visible = false;
+                    this.panelKzsfld.Visible = false;
+                    this.panelJgtx.Visible = false;
 
-                DataTable dtKcdj = WebDAL.ReadKcdj(_gclb_com).ResultObject;
-                BindCombox(this.cmbKcdj, dtKcdj, true);
-            }
-            else
-            {
-                this.panelKcdj.Visible = false;
-                DataTable dtSjdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
-                BindCombox(this.cmbSjdj, dtSjdj, true);
-                DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
-                BindCombox(this.cmbJgtx, dtJgtx, true);
-                DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
-                BindCombox(this.cmbJcxs, dtJcxs, true);
-            }
-            // Runs last, once the dropdowns of whichever branch ran have been bound.
-            SetPanelValue(dtDtgcxx);
-
+                    DataTable dtKcdj = WebDAL.ReadKcdj(_gclb_com).ResultObject;
+                    BindCombox(this.cmbKcdj, dtKcdj, true);
+                }
+                else
+                {
+                    this.panelKcdj.Visible = false;
+                    DataTable dtSjdj = WebDAL.ReadSjdj(_gclb_com).ResultObject;
+                    BindCombox(this.cmbSjdj, dtSjdj, true);
+                    DataTable dtJgtx = WebDAL.ReadCodeInfo("结构体系").ResultObject;
+                    BindCombox(this.cmbJgtx, dtJgtx, true);
+                    DataTable dtJcxs = WebDAL.ReadCodeInfo("基础形式").ResultObject;
+                    BindCombox(this.cmbJcxs, dtJcxs, true);
+                }
+                // Runs last, once the dropdowns of whichever branch ran have been bound.
+                SetPanelValue(dtDtgcxx);
+            }, null);
         }
 
 
