@@ -163,7 +163,7 @@ namespace Minetro.Sczj
         /// <returns></returns>
         public static string SetJwtToken(string operateType)
         {
-            string secret = "YOUR_JWT_SECRET";
+            string secret = System.Configuration.ConfigurationManager.AppSettings["JwtSecret"];
             var extraHeaders = new Dictionary<string, object>
                 {
                     { "myName", Global.gstrUserName }
